@@ -1,0 +1,47 @@
+using System.IO;
+
+namespace Autodesk.Factory.Interop.AutoCAD
+{
+	internal class ACALauncher : AutoCADLauncher
+	{
+		internal ACALauncher()
+			: base("ACAD-3004") { }
+
+		protected override string GetDbxToLoad()
+		{
+			return Path.Combine(m_acadInstallation.Location, "AecBase.dbx");
+		}
+
+		protected override string GetProductName()
+		{
+			return "ACA";
+		}
+
+		/// <summary>
+		/// A pure AutoCAD profile would start this edition without its vertical features, so the
+		/// installation's default profile is used instead.
+		/// </summary>
+		protected override string GetProfileName()
+		{
+			string profileName = "";
+
+			Profile profile = m_acadInstallation.CurrentProfile;
+			if (profile != null)
+			{
+				profileName = profile.Name;
+				//if the profile is pureAutoCAD profile switch it to default
+				//ADT3006 profile. For bugs 337395 and 337017 and 346342
+				if (Profile.EProfileType.ePureACAD == profile.ProfileType)
+				{
+					System.Diagnostics.Trace.TraceInformation(
+						"The previous AutoCAD Instance is using a pure AutoCAD profile" +
+						"...switch to default ADT profile automatically.");
+					profileName = m_acadInstallation.DefaultProfileName;
+				}
+
+			}
+
+			return profileName;
+		}
+	}
+}
