@@ -28,7 +28,10 @@ namespace Autodesk.Factory.FileManagementSystem.Common
         internal static void Initialize(IFileReferenceSniffer primaryReferenceSniffer, List<IFileReferenceSniffer> linkedReferenceSniffers)
         {
             _fileReferenceSniffers = new List<IFileReferenceSniffer>();
-            _fileReferenceSniffers.Add(primaryReferenceSniffer);
+            if (primaryReferenceSniffer != null)
+            {
+                _fileReferenceSniffers.Add(primaryReferenceSniffer);
+            }
             _fileReferenceSniffers.AddRange(linkedReferenceSniffers);
             _fileReferenceSniffers.Add(new DataFileReferenceSniffer());
 
