@@ -6,8 +6,6 @@ using System.Security;
 
 internal partial class Module1
 {
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true, 
-        EntryPoint="")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void delete(void* p0);
@@ -20,8 +18,8 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void delete(void* p0, ulong p1);
 
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true, 
-        EntryPoint="")]
+    [DllImport("user32.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true, 
+        EntryPoint="GetKeyState")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern short GetKeyState(int p0);

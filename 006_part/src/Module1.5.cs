@@ -1228,7 +1228,7 @@ internal partial class Module1
     /// <summary>
     /// Registers OnModuleExit to run when the module unloads. The registration result is ignored.
     /// </summary>
-    internal static unsafe void RegisterExitHandler()
+    internal static unsafe void RegisterModuleExitHandler()
     {
         _ = _atexit_m(&OnModuleExit);
     }
@@ -1269,7 +1269,7 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe IAddInApplicationCli GetAddInApplicationCli(GcHandleHolder* p)
     {
-        var result = new nint(*(long*)p);
+        var result = new IntPtr(*(long*)p);
         var gcHandle =(GCHandle )result;
         return (IAddInApplicationCli)gcHandle.Target;
     }
@@ -1281,7 +1281,7 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe void FreeGcHandle(GcHandleHolder* p)
     {
-        var result = new nint(*(long*)p);
+        var result = new IntPtr(*(long*)p);
         var gcHandle = (GCHandle)result;
         gcHandle.Free();
         *(ulong*)p = 0ul;
@@ -1294,10 +1294,10 @@ internal partial class Module1
     [SpecialName]
     internal static unsafe GcHandleHolder* AssignGcHandle(GcHandleHolder* p, GcHandleHolder* r)
     {
-        var result = new nint(*(long*)r);
+        var result = new IntPtr(*(long*)r);
         var lhs = (GCHandle)result;
         var targetHandle = GCHandle.Alloc(lhs.Target);
-        var intPtr = (nint)targetHandle;
+        var intPtr = (IntPtr)targetHandle;
         *(ulong*)p = (ulong)intPtr.ToPointer();
         return p;
     }
@@ -1309,7 +1309,7 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe GcHandleHolder* SetGcHandleTarget(GcHandleHolder* p, IAddInApplicationCli t)
     {
-        var result = new nint(*(long*)p);
+        var result = new IntPtr(*(long*)p);
         var lhs = (GCHandle)result;
         lhs.Target = t;
         return p;
@@ -1324,7 +1324,7 @@ internal partial class Module1
     internal static unsafe GcHandleHolder* CreateGcHandle(GcHandleHolder* p)
     {
         var targetHandle = GCHandle.Alloc(null);
-        var intPtr = (nint)targetHandle;
+        var intPtr = (IntPtr)targetHandle;
         *(ulong*)p = (ulong)intPtr.ToPointer();
         return p;
     }

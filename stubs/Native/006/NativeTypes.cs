@@ -1,0 +1,330 @@
+// Stands in for the native types of the add-in framework module (006): opaque declarations of the structs and enums its code names.
+
+unsafe struct _AssemblySolver { }
+unsafe struct _bstr_t
+{
+    internal unsafe struct Data_t { }
+}
+unsafe struct _GUID { }
+unsafe struct AFX_MSGMAP { }
+unsafe struct ApplicationEventsDispatch { }
+unsafe struct ApplicationEventsSink { }
+unsafe struct ApplicationEventsTypeInfo { }
+unsafe struct AssemblyDocument { }
+unsafe struct ButtonDefinitionObject { }
+unsafe struct CApplicationEventsHandler { }
+unsafe struct CAssemblyEventsHandler { }
+unsafe struct CAssemblySolverNodeHandler { }
+unsafe struct CBaseRequest { }
+unsafe struct CBrowserNodeDefinitionHandler { }
+unsafe struct CCmdToolTip { }
+unsafe struct CDataConversion { }
+unsafe struct CDataExchange { }
+unsafe struct CEnvBaseEventsHandler { }
+unsafe struct CFileAccessEventsHandler { }
+unsafe struct CFileDialogEventsHandler { }
+unsafe struct CFileManagerEventsHandler { }
+unsafe struct CFileUIEventsHandler { }
+unsafe struct CKeyboardEventsHandler { }
+unsafe struct ClientFeatureDefinition { }
+unsafe struct ClientGraphicsCollection { }
+unsafe struct CLocaleUtils { }
+unsafe struct CMiniToolbarButtonEventsHandler { }
+unsafe struct CMiniToolbarEventsHandler { }
+unsafe struct CMiniToolbarTextEditorEventsHandler { }
+unsafe struct CMiniToolbarValueEditorEventsHandler { }
+unsafe struct CModelingEventsHandler { }
+unsafe struct CMouseEventsHandler { }
+unsafe struct CObject { }
+unsafe struct CommandBar { }
+enum CommandBarTypeEnum { kRegularCommandBar }
+unsafe struct CommandControl { }
+unsafe struct ComponentOccurrence { }
+unsafe struct ComPtrHandle { }
+unsafe struct ComRefHandle { }
+unsafe struct ComValueHandle { }
+unsafe struct ComValueResult { }
+unsafe struct ControlDefinition { }
+unsafe struct ControlHandle { }
+unsafe struct CPanelBarEventsHandler { }
+unsafe struct CPartEventsHandler { }
+unsafe struct CRepresentationEventsHandler { }
+unsafe struct CRuntimeClass { }
+unsafe struct CSelectEventsHandler { }
+unsafe struct CSketchEventsHandler { }
+unsafe struct CStyleEventsHandler { }
+unsafe struct CTransactionEventsHandler { }
+unsafe struct CTriadEventsHandler { }
+unsafe struct CUserInputEventsHandler { }
+unsafe struct CUserInterfaceEventsHandler { }
+unsafe struct CWnd { }
+unsafe struct DockableWindow { }
+unsafe struct Document { }
+unsafe struct DocumentLoadStateEnum { }
+unsafe struct DragStateEnum { }
+unsafe struct DrawingViewSinkB { }
+unsafe struct EnvBaseFifthSink { }
+unsafe struct EnvBaseFourthSink { }
+unsafe struct EnvBaseSecondSink { }
+unsafe struct EnvBaseThirdSink { }
+unsafe struct Environment { }
+unsafe struct EnvironmentStateEnum { }
+unsafe struct EventSinkSlot { }
+unsafe struct EventTimingEnum { }
+unsafe struct EventTracer { }
+unsafe struct FileAccessFirstSink { }
+unsafe struct FileAccessSecondSink { }
+unsafe struct FileAccessThirdSink { }
+unsafe struct FileDialogFirstSink { }
+unsafe struct FileDialogSecondSink { }
+unsafe struct FileDialogThirdSink { }
+unsafe struct FileManagerFirstSink { }
+unsafe struct FileManagerSecondSink { }
+unsafe struct FileManagerThirdSink { }
+unsafe struct FileUIFirstSink { }
+unsafe struct FileUISecondSink { }
+unsafe struct FileUIThirdSink { }
+unsafe struct GcHandleHolder { }
+unsafe struct GraphicsDataSets { }
+unsafe struct GraphicsDataSetsCollection { }
+unsafe struct GraphicsDataSetsCollectionHandle { }
+unsafe struct GraphicsDataSetsHandle { }
+unsafe struct HandlingCodeEnum { }
+unsafe struct HINSTANCE__ { }
+unsafe struct HRSRC__ { }
+unsafe struct IDispatch { }
+unsafe struct ITypeInfo { }
+unsafe struct IUnknown { }
+unsafe struct IUtilAssemblyEventsHandler { }
+unsafe struct IUtilAssemblySolverNodeHandler { }
+unsafe struct IUtilChangeProcessorHandler { }
+unsafe struct IUtilMiniToolbarButtonEventsHandler { }
+unsafe struct IUtilMiniToolbarTextEditorEventsHandler { }
+unsafe struct IUtilMiniToolbarValueEditorEventsHandler { }
+unsafe struct IUtilUserInputEventsHandler { }
+unsafe struct IUtilUserInterfaceEventsHandler { }
+unsafe struct Matrix { }
+unsafe struct MiniToolbarControl { }
+unsafe struct MiniToolbarControlRef { }
+unsafe struct MiniToolbarControls { }
+unsafe struct MiniToolbarControlsRef { }
+unsafe struct ModelingFirstSink { }
+unsafe struct ModelingSecondSink { }
+unsafe struct ModelingThirdSink { }
+unsafe struct MouseButtonEnum { }
+unsafe struct NameValueMap { }
+unsafe struct NativeHandleC { }
+unsafe struct NativeHandleD { }
+unsafe struct NativeHandleF { }
+unsafe struct NativeHandleH { }
+unsafe struct NativeHandleJ { }
+unsafe struct ObjectCollection { }
+unsafe struct ObjectsEnumerator { }
+unsafe struct Pair { }
+unsafe struct PanelBarFirstSink { }
+unsafe struct PanelBarSecondSink { }
+unsafe struct PanelBarThirdSink { }
+unsafe struct PartFirstSink { }
+unsafe struct Point { }
+unsafe struct Point2d { }
+unsafe struct PropertyHandle { }
+unsafe struct RibbonPanel { }
+unsafe struct rr { }
+unsafe struct SelectionDeviceEnum { }
+unsafe struct ShiftStateEnum { }
+unsafe struct tagPOINT { }
+unsafe struct tagVARIANT { }
+unsafe struct TextEditorEventsDispatch { }
+unsafe struct TextEditorEventsSink { }
+unsafe struct TextEditorEventsTypeInfo { }
+unsafe struct ti { }
+unsafe struct tm { }
+unsafe struct ToolbarButtonEventsDispatch { }
+unsafe struct ToolbarButtonEventsSink { }
+unsafe struct ToolbarButtonEventsTypeInfo { }
+unsafe struct ToolbarEventsDispatch { }
+unsafe struct ToolbarEventsSink { }
+unsafe struct ToolbarEventsTypeInfo { }
+unsafe struct ToolbarHandle { }
+unsafe struct ToolbarRefHandle { }
+unsafe struct TraceUtils { }
+unsafe struct TxEventTracer { }
+unsafe struct UserInputEventsDispatch { }
+unsafe struct UserInputEventsSink { }
+unsafe struct UserInputEventsTypeInfo { }
+unsafe struct UserInterfaceEventsDispatch { }
+unsafe struct UserInterfaceEventsSink { }
+unsafe struct UserInterfaceEventsTypeInfo { }
+unsafe struct VaDispatchHost { }
+unsafe struct ValueEditorEventsDispatch { }
+unsafe struct ValueEditorEventsSink { }
+unsafe struct ValueEditorEventsTypeInfo { }
+unsafe struct VbDispatchHost { }
+unsafe struct VgDispatchHost { }
+unsafe struct VhDispatchHost { }
+unsafe struct View { }
+unsafe struct VmDispatchHost { }
+unsafe struct VnDispatchHost { }
+
+namespace ATL
+{
+    unsafe struct _ATL_FUNC_INFO { }
+    unsafe struct _IDispEvent { }
+    unsafe struct AaeEventSink { }
+    unsafe struct AafDispatchHost { }
+    unsafe struct AagDispatchHost { }
+    unsafe struct AasEventSink { }
+    unsafe struct AmmNode { }
+    unsafe struct AmmNodeHandle { }
+    unsafe struct ATLSTRINGRESOURCEIMAGE { }
+    unsafe struct CAtlPlex { }
+    unsafe struct nw { }
+    unsafe struct nx { }
+    unsafe struct oa { }
+    unsafe struct ob { }
+    unsafe struct oi { }
+    unsafe struct oj { }
+    unsafe struct ot { }
+    unsafe struct PairEntry { }
+    unsafe struct PartSecondSink { }
+    unsafe struct PartThirdSink { }
+    unsafe struct pz { }
+    unsafe struct RepresentationSinkFirst { }
+    unsafe struct RepresentationSinkSecond { }
+    unsafe struct RepresentationSinkThird { }
+    unsafe struct SafeArrayHolder { }
+    unsafe struct SafeArrayWrapper { }
+    unsafe struct SketchSinkFirst { }
+    unsafe struct SketchSinkSecond { }
+    unsafe struct SketchSinkThird { }
+    unsafe struct StyleSinkFirst { }
+    unsafe struct StyleSinkSecond { }
+    unsafe struct StyleSinkThird { }
+    unsafe struct TransactionSinkFirst { }
+    unsafe struct TransactionSinkSecond { }
+    unsafe struct TransactionSinkThird { }
+    unsafe struct TriadSinkFirst { }
+    unsafe struct TriadSinkSecond { }
+    unsafe struct TriadSinkThird { }
+    unsafe struct uz { }
+    unsafe struct VaDispatchHost { }
+    unsafe struct VbDispatchHost { }
+    unsafe struct vf { }
+    unsafe struct VgDispatchHost { }
+    unsafe struct VhDispatchHost { }
+    unsafe struct vl { }
+    unsafe struct VmDispatchHost { }
+    unsafe struct VnDispatchHost { }
+    unsafe struct ZmEventSink { }
+    unsafe struct ZnEventSink { }
+    unsafe struct ZoEventSink { }
+}
+
+namespace Framework
+{
+    unsafe struct CAddInAppStateManager { }
+    unsafe struct CAssemblyCommand { }
+    unsafe struct CBaseAddInApplication { }
+    unsafe struct CBaseCommand { }
+    unsafe struct CCommandBar { }
+    unsafe struct CCommandGraphics { }
+    unsafe struct CCommandKeyboard { }
+    unsafe struct CCommandManager { }
+    unsafe struct CCommandMeasure { }
+    unsafe struct CCommandMeasureAngle { }
+    unsafe struct CCommandMeasureArea { }
+    unsafe struct CCommandMeasureDistance { }
+    unsafe struct CCommandMouse { }
+    unsafe struct CCommandSelectDim { }
+    unsafe struct CCommandSelection { }
+    unsafe struct CDesignDll { }
+    unsafe struct CEnvironment { }
+    unsafe struct CFWUtils { }
+    unsafe struct CGiNode { }
+    unsafe struct CMiniToolbar { }
+    unsafe struct CRibbon { }
+    unsafe struct CRibbonPanel { }
+    unsafe struct IAddInApplication
+    {
+        internal unsafe struct Impl { }
+    }
+    unsafe struct IBaseCommand { }
+    unsafe struct IDesignApplication { }
+    enum MeasureTypeEnum { Distance, Chord, Surface, Angle2Lines, Area }
+}
+
+namespace std
+{
+    unsafe struct _Nil { }
+    unsafe struct AllocatorBase { }
+    unsafe struct AllocatorBase2 { }
+    unsafe struct AllocatorBlock { }
+    unsafe struct AllocatorOwner { }
+    unsafe struct AllocatorProxy { }
+    unsafe struct AmyElement { }
+    unsafe struct AmzAllocatorBase { }
+    unsafe struct AnaAllocator { }
+    unsafe struct AnpPointerHolder { }
+    unsafe struct AnuNode { }
+    unsafe struct AnvNode { }
+    unsafe struct AnxNode { }
+    unsafe struct AnyPointer { }
+    unsafe struct AnzHolder { }
+    unsafe struct AobNode { }
+    unsafe struct AodNode { }
+    unsafe struct AoeAllocator { }
+    unsafe struct IteratorBase { }
+    unsafe struct IteratorCopy { }
+    unsafe struct IteratorCopyW { }
+    unsafe struct nk { }
+    unsafe struct nm { }
+    unsafe struct NodeHandle { }
+    unsafe struct NodePointer { }
+    unsafe struct NodeRef { }
+    unsafe struct ns { }
+    unsafe struct ou { }
+    unsafe struct ox { }
+    unsafe struct oy { }
+    unsafe struct oz { }
+    unsafe struct pi { }
+    unsafe struct pj { }
+    unsafe struct pk { }
+    unsafe struct pl
+    {
+        internal unsafe struct _Bxty { }
+    }
+    unsafe struct pq { }
+    unsafe struct pr { }
+    unsafe struct ps { }
+    unsafe struct pu { }
+    unsafe struct pw { }
+    unsafe struct px { }
+    unsafe struct py { }
+    unsafe struct qa { }
+    unsafe struct qb { }
+    unsafe struct qd { }
+    unsafe struct qe { }
+    unsafe struct qf { }
+    unsafe struct qg { }
+    unsafe struct qh { }
+    unsafe struct qi { }
+    unsafe struct qk { }
+    unsafe struct ql { }
+    unsafe struct sk { }
+    unsafe struct sm { }
+    unsafe struct sn { }
+    unsafe struct so { }
+    unsafe struct sp { }
+    unsafe struct sq { }
+    unsafe struct sr { }
+    unsafe struct StringAllocator
+    {
+        internal unsafe struct _Copy_tag { }
+    }
+    unsafe struct sv { }
+    unsafe struct sw { }
+    unsafe struct sz { }
+    unsafe struct tj { }
+    unsafe struct tr { }
+    unsafe struct ts { }
+}
