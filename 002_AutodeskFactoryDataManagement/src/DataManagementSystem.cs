@@ -3,7 +3,6 @@ namespace Autodesk.Factory.DataManagement
    using System;
    using System.Collections.Generic;
    using System.IO;
-   using Autodesk.Factory.Core.AssetService.Utility;
    using Autodesk.Factory.Core.Data.FactoryDataModel;
    using Autodesk.Factory.Core.Data.FactoryDataModel.Entities;
    using Autodesk.Factory.Core.Misc;
@@ -12,7 +11,7 @@ namespace Autodesk.Factory.DataManagement
    using Autodesk.Factory.DataManagement.Interfaces;
    using Autodesk.Factory.DataManagement.Properties;
    using Autodesk.Factory.FactoryHost;
-   using Autodesk.Factory.FactoryHost.Host;
+   using static Autodesk.Factory.FactoryHost.Host;
 
    /// <summary>
    /// Data Management system manages asset and layout data in the native data models.

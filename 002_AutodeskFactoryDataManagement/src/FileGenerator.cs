@@ -50,7 +50,7 @@ namespace Autodesk.Factory.DataManagement
             case dwgExt:
                // Both branches pick the imperial template for any unit other than Metric, Unknown
                // included.
-               if (GetUnitType(dataFilePath) != UnitType.Metric)
+               if (GetUnitType(cadFilePath) != UnitType.Metric)
                {
                   fileToExtract = dwgImperial;
                }
@@ -61,7 +61,7 @@ namespace Autodesk.Factory.DataManagement
 
                break;
             case invExt:
-               if (GetUnitType(dataFilePath) == UnitType.Metric)
+               if (GetUnitType(cadFilePath) == UnitType.Metric)
                {
                   fileToExtract = invMetric;
                }

@@ -5,7 +5,7 @@ using System.Text;
 
 using Autodesk.Factory.DataManagement.Interfaces;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using System.Web.Script.Serialization;
 
 namespace Autodesk.Factory.DataManagement.Objects
