@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Web.Services.Protocols;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets;
 using Autodesk.Factory.FileManagementSystem.Common;
 using File = Autodesk.Connectivity.WebServices.File;

@@ -1,6 +1,6 @@
 using Autodesk.Factory.Core.Wpf.Dialogs;
 using Autodesk.Factory.License;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 
 using Autodesk.Navisworks.Api.Plugins;
 

@@ -7,7 +7,7 @@ using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.Factory.Core.Analytics;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Data.FactoryDataModel.Entities;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.FileManagementSystem.Common;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets.Utility;
 

@@ -92,7 +92,9 @@ namespace Autodesk.Factory.DataManagement.DataManagementSystems
             {
                 return false;
             }
-            return true;
+
+            // A layout whose data file was never written has no stored model yet.
+            return File.Exists(FactoryFileManagementSystem.GetDataFilePath(layoutCADFilePath));
         }
 
         /// <summary>

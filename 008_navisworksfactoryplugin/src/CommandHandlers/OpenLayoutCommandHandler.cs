@@ -5,7 +5,7 @@ using Autodesk.Navisworks.Api;
 using Autodesk.Navisworks.Api.Gui;
 using Autodesk.Navisworks.Api.Interop;
 using Autodesk.Navisworks.Api.Interop.ComApi;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.FileManagementSystem.Common;
 using Autodesk.Factory.FileManagementSystem.Vault;
 using Autodesk.Factory.Core.Main;

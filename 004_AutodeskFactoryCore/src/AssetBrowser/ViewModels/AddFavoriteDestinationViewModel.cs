@@ -7,7 +7,7 @@ using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.Properties;
 using System;
 using System.Linq;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using System.Windows.Input;
 
 namespace Autodesk.Factory.Core.AssetBrowser.ViewModels

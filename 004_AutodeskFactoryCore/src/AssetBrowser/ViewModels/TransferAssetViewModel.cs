@@ -14,7 +14,7 @@ using Autodesk.Factory.Core.AssetService.Utility;
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.Utilities;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.Utils.Exceptions;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 using Category = Autodesk.Factory.Core.AssetService.Objects.Category;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using Autodesk.Factory.Core.AssetPublish.ViewModels;
 using Autodesk.Factory.Core.AssetPublish.Views;
 using Autodesk.Factory.Core.Misc.WinAPI;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using System.Windows.Interop;
 using System.ComponentModel;
 using System;

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 using Autodesk.Factory.Core.AssetChaining.Model;
 using Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.AssetChaining.Lightweight;
 using System.Diagnostics;

@@ -10,7 +10,7 @@ using Autodesk.Factory.Core.AssetChaining.Model;
 using Autodesk.Factory.Core.AssetChaining.Util;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.Main;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 
 namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel

@@ -5,7 +5,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
     using Autodesk.Factory.Core.Data.Interfaces;
     using Autodesk.Factory.Core.Main;
     using Autodesk.Factory.Core.Settings;
-    using Autodesk.Factory.FactoryHost.Host;
+    using static Autodesk.Factory.FactoryHost.Host;
     using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
     using System;
     using System.Collections.Generic;

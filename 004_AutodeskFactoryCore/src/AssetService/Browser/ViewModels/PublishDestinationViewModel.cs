@@ -8,7 +8,7 @@ using Autodesk.Factory.Core.AssetService.Adapters;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.AssetService.Utility;
 using Autodesk.Factory.Core.Misc;
-using Autodesk.Factory.FactoryHost.Host;
+using static Autodesk.Factory.FactoryHost.Host;
 using Autodesk.Factory.Linq;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 using Autodesk.Factory.Web.Storage.Utils;
