@@ -1,6 +1,5 @@
 using System.Linq;
 using Res = Autodesk.Factory.Core.AssetBrowser.Properties.BrowserResources;
-using Utilities = Autodesk.Factory.Core.Utilities;
 using PropertyGroup = Autodesk.Factory.Core.Data.FactoryDataModel.PropertyGroup;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.AssetChaining.Model;
@@ -8,6 +7,7 @@ using static Autodesk.Factory.Core.AssetChaining.Util.AssetChainConstant;
 
 namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.Util
 {
+    using Utilities = Autodesk.Factory.Core.Utilities;
     /// <summary>
     /// Extension accessors for the chain family's summary properties. Every getter and setter goes
     /// through GetSafetyPropertyFromSummary, so even reading a property creates it when it is

@@ -4,7 +4,6 @@ using Autodesk.Factory.Core.AssetService.Utility;
 using Autodesk.Factory.Core.AssetService.Browser.Properties;
 using Autodesk.Factory.Core.Win32Api;
 using Autodesk.Windows;
-using AdskAssetViewer.ViewModels;
 using Autodesk.Factory.Core.AssetService.UI.WPF;
 using Autodesk.Factory.Core.AssetService.Objects.Helpers;
 using Autodesk.Factory.Core.AssetService.Browser.Views;

@@ -19,7 +19,6 @@ using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.Properties;
 using Autodesk.Factory.Core.Settings;
-using Autodesk.Factory.Core.AssetService.Settings;
 using Autodesk.Factory.Core.Views;
 using Autodesk.Factory.Core.AssetBrowser.ViewModels;
 
