@@ -11,7 +11,7 @@ namespace Autodesk.Factory.Core.AssetChaining.Lightweight
     /// </summary>
     public abstract class ChainSegment
     {
-        public const string SEGMENT_PREFIX = "Segment.";
+        internal const string SEGMENT_PREFIX = "Segment.";
 
         [XmlAttribute]
         public string FamilyId { get; set; }
