@@ -19,7 +19,6 @@ namespace Autodesk.Factory.Core.Browser
         private bool _isExpanded;
         private bool _isActive;
         private bool _nameEditMode;
-        private ObservableCollection<ContextMenuViewModel> _contextMenus;
 
         public BrowserNodeViewModel()
             : this(null)
@@ -167,25 +166,20 @@ namespace Autodesk.Factory.Core.Browser
             get { return null; }
         }
 
-        /// <summary>The context menu, built by AddContextMenuItems on first use.</summary>
+        /// <summary>The context menu, built by AddContextMenuItems on every read.</summary>
         public ObservableCollection<ContextMenuViewModel> ContextMenus
         {
             get
             {
-                if (_contextMenus == null)
-                {
-                    var items = new ContextMenuItemCollection();
-                    AddContextMenuItems(items);
-                    _contextMenus = new ObservableCollection<ContextMenuViewModel>(items);
-                }
-                return _contextMenus;
+                var items = new ContextMenuItemCollection();
+                AddContextMenuItems(items);
+                return new ObservableCollection<ContextMenuViewModel>(items);
             }
         }
 
-        /// <summary>Rebuilds the context menu, e.g. after the options behind it changed.</summary>
+        /// <summary>Makes the view read the context menu again, e.g. after the options behind it changed.</summary>
         public void UpdateNodeContextMenu()
         {
-            _contextMenus = null;
             OnPropertyChanged(nameof(ContextMenus));
         }
 
