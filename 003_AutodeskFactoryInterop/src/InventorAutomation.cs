@@ -10,6 +10,8 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
 using DataMedium = Inventor.DataMedium;
+using Environment = System.Environment;
+using File = System.IO.File;
 
 namespace Autodesk.Factory.Interop
 {

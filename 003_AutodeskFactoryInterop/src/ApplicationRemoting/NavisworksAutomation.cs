@@ -59,11 +59,11 @@ namespace Autodesk.Factory.Interop.ApplicationRemoting
         {
             get
             {
-                // An empty executable path yields an empty or null directory here, which makes the
-                // property return null.
-                string navExeDirectoryPath = Path.GetDirectoryName(this.NavisworksExecutablePath);
-                if (string.IsNullOrEmpty(navExeDirectoryPath))
+                // Without Navisworks the executable path is empty, which makes the property return
+                // null.
+                if (string.IsNullOrEmpty(this.NavisworksExecutablePath))
                     return null;
+                string navExeDirectoryPath = Path.GetDirectoryName(this.NavisworksExecutablePath);
 
                 //first check for SCServer in the loaders/INV folder
                 string sceneConvertServerExePath = Path.Combine(navExeDirectoryPath, @"loaders\INV\" + NW_SceneConvertServerAppName);

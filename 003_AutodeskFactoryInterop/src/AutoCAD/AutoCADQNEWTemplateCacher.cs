@@ -57,22 +57,22 @@ namespace Autodesk.Factory.Interop.AutoCAD
 		}
 
 		/// <summary>
-		/// Restores the registry value first, then the live application preference, both to the
-		/// value captured in the constructor.
+		/// When the constructor changed the template, restores the registry value first, then the
+		/// live application preference, both to the value captured in the constructor.
 		/// </summary>
 		public void Dispose()
 		{
 			if (!String.IsNullOrEmpty(ProfileRootKey))
 			{
 				Registry.SetValue(ProfileRootKey, QNEWTEMPLATEENTRY, OldQNEWTempalte);
-			}
 
-			if (AcadApplication != null)
-			{
-				ComRetryHelper.Call(delegate()
+				if (AcadApplication != null)
 				{
-					this.AcadApplication.Preferences.Files.QNewTemplateFile = this.OldQNEWTempalte;
-				});
+					ComRetryHelper.Call(delegate()
+					{
+						this.AcadApplication.Preferences.Files.QNewTemplateFile = this.OldQNEWTempalte;
+					});
+				}
 			}
 		}
 	}

@@ -1,0 +1,99 @@
+// Stand-in for Navisworks' plug-in registry (Application.Plugins and its PluginRecord entries).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace Autodesk.Navisworks.Api
+{
+    public static partial class Application
+    {
+        /// <summary>
+        /// The plug-ins known to the Navisworks running in this process.
+        /// </summary>
+        public static Plugins.PluginRecords Plugins { get; } = new Plugins.PluginRecords();
+    }
+}
+
+namespace Autodesk.Navisworks.Api.Plugins
+{
+    public sealed class PluginRecords
+    {
+        private readonly List<PluginRecord> m_records = new List<PluginRecord>();
+
+        /// <summary>
+        /// Registers every class of the assembly that carries a PluginAttribute, not yet loaded.
+        /// </summary>
+        public IList<PluginRecord> AddPlugins(Assembly assembly)
+        {
+            List<PluginRecord> added = new List<PluginRecord>();
+            foreach (Type type in assembly.GetTypes().Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract))
+            {
+                PluginAttribute attribute = type.GetCustomAttribute<PluginAttribute>();
+                if (attribute != null)
+                {
+                    added.Add(new PluginRecord(type, attribute));
+                }
+            }
+            m_records.AddRange(added);
+            return added;
+        }
+
+        /// <summary>
+        /// The plug-in with the id Name.DeveloperId, or null.
+        /// </summary>
+        public PluginRecord FindPlugin(string id)
+        {
+            return m_records.Find(r => r.Id == id);
+        }
+    }
+
+    public class PluginRecord
+    {
+        private readonly Type m_pluginType;
+
+        internal PluginRecord(Type pluginType, PluginAttribute attribute)
+        {
+            m_pluginType = pluginType;
+            Name = attribute.Name;
+            DeveloperId = attribute.DeveloperId;
+            DisplayName = attribute.DisplayName;
+        }
+
+        public string Name { get; }
+
+        public string DeveloperId { get; }
+
+        public string Id
+        {
+            get { return Name + "." + DeveloperId; }
+        }
+
+        public string DisplayName { get; }
+
+        /// <summary>
+        /// The stand-in enables every plug-in it registers.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Null until the plug-in is loaded.
+        /// </summary>
+        public Plugin LoadedPlugin { get; private set; }
+
+        /// <summary>
+        /// Creates the plug-in and calls its OnLoaded, once.
+        /// </summary>
+        public void LoadPlugin()
+        {
+            if (LoadedPlugin == null)
+            {
+                LoadedPlugin = (Plugin)Activator.CreateInstance(m_pluginType);
+                LoadedPlugin.Load();
+            }
+        }
+    }
+}
