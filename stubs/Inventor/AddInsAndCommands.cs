@@ -104,9 +104,9 @@ namespace Inventor
         /// <summary>
         /// Defines a command, as an add-in does for its buttons.
         /// </summary>
-        public ControlDefinition Add(string displayName, string internalName)
+        public ControlDefinition Add(string internalName)
         {
-            ControlDefinition definition = new ControlDefinition(m_commandManager, displayName, internalName);
+            ControlDefinition definition = new ControlDefinition(m_commandManager, internalName);
             m_definitions.Add(internalName, definition);
             return definition;
         }
@@ -116,14 +116,11 @@ namespace Inventor
     {
         private readonly CommandManager m_commandManager;
 
-        internal ControlDefinition(CommandManager commandManager, string displayName, string internalName)
+        internal ControlDefinition(CommandManager commandManager, string internalName)
         {
             m_commandManager = commandManager;
-            DisplayName = displayName;
             InternalName = internalName;
         }
-
-        public string DisplayName { get; }
 
         public string InternalName { get; }
 

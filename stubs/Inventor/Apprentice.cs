@@ -41,13 +41,10 @@ namespace Inventor
     {
         internal ApprenticeServerDocument(string fullFileName, XElement content)
         {
-            FullFileName = fullFileName;
             File = new File(fullFileName, content);
             DocumentInterests = new DocumentInterests(content);
             PropertySets = new PropertySets(content);
         }
-
-        public string FullFileName { get; }
 
         public File File { get; }
 

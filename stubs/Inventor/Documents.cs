@@ -168,15 +168,12 @@ namespace Inventor
     {
         internal File(string fullFileName, XElement content)
         {
-            FullFileName = fullFileName;
             string folder = string.IsNullOrEmpty(fullFileName) ? "" : Path.GetDirectoryName(Path.GetFullPath(fullFileName));
             ReferencedFileDescriptors = content.Elements()
                 .Where(e => e.Name == "Reference" || e.Name == "Attachment")
                 .Select(e => new FileDescriptor(Path.GetFullPath(Path.Combine(folder, (string)e.Attribute("FullFileName"))), e.Name == "Attachment"))
                 .ToList();
         }
-
-        public string FullFileName { get; }
 
         public IEnumerable<FileDescriptor> ReferencedFileDescriptors { get; }
     }

@@ -38,11 +38,6 @@ namespace Inventor
     {
         private readonly WorkPlane[] m_planes = { new WorkPlane("YZ Plane"), new WorkPlane("XZ Plane"), new WorkPlane("XY Plane") };
 
-        public int Count
-        {
-            get { return m_planes.Length; }
-        }
-
         public WorkPlane this[int index]
         {
             get { return m_planes[index - 1]; }
@@ -77,11 +72,6 @@ namespace Inventor
     public class PlanarSketches
     {
         private readonly List<PlanarSketch> m_sketches = new List<PlanarSketch>();
-
-        public int Count
-        {
-            get { return m_sketches.Count; }
-        }
 
         public PlanarSketch Add(object planarEntity)
         {

@@ -48,11 +48,6 @@ namespace Inventor
             set { m_values[name] = value; }
         }
 
-        public int Count
-        {
-            get { return m_values.Count; }
-        }
-
         public void Add(string name, object value)
         {
             m_values.Add(name, value);

@@ -45,15 +45,13 @@ namespace Inventor
     public class Ribbon
     {
         private readonly Application m_application;
+        private readonly string m_internalName;
 
         internal Ribbon(Application application, string internalName)
         {
             m_application = application;
-            InternalName = internalName;
-            RibbonTabs = new RibbonTabs();
+            m_internalName = internalName;
         }
-
-        public string InternalName { get; }
 
         /// <summary>
         /// Whether this is the ribbon of the active document's kind.
@@ -64,11 +62,11 @@ namespace Inventor
             {
                 Document document = m_application.ActiveDocument;
                 string kind = document is PartDocument ? "Part" : document is AssemblyDocument ? "Assembly" : document == null ? "ZeroDoc" : "";
-                return kind == InternalName;
+                return kind == m_internalName;
             }
         }
 
-        public RibbonTabs RibbonTabs { get; }
+        public RibbonTabs RibbonTabs { get; } = new RibbonTabs();
     }
 
     public class RibbonTabs
@@ -96,9 +94,9 @@ namespace Inventor
         /// <summary>
         /// Adds a tab, as an add-in does for its commands.
         /// </summary>
-        public RibbonTab Add(string displayName, string internalName)
+        public RibbonTab Add(string internalName)
         {
-            RibbonTab tab = new RibbonTab(this, displayName, internalName);
+            RibbonTab tab = new RibbonTab(this);
             m_tabs.Add(internalName, tab);
             return tab;
         }
@@ -111,16 +109,10 @@ namespace Inventor
     {
         private readonly RibbonTabs m_tabs;
 
-        internal RibbonTab(RibbonTabs tabs, string displayName, string internalName)
+        internal RibbonTab(RibbonTabs tabs)
         {
             m_tabs = tabs;
-            DisplayName = displayName;
-            InternalName = internalName;
         }
-
-        public string DisplayName { get; }
-
-        public string InternalName { get; }
 
         public bool Active
         {
@@ -146,9 +138,12 @@ namespace Inventor
     {
         private readonly List<Environment> m_environments = new List<Environment>();
 
-        public Environment Add(string displayName, string internalName, string clientId)
+        /// <summary>
+        /// Defines an environment of the add-in with this client id.
+        /// </summary>
+        public Environment Add(string clientId)
         {
-            Environment environment = new Environment(displayName, internalName, clientId);
+            Environment environment = new Environment(clientId);
             m_environments.Add(environment);
             return environment;
         }
@@ -161,16 +156,10 @@ namespace Inventor
 
     public class Environment
     {
-        internal Environment(string displayName, string internalName, string clientId)
+        internal Environment(string clientId)
         {
-            DisplayName = displayName;
-            InternalName = internalName;
             ClientId = clientId;
         }
-
-        public string DisplayName { get; }
-
-        public string InternalName { get; }
 
         /// <summary>
         /// Client id of the add-in that defined the environment.

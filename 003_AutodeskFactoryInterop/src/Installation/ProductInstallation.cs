@@ -14,8 +14,6 @@ namespace Autodesk.Factory.Interop.Installation
 
         public ProductInstallation(string internalName)
         {
-            InternalName = internalName;
-
             using (RegistryKey installKey = Registry.LocalMachine.OpenSubKey(InstallationsRegPath + internalName))
             {
                 string location = installKey == null ? null : installKey.GetValue("InstallLocation") as string;
@@ -30,8 +28,6 @@ namespace Autodesk.Factory.Interop.Installation
                 }
             }
         }
-
-        public string InternalName { get; }
 
         public bool IsInstalled
         {

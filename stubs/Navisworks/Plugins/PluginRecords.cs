@@ -57,7 +57,6 @@ namespace Autodesk.Navisworks.Api.Plugins
             m_pluginType = pluginType;
             Name = attribute.Name;
             DeveloperId = attribute.DeveloperId;
-            DisplayName = attribute.DisplayName;
         }
 
         public string Name { get; }
@@ -68,8 +67,6 @@ namespace Autodesk.Navisworks.Api.Plugins
         {
             get { return Name + "." + DeveloperId; }
         }
-
-        public string DisplayName { get; }
 
         /// <summary>
         /// The stand-in enables every plug-in it registers.

@@ -68,13 +68,13 @@ namespace Autodesk.Factory.Tests.Interop
         [Fact]
         public void RunsCommandsAndSwitchesTabsAddInsAndEnvironments()
         {
-            inventor.CommandManager.ControlDefinitions.Add("Place", "FactoryPlaceAsset");
+            inventor.CommandManager.ControlDefinitions.Add("FactoryPlaceAsset");
             Assert.True(automation.CommandExists("FactoryPlaceAsset"));
             Assert.Throws<COMException>(() => automation.CommandExists("Unknown"));
             automation.ExecuteCommand("FactoryPlaceAsset");
             Assert.Equal("FactoryPlaceAsset", inventor.CommandManager.ActiveCommand);
 
-            RibbonTab tab = inventor.UserInterfaceManager.Ribbons[1].RibbonTabs.Add("Factory", "id_TabFactory");
+            RibbonTab tab = inventor.UserInterfaceManager.Ribbons[1].RibbonTabs.Add("id_TabFactory");
             automation.ActivateRibbonTab("id_TabFactory");
             Assert.True(tab.Active);
 
@@ -83,7 +83,7 @@ namespace Autodesk.Factory.Tests.Interop
             Assert.True(vault.Activated);
             Assert.False(automation.ActivateInventorAddin(InventorAddin.InventorStudioClientId));
 
-            Inventor.Environment factory = inventor.UserInterfaceManager.Environments.Add("Factory", "FactoryEnvironment", InventorAddin.FactoryAddinClientId);
+            Inventor.Environment factory = inventor.UserInterfaceManager.Environments.Add(InventorAddin.FactoryAddinClientId);
             Document layout = automation.AddDocument(DocumentTypeEnum.kAssemblyDocumentObject);
             automation.SetCurrentEnvironment(InventorAddin.FactoryAddinClientId);
             Assert.Same(factory, layout.EnvironmentManager.CurrentEnvironment);
