@@ -65,14 +65,14 @@ namespace Autodesk.Factory.Interop.AutoCAD
 			if (!String.IsNullOrEmpty(ProfileRootKey))
 			{
 				Registry.SetValue(ProfileRootKey, QNEWTEMPLATEENTRY, OldQNEWTempalte);
+			}
 
-				if (AcadApplication != null)
+			if (AcadApplication != null && !String.IsNullOrEmpty(ProfileRootKey))
+			{
+				ComRetryHelper.Call(delegate()
 				{
-					ComRetryHelper.Call(delegate()
-					{
-						this.AcadApplication.Preferences.Files.QNewTemplateFile = this.OldQNEWTempalte;
-					});
-				}
+					this.AcadApplication.Preferences.Files.QNewTemplateFile = this.OldQNEWTempalte;
+				});
 			}
 		}
 	}
