@@ -57,8 +57,8 @@ namespace Autodesk.Factory.Interop.AutoCAD
 		}
 
 		/// <summary>
-		/// Restores the registry value first, then the live application preference, both to the
-		/// value captured in the constructor.
+		/// When the constructor changed the template, restores the registry value first, then the
+		/// live application preference, both to the value captured in the constructor.
 		/// </summary>
 		public void Dispose()
 		{
@@ -67,7 +67,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 				Registry.SetValue(ProfileRootKey, QNEWTEMPLATEENTRY, OldQNEWTempalte);
 			}
 
-			if (AcadApplication != null)
+			if (AcadApplication != null && !String.IsNullOrEmpty(ProfileRootKey))
 			{
 				ComRetryHelper.Call(delegate()
 				{
