@@ -7,21 +7,24 @@ using Autodesk.Navisworks.Api.Plugins;
 namespace Autodesk.Navisworks.Api.Automation
 {
     /// <summary>
-    /// Drives the Navisworks that runs in this process, whose add-in plug-ins are those of
-    /// Application.Plugins. A Navisworks file the stand-in writes lists the full paths of the model
-    /// files it holds, one per line.
+    /// Drives the Navisworks that runs in this process (it runs while its main document is open),
+    /// whose add-in plug-ins are those of Application.Plugins. A Navisworks file the automation writes
+    /// lists the full paths of the model files it holds, one per line.
     /// </summary>
     public class NavisworksApplication
     {
-        private static bool s_running;
         private readonly List<string> m_models = new List<string>();
 
         /// <summary>
-        /// Starts Navisworks in this process, unless it runs already, and attaches to it.
+        /// Starts Navisworks in this process, automated, unless it runs already, and attaches to it.
         /// </summary>
         public NavisworksApplication()
         {
-            s_running = true;
+            if (Application.MainDocument == null)
+            {
+                Application.IsAutomated = true;
+                Application.OpenMainDocument();
+            }
         }
 
         /// <summary>
@@ -29,7 +32,7 @@ namespace Autodesk.Navisworks.Api.Automation
         /// </summary>
         public static NavisworksApplication TryGetRunningInstance()
         {
-            return s_running ? new NavisworksApplication() : null;
+            return Application.MainDocument != null ? new NavisworksApplication() : null;
         }
 
         public bool Visible { get; set; }

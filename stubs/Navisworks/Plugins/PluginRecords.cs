@@ -1,5 +1,6 @@
 // Stand-in for Navisworks' plug-in registry (Application.Plugins and its PluginRecord entries).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -17,9 +18,18 @@ namespace Autodesk.Navisworks.Api
 
 namespace Autodesk.Navisworks.Api.Plugins
 {
-    public sealed class PluginRecords
+    public sealed class PluginRecords : IEnumerable<PluginRecord>
     {
         private readonly List<PluginRecord> m_records = new List<PluginRecord>();
+        private readonly List<Assembly> m_assemblies = new List<Assembly>();
+
+        /// <summary>
+        /// The assemblies plug-ins were registered from; their string tables and images are the plug-ins'.
+        /// </summary>
+        internal IEnumerable<Assembly> Assemblies
+        {
+            get { return m_assemblies; }
+        }
 
         /// <summary>
         /// Registers every class of the assembly that carries a PluginAttribute, not yet loaded.
@@ -32,10 +42,16 @@ namespace Autodesk.Navisworks.Api.Plugins
                 PluginAttribute attribute = type.GetCustomAttribute<PluginAttribute>();
                 if (attribute != null)
                 {
-                    added.Add(new PluginRecord(type, attribute));
+                    added.Add(typeof(DockPanePlugin).IsAssignableFrom(type)
+                        ? new DockPanePluginRecord(type, attribute)
+                        : new PluginRecord(type, attribute));
                 }
             }
             m_records.AddRange(added);
+            if (!m_assemblies.Contains(assembly))
+            {
+                m_assemblies.Add(assembly);
+            }
             return added;
         }
 
@@ -46,18 +62,31 @@ namespace Autodesk.Navisworks.Api.Plugins
         {
             return m_records.Find(r => r.Id == id);
         }
+
+        public IEnumerator<PluginRecord> GetEnumerator()
+        {
+            return m_records.ToList().GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
     }
 
     public class PluginRecord
     {
-        private readonly Type m_pluginType;
-
         internal PluginRecord(Type pluginType, PluginAttribute attribute)
         {
-            m_pluginType = pluginType;
+            PluginType = pluginType;
             Name = attribute.Name;
             DeveloperId = attribute.DeveloperId;
         }
+
+        /// <summary>
+        /// The class of the plug-in.
+        /// </summary>
+        public Type PluginType { get; }
 
         public string Name { get; }
 
@@ -88,9 +117,30 @@ namespace Autodesk.Navisworks.Api.Plugins
         {
             if (LoadedPlugin == null)
             {
-                LoadedPlugin = (Plugin)Activator.CreateInstance(m_pluginType);
+                LoadedPlugin = (Plugin)Activator.CreateInstance(PluginType);
                 LoadedPlugin.Load();
             }
+        }
+
+        /// <summary>
+        /// Calls OnUnloading of the loaded plug-in and lets it go.
+        /// </summary>
+        internal void UnloadPlugin()
+        {
+            if (LoadedPlugin != null)
+            {
+                Plugin plugin = LoadedPlugin;
+                LoadedPlugin = null;
+                plugin.Unload();
+            }
+        }
+    }
+
+    public class DockPanePluginRecord : PluginRecord
+    {
+        internal DockPanePluginRecord(Type pluginType, PluginAttribute attribute)
+            : base(pluginType, attribute)
+        {
         }
     }
 }
