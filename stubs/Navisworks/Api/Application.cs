@@ -61,12 +61,30 @@ namespace Autodesk.Navisworks.Api
 
         /// <summary>
         /// The host's, whenever its message loop has nothing to do: raises Idle, then the idle of the
-        /// Windows Forms loop that Navisworks runs.
+        /// Windows Forms loop that Navisworks runs. Every handler runs; what they throw is thrown
+        /// together afterwards.
         /// </summary>
         public static void RaiseIdle()
         {
-            Idle?.Invoke(null, EventArgs.Empty);
-            System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
+            List<Exception> errors = new List<Exception>();
+            List<Action> handlers = (Idle?.GetInvocationList() ?? new Delegate[0])
+                .Select(h => (Action)(() => ((EventHandler<EventArgs>)h)(null, EventArgs.Empty))).ToList();
+            handlers.Add(() => System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty));
+            foreach (Action handler in handlers)
+            {
+                try
+                {
+                    handler();
+                }
+                catch (Exception e)
+                {
+                    errors.Add(e);
+                }
+            }
+            if (errors.Count > 0)
+            {
+                throw new AggregateException(errors);
+            }
         }
 
         /// <summary>

@@ -32,17 +32,18 @@ namespace Autodesk.Navisworks.Api.Plugins
         }
 
         /// <summary>
-        /// Registers every class of the assembly that carries a PluginAttribute, not yet loaded.
+        /// Registers every class of the assembly that carries a PluginAttribute, not yet loaded. The
+        /// classes are looked at without being loaded, so one that cannot load fails in LoadPlugin only.
         /// </summary>
         public IList<PluginRecord> AddPlugins(Assembly assembly)
         {
             List<PluginRecord> added = new List<PluginRecord>();
-            foreach (Type type in assembly.GetTypes().Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract))
+            foreach (Type type in assembly.GetTypes())
             {
-                PluginAttribute attribute = type.GetCustomAttribute<PluginAttribute>();
-                if (attribute != null)
+                PluginAttribute attribute = type.GetCustomAttribute<PluginAttribute>(false);
+                if (attribute != null && !type.IsAbstract)
                 {
-                    added.Add(typeof(DockPanePlugin).IsAssignableFrom(type)
+                    added.Add(DerivesFrom(type, typeof(DockPanePlugin))
                         ? new DockPanePluginRecord(type, attribute)
                         : new PluginRecord(type, attribute));
                 }
@@ -53,6 +54,21 @@ namespace Autodesk.Navisworks.Api.Plugins
                 m_assemblies.Add(assembly);
             }
             return added;
+        }
+
+        /// <summary>
+        /// True when the type is the base or derives from it.
+        /// </summary>
+        public static bool DerivesFrom(Type type, Type baseType)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                if (type == baseType)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
