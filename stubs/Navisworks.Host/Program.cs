@@ -101,6 +101,11 @@ namespace Autodesk.Navisworks.Host
                     break;
                 case "addin":
                     PluginRecord record = Application.Plugins.FindPlugin(args[0]);
+                    if (record == null)
+                    {
+                        Console.WriteLine("no plug-in " + args[0]);
+                        break;
+                    }
                     record.LoadPlugin();
                     Console.WriteLine(args[0] + " returned " + ((AddInPlugin)record.LoadedPlugin).Execute(args.Skip(1).ToArray()));
                     break;

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using Autodesk.Navisworks.Api;
 using Autodesk.Navisworks.Gui.Interface;
 
 namespace Autodesk.Navisworks.Gui
