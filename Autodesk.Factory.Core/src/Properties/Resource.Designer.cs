@@ -107,5 +107,81 @@ namespace Autodesk.Factory.Core.Properties {
                 return ResourceManager.GetString("TransferAsset_ProgressView_Downloading", resourceCulture);
             }
         }
+            public static string ClearCloudLibrary_Failed {
+            get {
+                return ResourceManager.GetString("ClearCloudLibrary_Failed", resourceCulture);
+            }
+        }
+        
+        public static string IDS_ASSETBROWSER_CLOUD_ASSET {
+            get {
+                return ResourceManager.GetString("IDS_ASSETBROWSER_CLOUD_ASSET", resourceCulture);
+            }
+        }
+        
+        public static string PublishAsset_NoAssetLibrary {
+            get {
+                return ResourceManager.GetString("PublishAsset_NoAssetLibrary", resourceCulture);
+            }
+        }
+        
+        public static string PublishAsset_NotAllowed {
+            get {
+                return ResourceManager.GetString("PublishAsset_NotAllowed", resourceCulture);
+            }
+        }
+        
+        public static string PublishAsset_NotConnected {
+            get {
+                return ResourceManager.GetString("PublishAsset_NotConnected", resourceCulture);
+            }
+        }
+        
+        public static string TermsOfUse_Prompt {
+            get {
+                return ResourceManager.GetString("TermsOfUse_Prompt", resourceCulture);
+            }
+        }
+        
+        public static string TermsOfUse_Title {
+            get {
+                return ResourceManager.GetString("TermsOfUse_Title", resourceCulture);
+            }
+        }
+        
+        public static string TransferAsset_CloudDisabled {
+            get {
+                return ResourceManager.GetString("TransferAsset_CloudDisabled", resourceCulture);
+            }
+        }
+        
+        public static string TransferAsset_Copy {
+            get {
+                return ResourceManager.GetString("TransferAsset_Copy", resourceCulture);
+            }
+        }
+        
+        public static string TransferAsset_Move {
+            get {
+                return ResourceManager.GetString("TransferAsset_Move", resourceCulture);
+            }
+        }
+        
+        public static string TransferAsset_MoveToCloudNotSupported {
+            get {
+                return ResourceManager.GetString("TransferAsset_MoveToCloudNotSupported", resourceCulture);
+            }
+        }
+            public static string AboutBox_Text {
+            get {
+                return ResourceManager.GetString("AboutBox_Text", resourceCulture);
+            }
+        }
+        
+        public static string AboutBox_Title {
+            get {
+                return ResourceManager.GetString("AboutBox_Title", resourceCulture);
+            }
+        }
     }
 }
