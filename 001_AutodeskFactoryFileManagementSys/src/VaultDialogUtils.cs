@@ -13,7 +13,6 @@ using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
 using Autodesk.DataManagement.Client.Framework.Vault.Settings;
 using Autodesk.Factory.Core.Data;
 using Autodesk.Factory.Core.Misc;
-using Autodesk.Factory.Core.Host;
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.FileManagementSystem.Vault.UI;
 using Forms = System.Windows.Forms;

@@ -24,7 +24,6 @@ using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency;
 using System.Windows;
 using Autodesk.Factory.FileManagementSystem.Common.Data;
-using Autodesk.Factory.Web.Storage.Model;
 using Autodesk.DataManagement.Addin.Vault.Exceptions;
 using File = Autodesk.Connectivity.WebServices.File;
 using Folder = Autodesk.Connectivity.WebServices.Folder;

@@ -7,11 +7,9 @@ using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.DataManagement.Addin.Vault;
 using Autodesk.Connectivity.WebServices;
 
-using Autodesk.Factory.Core.Data.Assets.Models;
 
 using Autodesk.Factory.FileManagementSystem.Vault.UI;
 using Autodesk.Factory.FileManagementSystem.Vault.Properties;
-using Autodesk.Factory.Core.Base.Management;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets.Utility;
 

@@ -6,12 +6,10 @@ using System.IO;
 using Autodesk.Factory.Core.AssetService.Adapters;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.AssetPublish.Objects;
-using Autodesk.Factory.Core.File_System_Service;
 
 using Autodesk.Connectivity.WebServices;
 using System.Windows;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets.Utility;
-using Autodesk.Factory.Web.Storage.IO;
 using Autodesk.Connectivity.WebServicesTools;
 using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.Factory.Web.Storage.Utils;

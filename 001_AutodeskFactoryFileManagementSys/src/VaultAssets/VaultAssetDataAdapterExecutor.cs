@@ -1,9 +1,7 @@
 using Autodesk.Connectivity.WebServices;
 using Autodesk.Factory.Core.AssetService.Adapters;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Web.Storage.IO;
 using Autodesk.Factory.Core.Misc;
-using Autodesk.Factory.Core.File_System_Service;
 
 using System;
 using System.IO;

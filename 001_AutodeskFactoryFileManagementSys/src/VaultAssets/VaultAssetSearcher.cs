@@ -6,15 +6,7 @@ using Autodesk.Connectivity.WebServices;
 using Autodesk.DataManagement.Addin.Vault;
 
 using Autodesk.Factory.FileManagementSystem.Common.Properties;
-using Autodesk.Factory.Common.Constants;
-using Autodesk.Factory.Core.Base.Management;
-using Autodesk.Factory.Core.Base.Configuration;
-using Autodesk.Factory.Core.Base.Generation;
-using Autodesk.Factory.Core.Base.AssetPath;
-using Autodesk.Factory.Core.Base.Data;
 using Autodesk.Factory.Core.Data;
-using Autodesk.Factory.Core.Data.Assets.Models;
-using Autodesk.Factory.Core.Data.Assets.Management;
 
 using Autodesk.Factory.FileManagementSystem.Vault;
 using Autodesk.Factory.FileManagementSystem.Vault.Properties;

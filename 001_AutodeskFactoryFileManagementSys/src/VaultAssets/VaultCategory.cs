@@ -1,7 +1,6 @@
 using Autodesk.Connectivity.WebServices;
 using Autodesk.Factory.Core.AssetPublish.Objects;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.File_System_Service;
 namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 {
     public class VaultCategory : ServerCategory

@@ -2,7 +2,6 @@ using Autodesk.Connectivity.WebServices;
 using Autodesk.Connectivity.WebServicesTools;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Data.FactoryDataModel.Entities;
-using Autodesk.Factory.Core.Extensions;
 using Autodesk.Factory.FileManagementSystem.Common;
 using Autodesk.Factory.FileManagementSystem.Common.Assets;
 using Autodesk.Factory.FileManagementSystem.Common.Utils;

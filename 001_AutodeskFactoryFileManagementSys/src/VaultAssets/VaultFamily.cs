@@ -1,6 +1,5 @@
 using Autodesk.Connectivity.WebServices;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.File_System_Service;
 using System;
 using System.IO;
 

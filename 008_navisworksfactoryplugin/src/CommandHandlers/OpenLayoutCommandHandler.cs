@@ -11,7 +11,6 @@ using Autodesk.Factory.FileManagementSystem.Vault;
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.AirLook;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.AssetService.ClientSDK.Objects;
 
 namespace navisworks.factory.plugin.CommandHandlers
 {

@@ -13,7 +13,6 @@ using System.ComponentModel;
 using Autodesk.Factory.Core.AssetBrowser.AssetChaining.Util;
 using Autodesk.Factory.Core.Settings;
 using System.Windows.Controls.Primitives;
-using Autodesk.Factory.Core.AssetChaining.Exceptions;
 using Autodesk.Factory.Core.AssetService.Utility;
 
 namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.View

@@ -1,12 +1,10 @@
 using Autodesk.Factory.Core.AssetBrowser.AssetChaining.View;
-using Autodesk.Factory.Core.AssetBrowser.LocalAssetChainBrowser;
 using Autodesk.Factory.Core.AssetChaining.Lightweight;
 using Autodesk.Factory.Core.AssetChaining.Model;
 using Autodesk.Factory.Core.AssetChaining.Util;
 using Autodesk.Factory.Core.AssetService;
 using Autodesk.Factory.Core.AssetService.Adapters;
 using Autodesk.Factory.Core.AssetService.Browser.Utilities;
-using Autodesk.Factory.Core.AssetService.DataSources;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.AssetService.Utility;
 using Autodesk.Factory.Core.Data;
@@ -16,7 +14,6 @@ using Autodesk.Factory.Utils;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 using Autodesk.Factory.Web.Storage;
 using Autodesk.Factory.Web.Storage.CaaS;
-using Autodesk.Factory.Web.Storage.IO;
 using Autodesk.Factory.Web.Storage.Utils;
 
 using System;

@@ -2,17 +2,10 @@ using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.AssetService.Utility;
 using Autodesk.Factory.Core.AssetService.Browser.Properties;
-using Autodesk.Factory.Core.Win32Api;
-using Autodesk.Windows;
-using Autodesk.Factory.Core.AssetService.UI.WPF;
-using Autodesk.Factory.Core.AssetService.Objects.Helpers;
 using Autodesk.Factory.Core.AssetService.Browser.Views;
 using Autodesk.Factory.Core.AssetService.Objects;
 using System.ComponentModel.Design;
-using Autodesk.Factory.Core.Common.Mvvm;
 using Autodesk.Factory.Core.Browser;
-using Autodesk.Factory.Core.AssetService.Data;
-using Autodesk.Factory.Core.AssetService.Browser.Models;
 using Autodesk.Factory.Core.AssetBrowser.Properties;
 
 namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels

@@ -9,17 +9,14 @@ using System.Windows.Media;
 using Autodesk.Factory.Core.AssetService.Adapters;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.Analytics;
-using Autodesk.Factory.Core.AssetService.Browser.NodeSetter;
 using Autodesk.Factory.Core.Browser;
 using Autodesk.Factory.Core.Images;
 using Autodesk.Factory.Core.AssetBrowser.Properties;
 using Autodesk.Factory.Core.AssetBrowser.Utilities;
-using Autodesk.Factory.Core.Dialogs;
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.Properties;
 using Autodesk.Factory.Core.Settings;
-using Autodesk.Factory.Core.Views;
 using Autodesk.Factory.Core.AssetBrowser.ViewModels;
 
 namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels

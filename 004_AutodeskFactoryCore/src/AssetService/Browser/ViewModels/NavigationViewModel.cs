@@ -6,7 +6,6 @@ using Autodesk.Factory.Core.AssetService.Browser.ViewModels;
 using Autodesk.Factory.Core.Browser;
 using Autodesk.Factory.Core.Images;
 using Autodesk.Factory.Core.Main;
-using Autodesk.Factory.Core.Threading;
 using Autodesk.Factory.Core.Wpf.Threading;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 

@@ -1,11 +1,9 @@
 using System.Windows;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.AssetService.Server;
 using Autodesk.Factory.Core.AssetService.Utility;
 using Autodesk.Factory.Core.Browser;
 using Autodesk.Factory.Core.Images;
 using Autodesk.Factory.Core.Main;
-using Autodesk.Factory.Utils.Vault;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 using Autodesk.Factory.Core.AssetBrowser.Properties;
 using Autodesk.Factory.Utils.Misc;
