@@ -38,8 +38,16 @@ namespace Autodesk.Factory.Core.AssetService.Objects
         [XmlAttribute]
         public string ConsumableByVersion { get; set; }
 
-        [XmlAttribute]
+        [XmlIgnore]
         public UnitType Unit { get; set; }
+
+        /// <summary>Unit as written in family.xml (UnitType has several names for one value).</summary>
+        [XmlAttribute("Unit")]
+        public string UnitName
+        {
+            get { return Unit.ToString(); }
+            set { Unit = (UnitType)Enum.Parse(typeof(UnitType), value, true); }
+        }
 
         [XmlAttribute]
         public DateTime TimeLastModifiedUtc { get; set; }

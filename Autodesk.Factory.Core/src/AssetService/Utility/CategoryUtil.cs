@@ -47,7 +47,7 @@ namespace Autodesk.Factory.Core.AssetService.Utility
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
-                FactoryCore.DialogService.ShowErrorMessage(owner, e, Resource.IDS_FACTORY_CORE_ERROR_TITLE, Resource.ClearCloudLibrary_Failed, MessageBoxImage.Error);
+                ReportFailure(owner, e);
             }
 
             var service = FactoryCore.AssetDataService;
@@ -55,6 +55,12 @@ namespace Autodesk.Factory.Core.AssetService.Utility
             {
                 service.Refresh(DataSourceType.CloudContent);
             }
+        }
+
+        /// <summary>Kept apart so that clearing does not need the WPF dialog types.</summary>
+        private static void ReportFailure(object owner, Exception e)
+        {
+            FactoryCore.DialogService.ShowErrorMessage(owner, e, Resource.IDS_FACTORY_CORE_ERROR_TITLE, Resource.ClearCloudLibrary_Failed, MessageBoxImage.Error);
         }
     }
 
