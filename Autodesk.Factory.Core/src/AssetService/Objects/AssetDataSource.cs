@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Autodesk.Factory.Core.AssetPublish.Objects;
 using Autodesk.Factory.Core.AssetService.Adapters;
-using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 
