@@ -27,6 +27,9 @@ namespace Autodesk.Factory.Core.Main
             get { return s_assetDataService.Value; }
         }
 
+        /// <summary>The Inventor Server of the hosting program, where it has one; null otherwise.</summary>
+        public static Inventor.InventorServerObject InventorServerObject { get; set; }
+
         /// <summary>The signed-in user of the online services.</summary>
         public static UserIdentity UserIdentity { get; set; } = AirLookWebServices.UserIdentity;
     }
