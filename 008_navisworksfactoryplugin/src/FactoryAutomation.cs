@@ -9,7 +9,7 @@ using Autodesk.Navisworks.Internal.ApiImplementation;
 
 namespace navisworks.factory.plugin
 {
-    [Plugin("Factory.Automation", "ADSK",
+    [Plugin("Factory.Automation", "JALRANIX",
         ToolTip = "Factory Automation Plugin",
         DisplayName = "FactoryAutomation")]
     [PluginLicense("<PLUGIN_LICENSE_KEY>")]

@@ -7,7 +7,7 @@ using Autodesk.Navisworks.Internal.ApiImplementation;
 
 namespace navisworks.factory.plugin
 {
-    [Plugin("NavisworksFactory.LayoutBrowser", "ADSK",
+    [Plugin("NavisworksFactory.LayoutBrowser", "JALRANIX",
         DisplayName = "Layout Browser")]
     [PluginLicense(
         "952ea6e802a720f8725c65febc3015db1a4bf587aa2a4e31be16d32b326a63288b4122b154b7ccf6d439c914be54c730")]

@@ -9,8 +9,6 @@ using DataInterfaces = Autodesk.Factory.Core.Data.Interfaces;
 using FileManage = Autodesk.Factory.FileManagementSystem;
 using Autodesk.Factory.FileManagementSystem.Common;
 using Autodesk.Factory.FileManagementSystem.Vault;
-using Autodesk.Factory.PropertyEditors;
-using Autodesk.Factory.PropertyEditors.Generic;
 
 using Autodesk.Navisworks.Api.Interop;
 using Autodesk.Navisworks.Api.Plugins;
@@ -139,7 +137,7 @@ namespace navisworks.factory.plugin
             }
         }
 
-        public IList<DataModel.FactoryLayerModel> GetAllLayers(object instanceObject)
+        public IList<Autodesk.Factory.Core.Data.FactoryDataModel.FactoryLayerModel> GetAllLayers(object instanceObject)
         {
             throw new NotImplementedException();
         }
@@ -405,7 +403,7 @@ namespace navisworks.factory.plugin
             throw new NotImplementedException();
         }
 
-        public System.Windows.UIElement CustomAssetEditor(IList<DataModel.FactoryAssetInstanceModel> assets)
+        public System.Windows.UIElement CustomAssetEditor(IList<Autodesk.Factory.Core.Data.FactoryDataModel.FactoryAssetInstanceModel> assets)
         {
             return null;
         }

@@ -29,7 +29,7 @@ namespace navisworks.factory.plugin.CommandHandlers
             {
                 case FactoryCommandManager.FactoryCommandType.FACTORY_GET_STARTED_TUTORIAL:
                     {
-                        UInt32 uCommandId = FactoryCommandManager.GetCommandIdByFactoryCommandType(CommandType);
+                        string uCommandId = FactoryCommandManager.GetCommandIdByFactoryCommandType(CommandType);
                         FactoryCommandManager.DisplayFactoryCommandHelp(uCommandId);
                         return true;
                     }
@@ -57,7 +57,7 @@ namespace navisworks.factory.plugin.CommandHandlers
 
                 case FactoryCommandManager.FactoryCommandType.FACTORY_COMMUNITY_WHATS_NEW:
                     {
-                        UInt32 uCommandId = FactoryCommandManager.GetCommandIdByFactoryCommandType(CommandType);
+                        string uCommandId = FactoryCommandManager.GetCommandIdByFactoryCommandType(CommandType);
                         FactoryCommandManager.DisplayFactoryCommandHelp(uCommandId);
                         return true;
                     }

@@ -7,7 +7,6 @@ using Autodesk.Factory.Interop.Installation;
 
 using Autodesk.Navisworks.Api.Plugins;
 
-using navisworks.factory.plugin.UserInterface;
 
 namespace navisworks.factory.plugin.CommandHandlers
 {

@@ -88,7 +88,7 @@ namespace navisworks.factory.plugin.CommandHandlers
             {
                 AcadApplication acadApp = null;
                 string error = string.Empty;
-                if (!autoCADAutomation.TryGetAcadApplication(ref acadApp, ref error))
+                if (!autoCADAutomation.TryGetAcadApplication(out acadApp, out error))
                 {
                     MessageBox.Show(error, null, MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK, MessageBoxOptions.None);
                     return;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Autodesk.Navisworks.Api;
-using Autodesk.Navisworks.Api.Gui;
 using Autodesk.Navisworks.Api.Interop;
 using Autodesk.Navisworks.Api.Interop.ComApi;
 using static Autodesk.Factory.FactoryHost.Host;
@@ -124,7 +123,7 @@ namespace navisworks.factory.plugin.CommandHandlers
 
             if (null != myNameConstant & bNeedChange)
             {
-                LcUOption.SetName(LOAD_COLLAPSE_OPTION_NAME, myNameConstant);
+                LcUOption.SetName(LOAD_COLLAPSE_OPTION_NAME, new NamedConstant(4, myNameConstant.BaseName));
             }
 
             LcOpRegistry.SaveGlobalOptions();

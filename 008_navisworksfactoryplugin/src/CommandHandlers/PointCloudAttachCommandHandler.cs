@@ -1,6 +1,5 @@
 using System;
 using Autodesk.Navisworks.Api;
-using Autodesk.Navisworks.Api.Gui;
 using Autodesk.Navisworks.Api.Interop;
 using Autodesk.Navisworks.Api.Interop.ComApi;
 using Autodesk.Navisworks.Api.Plugins;

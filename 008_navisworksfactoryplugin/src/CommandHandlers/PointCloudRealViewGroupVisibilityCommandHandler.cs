@@ -1,6 +1,5 @@
 using Autodesk.Navisworks.Api;
 using navisworks.factory.plugin.pointcloud;
-using Autodesk.Navisworks.Api.Controls;
 
 namespace navisworks.factory.plugin.CommandHandlers
 {

@@ -1,8 +1,5 @@
 using Autodesk.Navisworks.Api;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.Data.Model.Objects;
-using navisworks.factory.plugin.Factory;
-using navisworks.factory.plugin.Plugin;
 using System.IO;
 
 namespace navisworks.factory.plugin.Utils

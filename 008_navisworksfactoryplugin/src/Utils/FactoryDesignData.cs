@@ -1,8 +1,6 @@
 using System;
 using Autodesk.Factory.FileManagementSystem.Vault;
 using Autodesk.Factory.Core.Data;
-using Autodesk.Factory.Core.AssetData;
-using Autodesk.Factory.Core.AssetData.Path;
 using System.Xml.Serialization;
 
 namespace navisworks.factory.plugin.Utils

@@ -5,7 +5,6 @@ using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Data.FactoryDataModel.Entities;
 using Autodesk.Factory.Core.Data.Interfaces;
 using Autodesk.Navisworks.Api;
-using Autodesk.Navisworks.Api.Gui;
 using Autodesk.Navisworks.Api.Interop.ComApi;
 using Autodesk.Navisworks.Api.Plugins;
 using Prop =  Autodesk.Factory.Core.Data.FactoryDataModel.Property;
@@ -14,27 +13,16 @@ using System.Diagnostics;
 using System.Linq.Expressions;
 using System.Windows.Media.Media3D;
 using AD = Autodesk.Navisworks.Api.DocumentParts;
-using Autodesk.Factory.Core.Data.FactoryDomainServices;
-using Autodesk.Factory.Core.AssetData.Graphics;
-using Autodesk.Factory.Core.Enums;
 using Autodesk.Factory.Interop;
 using Autodesk.Factory.Core.Data;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.AssetData.Path;
 using Autodesk.Factory.Core.AssetBrowser;
-using Autodesk.Factory.Core.Data.Constants;
 using Autodesk.Factory.Core.FDMUtils;
-using Autodesk.Factory.Core.FDMUtils.Objects;
-using Autodesk.Navisworks.Internal.ComApi;
 using System.Windows.Forms;
 using navisworks.factory.plugin.DataModel;
-using Factory.Constants;
 using Autodesk.Factory.Core;
 using Autodesk.Factory.Core.AssetService;
 using Autodesk.Factory.Core.Main;
-using Autodesk.Factory.Core.Bundle;
-using Autodesk.Factory.Core.Utility;
-using Transaction = Autodesk.Factory.Core.Data.FactoryDataModel.Entities.Transaction;
 
 namespace navisworks.factory.plugin.Utils
 {
