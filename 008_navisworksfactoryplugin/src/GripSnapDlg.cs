@@ -112,7 +112,7 @@ namespace navisworks.factory.plugin
 
             string[] imageFiles = new string[]
             {
-                "GripSnap_LineDragFree.png",
+                "GripSnap_LineFreeDrag.png",
                 "GripSnap_LineDragInline.png",
                 "GripSnap_LineMoveReference.png",
                 "GripSnap_Return.png"
