@@ -121,7 +121,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
             // extraInfo.
             var selected = SelectedNodeViewModel.DataObject;
 
-            var fvm = FavoriteFolderViewModel.AddFavoriteFolder(SelectedNodeViewModel, m_assetBrowserContext, Resource.IDS_DEFAULT_FOLDER_NAME, editName: true);
+            var fvm = FavoriteFolderViewModel.AddFavoriteFolder(SelectedNodeViewModel, m_assetBrowserContext, Resource.IDS_DEFAULT_FOLDER_NAME, editNameByDefault: true);
 
             // Notify Message.
             FactoryCore.Messenger.NotifyColleagues("FolderFavoriteAdded", sender: null, args: selected, extraInfo: fvm.DataObject);

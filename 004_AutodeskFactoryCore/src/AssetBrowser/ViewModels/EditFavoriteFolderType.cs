@@ -6,6 +6,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
     public enum EditFavoriteFolderType
     {
         AddSubFolder,
-        Rename
+        Rename,
+        New = AddSubFolder
     }
 }

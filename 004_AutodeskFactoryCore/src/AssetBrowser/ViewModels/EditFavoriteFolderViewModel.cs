@@ -90,7 +90,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
             if (m_editType == EditFavoriteFolderType.New)
             {
                 // New folders skip the name check here, and DataValid is always true for New.
-                FavoriteFolderViewModel.AddFavoriteFolder(m_selectedNode, m_browserContext, this.NewFolderName, editName: false);
+                FavoriteFolderViewModel.AddFavoriteFolder(m_selectedNode, m_browserContext, this.NewFolderName, editNameByDefault: false);
             }
             else
             {
@@ -124,7 +124,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
                 // The view uses this to decide whether to close. The check is silent, so the
                 // command's own check shows any error.
                 return m_editType == EditFavoriteFolderType.New ||
-                    FavoriteFolderViewModel.IsFavoriteFolderNameValid(m_selectedNode, this.NewFolderName, displayError: false);
+                    FavoriteFolderViewModel.IsFavoriteFolderNameValid(m_selectedNode, this.NewFolderName, showMessage: false);
             }
 
         }

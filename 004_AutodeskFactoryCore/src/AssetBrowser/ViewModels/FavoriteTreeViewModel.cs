@@ -17,16 +17,16 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
         public FavoriteTreeViewModel(AssetBrowserContext assetBrowserContext)
         {
             var browserOptions = new AssetBrowserOptions(
-                showIndexedRevitFamiliesWithoutSubType: false,
-                isDesktopApplication: true,
-                openBrowserInDesktopMode : true,
-                dataSourceType: DataSourceType.WorkgroupFileSystem | DataSourceType.Cloud | DataSourceType.Favorites);
+                showSearchResults: false,
+                showEmptyCategory: true,
+                showFavorites: true,
+                dataSourceTypesToShow: DataSourceType.WorkgroupFileSystem | DataSourceType.Cloud | DataSourceType.Favorites);
 
             // Copy and move are off. Folder names are editable, but the root's name is not (see
             // NameEditable).
             var categoryOptions = new CategoryOptions(
-                integratedCategory: true,
-                desktopMode: browserOptions.IsDesktopApplication,
+                showEmptyCategory: true,
+                isDesktopApplication: browserOptions.IsDesktopApplication,
                 sortType: browserOptions.SortType,
                 sortOrder: browserOptions.SortOrder
                 )

@@ -89,7 +89,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.Util
         /// Matching is case-sensitive on the capitalised names, so "width" or any unknown name is
         /// returned unchanged.
         /// </summary>
-        internal static string GetLocalizedParameterName(string name)
+        internal static string GetLocalizedParameterName(this string name)
         {
             switch (name)
             {

@@ -317,7 +317,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel
                     this._dataModel.DestinationCategory.DataSource.PublishAsset(this._dataModel.AssetChainFamily.Name, SourceDirectory, this._dataModel.Destination, publishOptions, processArg);
                 }
                 // A final progress step is posted once the publish call returns.
-                progressBar.UpdateProgressDialog(1);
+                progressBar.UpdateProgressDialog(1, null);
             }
             finally
             {

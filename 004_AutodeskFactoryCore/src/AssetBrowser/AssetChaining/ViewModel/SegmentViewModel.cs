@@ -11,6 +11,7 @@ using Autodesk.Factory.Core.AssetChaining.Util;
 using Autodesk.Factory.Core.AssetService.Objects;
 using Autodesk.Factory.Core.Main;
 using static Autodesk.Factory.FactoryHost.Host;
+using Autodesk.Factory.FactoryHost;
 using Autodesk.Factory.Utils.Wpf.MvvmFoundation;
 
 namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel

@@ -7,10 +7,9 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
-using Properties = Autodesk.Factory.Core.AssetBrowser.Properties;
-
 namespace Autodesk.Factory.Core.AssetService.Browser.Utilities
 {
+    using Properties = Autodesk.Factory.Core.AssetBrowser.Properties;
     public static class AssetBrowserUtils
     {
         #region Public Methods

@@ -362,6 +362,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                 // the loop stops at A with prevCategory = B, and B is added under A. If no
                 // ancestor has a node, or the category has no parent, nothing is added.
                 Category prevCategory = null;
+                parentCatVM = null;
                 while (category.ParentCategory != null)
                 {
                     prevCategory = category;

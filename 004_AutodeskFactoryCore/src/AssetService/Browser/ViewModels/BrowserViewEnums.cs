@@ -13,12 +13,14 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
     {
         ByType,
         ByName,
-        ByDateModified
+        ByDateModified,
+        Default = ByType
     }
 
     public enum ViewType
     {
         ThumbnailView,
-        TreeView
+        TreeView,
+        ListView = ThumbnailView
     }
 }

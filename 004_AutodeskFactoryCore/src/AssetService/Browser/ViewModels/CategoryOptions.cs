@@ -1,7 +1,6 @@
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.AssetService.Utility;
-using Autodesk.Factory.Core.AssetService.Browser.Properties;
 using Autodesk.Factory.Core.AssetService.Browser.Views;
 using Autodesk.Factory.Core.AssetService.Objects;
 using System.ComponentModel.Design;

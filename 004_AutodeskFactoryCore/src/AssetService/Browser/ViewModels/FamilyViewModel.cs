@@ -393,8 +393,8 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                     if (double.TryParse(pair.Value.Value.ToString().ConvertDoubleStringToInvariantCulture(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out defaultVulume))
                     {
                         double valueDisplay = defaultVulume;
-                        if (AssetConfiguration.LengthUnitType == LengthUnit.MM ||
-                                    AssetConfiguration.LengthUnitType == LengthUnit.CM)
+                        if (AssetConfiguration.LengthUnitType != LengthUnit.MM &&
+                                    AssetConfiguration.LengthUnitType != LengthUnit.CM)
                         {
                             valueDisplay = PropertyUnitConverter.ConvertCubicCentimetersToCubicFeet(defaultVulume);
                             unitString = VolumeUnit.CubicFoot.ToDisplayStringInShort();

@@ -456,7 +456,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
 
         private AssetBrowserViewModel CreateAssetBrowserViewModel(AssetBrowserOptions browserOptions)
         {
-            return new AssetBrowserViewModel(FactoryCore.AssetDataService, browserOptions);
+            return new AssetBrowserViewModel(FactoryCore.AssetDataService, browserOptions, BrowserEventsHandler);
         }
 
         public dynamic PublishGeneralViewModel { get; set; } = null;
@@ -890,7 +890,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                 string targetCatPath = null;
                 
                 BrowserNodeViewModel nodeViewModel = this.SelectedNodeViewModel;
-                AssetDataSource relatedAssetDataSource = ((Category)((CategoryViewModel)nodeViewModel).Category).DataSource;
+                AssetDataSource relatedAssetDataSource = (nodeViewModel as CategoryViewModel)?.Category?.DataSource;
                 if (this.PublishTarget == PublishTargetType.Local)
                 {
                     if (nodeViewModel is CategoryViewModel)

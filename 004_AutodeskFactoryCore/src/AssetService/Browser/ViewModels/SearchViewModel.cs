@@ -145,7 +145,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                 {
                     m_autoSuggestionSource.SuggestionCompleted = true;
 
-                    m_assetBrowserContext.SearchAssets(SearchText, shouldSaveHistory:true);
+                    m_assetBrowserContext.SearchAssets(SearchText, showSearchResult:true);
                 }
             }
         }
@@ -159,7 +159,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
             using (new WaitCursor())
             using (new SilentOperationSwitcher(true))
             {
-                m_assetBrowserContext.SearchAssets(criteria, shouldSaveHistory:true);
+                m_assetBrowserContext.SearchAssets(criteria, showSearchResult:true);
             }
         }
 

@@ -815,7 +815,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                     from f in searchResult
                     orderby f.TimeLastModifiedUtc descending
                     select f,
-                    newSearch: true);
+                    showSearchResult: true);
             }
         }
 
@@ -828,7 +828,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
             // Every Ready family must be a ServerFamily, or the cast throws InvalidCastException.
             // Keeps the 20 most recently downloaded, or fewer if fewer are ready.
             var sortedFamilies = localFamilies.OrderByDescending(f => ((ServerFamily)f).TimeDownloadedUtc).Take(20);
-            m_assetBrowserContext.PopulateSearchedAssets(sortedFamilies, newSearch: true);
+            m_assetBrowserContext.PopulateSearchedAssets(sortedFamilies, showSearchResult: true);
         }
 
         /// <summary>
@@ -839,7 +839,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
         {
             // No limit and no ordering; families come in source order.
             var updatedFamilies = FactoryCore.AssetDataService.AssetDataSources.AllFamilies.Where(f => f.LiveState == liveState);
-            m_assetBrowserContext.PopulateSearchedAssets(updatedFamilies, newSearch: true);
+            m_assetBrowserContext.PopulateSearchedAssets(updatedFamilies, showSearchResult: true);
         }
 
         #endregion
