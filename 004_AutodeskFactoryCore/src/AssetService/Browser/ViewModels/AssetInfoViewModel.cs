@@ -35,6 +35,15 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
         protected abstract void CurrentTheme_ThemeChanged(object sender, EventArgs e);
 
         /// <summary>
+        /// The Copy and Move menu items of every node send these messages; they open the dialog once.
+        /// </summary>
+        static AssetInfoViewModel()
+        {
+            FactoryCore.Messenger.Register<AssetInfoViewModel>("ExecuteCopyAssetCommand", ExecuteCopyAssetCommand);
+            FactoryCore.Messenger.Register<AssetInfoViewModel>("ExecuteMoveAssetCommand", ExecuteMoveAssetCommand);
+        }
+
+        /// <summary>
         /// With a null assetInfo, Name and UniqueIdentifier are left unset. The theme handler is
         /// registered either way, so subclasses can refresh their cloud state image.
         /// </summary>
