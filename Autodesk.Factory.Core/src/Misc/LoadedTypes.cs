@@ -18,9 +18,22 @@ namespace Autodesk.Factory.Core.Misc
             return AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == core))
                 .SelectMany(Types)
-                .Where(t => typeof(T).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                .Where(IsCreatable<T>)
                 .Select(t => (T)Activator.CreateInstance(t))
                 .ToList();
+        }
+
+        /// <summary>A type whose base cannot be loaded (a WPF one under Mono) is none.</summary>
+        private static bool IsCreatable<T>(Type t)
+        {
+            try
+            {
+                return typeof(T).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null;
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
 
         private static IEnumerable<Type> Types(Assembly assembly)
