@@ -1,4 +1,4 @@
-// Stands in under Mono for the message-box enums of WPF's PresentationFramework, so that logic naming them can run; no window is shown by this assembly.
+// Stands in under Mono for the message-box enums of WPF's PresentationFramework, so that logic naming them can run; MessageBox.cs adds the one message box the program shows off the WPF screens.
 namespace System.Windows
 {
     public enum MessageBoxButton { OK = 0, OKCancel = 1, YesNoCancel = 3, YesNo = 4 }
