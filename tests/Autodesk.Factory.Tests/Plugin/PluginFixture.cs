@@ -14,6 +14,11 @@ using Autodesk.Navisworks.Api.Plugins;
 using Autodesk.Navisworks.Gui;
 using navisworks.factory.plugin;
 using Xunit;
+using Xunit.Abstractions;
+
+// The plug-in stays registered with the Navisworks stand-in once started, so its tests run last:
+// before, other tests see the Navisworks of this process without it.
+[assembly: TestCollectionOrderer("Autodesk.Factory.Tests.Plugin.PluginCollectionLast", "Autodesk.Factory.Tests")]
 
 namespace Autodesk.Factory.Tests.Plugin
 {
@@ -81,5 +86,13 @@ namespace Autodesk.Factory.Tests.Plugin
     [CollectionDefinition("Plugin")]
     public class PluginCollection : ICollectionFixture<PluginFixture>
     {
+    }
+
+    public class PluginCollectionLast : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName == "Plugin" ? 1 : 0);
+        }
     }
 }

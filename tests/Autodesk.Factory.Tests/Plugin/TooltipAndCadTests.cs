@@ -20,6 +20,9 @@ namespace Autodesk.Factory.Tests.Plugin
         {
             m_plugin = plugin;
             new FactoryAutomation().OpenFDMLayout("OpenFDMLayout", m_plugin.WriteLayout(m_folder.File("Hall.dwg", "dwg"), 0));
+            // Its Navisworks file opened again is brought up to date and shown from home on the next idle.
+            Application.ActiveDocument.OpenFile(Application.ActiveDocument.FileName);
+            Application.RaiseIdle();
         }
 
         public void Dispose()
