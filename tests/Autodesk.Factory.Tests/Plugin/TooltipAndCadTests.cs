@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Autodesk.AutoCAD.Interop;
+using Autodesk.Factory.Interop;
 using Autodesk.Factory.Utils.Misc;
 using Autodesk.Navisworks.Api;
 using navisworks.factory.plugin;
@@ -65,6 +66,35 @@ namespace Autodesk.Factory.Tests.Plugin
             {
                 acad.Quit();
             }
+        }
+
+        [Fact]
+        public void OpenInInventorHandsTheLayoutDataFileToTheFactoryAddIn()
+        {
+            var inventor = new Inventor.Application();
+            var addIn = new FactoryAddInAutomation();
+            try
+            {
+                inventor.ApplicationAddIns.Add(InventorAddin.FactoryAddinClientId.ToLowerInvariant(), addIn);
+                Assert.True(FactoryApplication.CommandManager.OnExecuteCommand("ID_Factory_OpenInInventor"));
+                for (int i = 0; i < 100 && addIn.Opened == null; i++) Thread.Sleep(50);
+                Assert.Equal(m_folder.Combine("Hall.LayoutData"), addIn.Opened);
+            }
+            finally
+            {
+                inventor.Quit();
+            }
+        }
+    }
+
+    /// <summary>The automation object of the program's Inventor add-in, as the command reaches it.</summary>
+    public class FactoryAddInAutomation
+    {
+        public string Opened;
+
+        public void OpenLayout(string layoutDataFile)
+        {
+            Opened = layoutDataFile;
         }
     }
 }
