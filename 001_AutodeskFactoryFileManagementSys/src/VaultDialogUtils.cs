@@ -7,7 +7,6 @@ using Autodesk.DataManagement.Addin.Vault.UI;
 using Autodesk.DataManagement.Addin.Workflow;
 using Autodesk.DataManagement.Client.Framework.Forms.Currency;
 using Autodesk.DataManagement.Client.Framework.Forms.Interfaces;
-using Autodesk.DataManagement.Client.Framework.Forms.Library;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Properties;
 using Autodesk.DataManagement.Client.Framework.Vault.Settings;

@@ -1,6 +1,5 @@
 using Autodesk.Connectivity.WebServices;
 using Autodesk.DataManagement.Addin.Vault;
-using Autodesk.DataManagement.Addin.Vault.DialogModel;
 using Autodesk.Factory.Core.Main;
 using System;
 using System.Collections.Generic;
@@ -157,7 +156,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
                 // Files that are vaulted and have nothing to check in are skipped. Only the rest
                 // trigger the warning.
                 if (relatedVaultFile.IsFileVaulted && !relatedVaultFile.IsCheckInable) continue;
-                VaultDialogUtils.ShowCheckInWarningMessage(string.Empty);
+                VaultDialogUtils.ShowCheckInWarningMessage(string.Format(Resource.CheckIn_Dialog_Message_Without_Open, 1));
                 break;
             }
         }
@@ -539,7 +538,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
                 }
 
                 // Companion files are only reverted after the user confirms the warning.
-                if (!VaultDialogUtils.ShowUndoCheckOutWarningMessage())
+                if (!VaultDialogUtils.ShowUndoCheckOutWarningMessage(string.Format(Resource.UndoCheckOut_Dialog_Message_Question, 1, VaultEntry.ActiveConnection.Connection.UserName)))
                 {
                     return;
                 }

@@ -1,4 +1,3 @@
-using Autodesk.DataManagement.Addin.Vault.DialogModel;
 using Autodesk.Factory.FileManagementSystem.Common;
 using System.Collections.Generic;
 using System.IO;
@@ -80,7 +79,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
 
             // When the only file left is a single .LayoutData file, it is checked out without a
             // prompt. Any other set needs the user to confirm.
-            if(!CheckIfDatamModelRemain(finalCheckOutList) && !VaultDialogUtils.ShowCheckoutWarningMessage())
+            if(!CheckIfDatamModelRemain(finalCheckOutList) && !VaultDialogUtils.ShowCheckoutWarningMessage(string.Format(Resource.CheckOut_Dialog_Message_Question, string.Join("\n", finalCheckOutList.Select(Path.GetFileName)))))
             {
                 return;
             }

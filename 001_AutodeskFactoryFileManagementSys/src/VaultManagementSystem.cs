@@ -11,20 +11,16 @@ using Autodesk.DataManagement.Addin.Workflow;
 using Autodesk.DataManagement.Addin.Framework.Services;
 using Autodesk.Factory.FileManagementSystem.Common;
 using Autodesk.Factory.FileManagementSystem.Common.Interface;
-using Autodesk.Factory.FileManagementSystem.Vault.Extension;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.DataManagement.Client.Framework.Vault.Settings;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.VersionGathering.Options;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities;
 using Autodesk.DataManagement.Client.Framework.Currency;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.VersionGathering;
-using Autodesk.DataManagement.Client.Framework.Vault.Currency.File.Remote;
 using Autodesk.DataManagement.Client.Framework.Vault.Results;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.DataManagement.Client.Framework.Vault.Currency;
 using System.Windows;
-using Autodesk.Factory.FileManagementSystem.Common.Data;
-using Autodesk.DataManagement.Addin.Vault.Exceptions;
 using File = Autodesk.Connectivity.WebServices.File;
 using Folder = Autodesk.Connectivity.WebServices.Folder;
 
@@ -165,7 +161,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             // Declining it cancels the action. In silent mode the check-out proceeds without
             // asking.
             if (needCheckOutToEditFiles.Count > 0 && (!silentMode 
-                && !VaultDialogUtils.ShowCheckoutWarningMessage(Resource.CheckOut_Dialog_Message_Question)))
+                && !VaultDialogUtils.ShowCheckoutWarningMessage(string.Format(Resource.CheckOut_Dialog_Message_Question, string.Join("\n", needCheckOutToEditFiles.Select(f => f.Name))))))
             {
                 return false;
             }
@@ -174,7 +170,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             // message is always shown.
             if (unEditableFiles.Count > 0)
             {
-                VaultDialogUtils.ShowCannotContinueMessage();
+                VaultDialogUtils.ShowCannotContinueMessage(string.Format(Resource.CannotEdit_Dialog_Message_Info, string.Join(", ", unEditableFiles.Select(f => f.Name))));
                 return false;
             }
 
@@ -228,7 +224,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
 
             if (unEditableFiles.Count > 0)
             {
-                VaultDialogUtils.ShowCannotContinueMessage();
+                VaultDialogUtils.ShowCannotContinueMessage(string.Format(Resource.CannotEdit_Dialog_Message_Info, string.Join(", ", unEditableFiles.Select(f => f.Name))));
                 return false;
             }
             return true; // checked over files needed for save action, safe to move forward for save action
@@ -278,14 +274,14 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
                     var localDownloadFilePaths = CollectDownlaodFilesWithChildren(localFilePaths);
                     // Children are already in the list, so children and force are both turned off
                     // here to avoid fetching the tree a second time.
-                    return DownloadFiles(localDownloadFilePaths.ToArray(), silentMode, false, false);
+                    return localDownloadFilePaths.Except(DownloadFiles(localDownloadFilePaths.ToArray(), silentMode, false, false)).ToArray();
                 }
                 //
                 // for all other cases, just to use retrieve method directly.
                 // - for force to re-download all (even retrieve are created), we won't necessary to collect children files,
                 //   which saves network time.
                 // - for both new-to-local and no-need-children cases, retrieve method also handles it in a good manner.
-                return DownloadFiles(localFilePaths, silentMode, forceRetrieve, includeChildren);
+                return localFilePaths.Except(DownloadFiles(localFilePaths, silentMode, forceRetrieve, includeChildren)).ToArray();
             }
         }
 
@@ -376,7 +372,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             }
             // Confirmation is asked for only when at least one file can actually be reverted and
             // the call is interactive. In silent mode the answer is always yes.
-            return undoChekcOutFiles.Count <= 0 || silentMode || VaultDialogUtils.ShowUndoCheckOutWarningMessage();
+            return undoChekcOutFiles.Count <= 0 || silentMode || VaultDialogUtils.ShowUndoCheckOutWarningMessage(string.Format(Resource.UndoCheckOut_Dialog_Message_Question, undoChekcOutFiles.Count, Entry.ActiveConnection.Connection.UserName));
         }
 
         public bool RevertFiles(string[] localFilePaths, bool silentMode)

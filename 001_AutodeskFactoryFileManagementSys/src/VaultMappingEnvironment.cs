@@ -78,7 +78,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
 
             // Trims trailing '/' before joining so "$/Proj/" plus "\Work" does not double the
             // separator; normalization later turns '\' into '/'.
-            string vaultSourcePath = activeProject.VaultVirtualPath.TrimEnd(Path.AltDirectorySeparatorChar) + subLocalfolderPath;
+            string vaultSourcePath = activeProject.VaultVirtualPath.TrimEnd(VaultManagementSystem.VAULT_FOLDER_SEPARATOR[0]) + subLocalfolderPath;
             vaultSourcePath = NormalizeVaultPath(vaultSourcePath);
 
             if (string.IsNullOrEmpty(vaultSourcePath))
@@ -141,7 +141,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
         private static string NormalizeVaultPath(string origianVautPath) 
         {
             char[] trimChars = new char[] { ' ', '\n', '\t', '\\', '/', '.' };
-            string startFlag = '$' + Path.AltDirectorySeparatorChar.ToString();
+            string startFlag = VaultManagementSystem.VAULT_FOLDER_ROOT + VaultManagementSystem.VAULT_FOLDER_SEPARATOR;
 
             string path = origianVautPath;
             // Leading '$' survives trimming but a leading '/' or '.' is removed, so "/Proj"
@@ -150,7 +150,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             if (string.IsNullOrEmpty(path))
                 return string.Empty;
 
-            path = path.Replace(Path.DirectorySeparatorChar,Path.AltDirectorySeparatorChar);
+            path = path.Replace(Path.DirectorySeparatorChar.ToString(), VaultManagementSystem.VAULT_FOLDER_SEPARATOR);
 
             // Case-insensitive check avoids prefixing an already rooted path a second time.
             if (!path.StartsWith(startFlag, System.StringComparison.CurrentCultureIgnoreCase))

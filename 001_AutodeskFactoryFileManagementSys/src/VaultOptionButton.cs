@@ -1,7 +1,6 @@
 using System;
 using Autodesk.DataManagement.Addin;
 using Autodesk.DataManagement.Addin.Framework.Services;
-using Autodesk.DataManagement.Addin.Framework.UI;
 using Autodesk.DataManagement.Addin.Framework;
 using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.DataManagement.Addin.Vault;
@@ -9,7 +8,6 @@ using Autodesk.Connectivity.WebServices;
 
 
 using Autodesk.Factory.FileManagementSystem.Vault.UI;
-using Autodesk.Factory.FileManagementSystem.Vault.Properties;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets.Utility;
 

@@ -99,7 +99,7 @@ namespace Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections
             UserName = userName;
         }
 
-        internal string UserName { get; }
+        public string UserName { get; }
         public long UserID { get; }
         public bool IsConnected { get; internal set; } = true;
         public string Server => VaultServer.RootFolder;

@@ -112,9 +112,9 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.UI
             m_options.Clear();
 
             m_options.Add(ADVSTR, this.m_associativeCheckBox.Checked);
-            m_options.Add(DVRSTR, this.m_DVRComboBox.SelectedItem.ToString());
-            m_options.Add(POSSTR, this.m_PRComboBox.SelectedItem.ToString());
-            m_options.Add(LODSTR, this.m_LODComboBox.SelectedItem.ToString());
+            m_options.Add(DVRSTR, Convert.ToString(this.m_DVRComboBox.SelectedItem));
+            m_options.Add(POSSTR, Convert.ToString(this.m_PRComboBox.SelectedItem));
+            m_options.Add(LODSTR, Convert.ToString(this.m_LODComboBox.SelectedItem));
             m_options.Add(SAFSTR, this.m_skipAllUnresolvedCheckBox.Checked);
         }
         #endregion

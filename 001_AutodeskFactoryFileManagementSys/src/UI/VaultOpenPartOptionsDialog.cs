@@ -91,7 +91,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.UI
             m_options.Clear();
 
             m_options.Add(ADVSTR, this.m_associativeCheckBox.Checked);
-            m_options.Add(DVRSTR, this.m_DVRComboBox.SelectedItem.ToString());
+            m_options.Add(DVRSTR, Convert.ToString(this.m_DVRComboBox.SelectedItem));
         }
         #endregion
 

@@ -15,6 +15,7 @@ using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.Factory.Web.Storage.Utils;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.Data;
+using File = System.IO.File;
 
 namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 {
@@ -89,13 +90,11 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                     if (null == subCategory)
                     {
                         Folder subFolder = VaultManagementSystem.GetFolderByVaultPath(ServerPath.Combine(currentCateg.ServerCategoryPath, categoryName));
-                        // When no vault folder exists, subCategory stays null and the next steps
-                        // dereference it.
-                        if (null != subFolder)
-                        {
-                            subCategory = new VaultCategory(subFolder);
-                            currentCateg.AddCategory(subCategory);
-                        }
+                        // When no vault folder exists, the family has no place in the tree.
+                        if (null == subFolder)
+                            return;
+                        subCategory = new VaultCategory(subFolder);
+                        currentCateg.AddCategory(subCategory);
                     }
 
                     //add file to category
@@ -280,7 +279,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                 return;
             // Missing permission gets its own message; every other result uses the base handling.
             if (PublishAssetCheckResult.IsPublishAssetAllowed == result)
-                Core.Main.FactoryCore.DialogService.ShowMessageBox(null, Resource.PublishAsset_NoPermission, String.Empty, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
+                Core.Main.FactoryCore.DialogService.ShowMessageBox(null, string.Format(Resource.PublishAsset_NoPermission, Autodesk.DataManagement.Addin.Vault.Entry.ActiveConnection.Connection.UserName, Environment.MachineName), String.Empty, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
             else
                 base.ShowPreCheckResult(result);
         }
@@ -414,7 +413,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                     }
                     if (File.Exists(remoteFilePath))
                     {
-                        var checkInParams = new CheckInParam { Comment = Resource.Comment_Publish_ConnectClass };
+                        var checkInParams = new CheckInParam { Comment = string.Format(Resource.Comment_Publish_ConnectClass, classFileName) };
                         VaultFileManager.CheckInVaultFile(remoteFilePath, checkInParams, true);
                         checkedOut = false;
                     }
@@ -510,7 +509,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
             if (!VaultManagementSystem.CanLocalFileBeUploaded(localFilePath))
             {
-                string msg = string.Format(Resource.CannotPublish_Dialog_Message, fileName);
+                string msg = string.Format(Resource.CannotPublish_Dialog_Message, fileName, localFilePath);
                 string title = Resource.CannotPublish_Dialog_Title;
                 Core.Main.FactoryCore.DialogService.ShowMessageBox(null, msg,
                                       title, MessageBoxButton.OK, MessageBoxImage.Hand,

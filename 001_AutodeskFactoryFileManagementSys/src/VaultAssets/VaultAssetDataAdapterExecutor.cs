@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO.Compression;
 using Autodesk.Factory.Core.AssetPublish.Objects;
+using File = System.IO.File;
 
 namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 {
@@ -20,6 +21,10 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
         public override Autodesk.Factory.Core.AssetService.Objects.Category BuildHierarchy(AssetDataSource dataSource)
         {
+            // An invalid vault returns null instead of the tree.
+            if (!VaultAssetManager.IsValidVaultForAsset())
+                return null;
+
             VaultCategory root = new VaultCategory(VaultManagementSystem.GetFolderByVaultPath("$"));
 
             var libs = VaultAssetManager.GetAllRootCategories(true);
@@ -27,11 +32,6 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
             {
                 root.AddCategory(libRootFolder);
             }
-
-            // Checked after the root has been built; an invalid vault returns null instead of the
-            // tree.
-            if (!VaultAssetManager.IsValidVaultForAsset())
-                return null;
 
             return root;
         }

@@ -335,11 +335,11 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
         static void GetFamilyXMLsUnit(IDictionary<long, string> id2FamilyXmlsDict, List<long> validFileIdsGroup)
         {
             var bulkFilesXMLs = VaultAssetPropertyProvider.GetFamilyDataByFileIds(validFileIdsGroup);
-            // Relies on the bulk result being in the same order and length as the id list.
+            // The bulk result is in the order of the id list, or empty when the server has no data.
             for (int i = 0; i < validFileIdsGroup.Count; i++)
             {
                 long fileId = validFileIdsGroup[i];
-                var xml = bulkFilesXMLs[i];
+                var xml = i < bulkFilesXMLs.Count ? bulkFilesXMLs[i] : string.Empty;
                 id2FamilyXmlsDict[fileId] = xml;
             }
         }
@@ -416,7 +416,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
             CheckInParam param = new CheckInParam();
 
             if (string.IsNullOrEmpty(summaryPropertyComment))
-                param.Comment = Resource.Comment_Publish_Asset;
+                param.Comment = string.Format(Resource.Comment_Publish_Asset, Path.GetFileName(familyLocalFilePath));
             else
                 param.Comment = summaryPropertyComment;
 

@@ -386,7 +386,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
             // The definitions are attached to the file master, so they apply to the file as a
             // whole, while the existence check above reads them by file version Id.
-            VaultManagementSystem.DocService.UpdateFilePropertyDefinitions(new long[] { targetFile.MasterId }, propertyIds, null, Resource.PublishAsset_AddProperty_Comments);
+            VaultManagementSystem.DocService.UpdateFilePropertyDefinitions(new long[] { targetFile.MasterId }, propertyIds, null, string.Format(Resource.PublishAsset_AddProperty_Comments, DateTime.Now));
             return true;
         }
 

@@ -5,11 +5,9 @@ using System.IO;
 using Autodesk.Connectivity.WebServices;
 using Autodesk.DataManagement.Addin.Vault;
 
-using Autodesk.Factory.FileManagementSystem.Common.Properties;
 using Autodesk.Factory.Core.Data;
 
 using Autodesk.Factory.FileManagementSystem.Vault;
-using Autodesk.Factory.FileManagementSystem.Vault.Properties;
 
 using File = Autodesk.Connectivity.WebServices.File;
 

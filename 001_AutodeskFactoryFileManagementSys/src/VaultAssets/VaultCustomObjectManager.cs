@@ -3,8 +3,6 @@ using Autodesk.Connectivity.WebServicesTools;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Data.FactoryDataModel.Entities;
 using Autodesk.Factory.FileManagementSystem.Common;
-using Autodesk.Factory.FileManagementSystem.Common.Assets;
-using Autodesk.Factory.FileManagementSystem.Common.Utils;
 using Autodesk.Factory.FileManagementSystem.Vault.VaultAssets;
 using Autodesk.Factory.Utils;
 using System;
@@ -488,7 +486,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
         /// <summary>
         /// Keeps only CUSTENT children whose link meta starts with the layout-asset type and whose
-        /// entity uses the layout definition. Returns null when links or definitions are
+        /// entity uses the asset definition. Returns null when links or definitions are
         /// unavailable. Each link costs two extra server calls.
         /// </summary>
         public static CustEnt[] GetChildAssetObjectsForLayoutObject(long layoutObjectId)
@@ -517,7 +515,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                 {
                     var custObject = GetCustomObjectById(link.ToEntId);
                     if(custObject != null && 
-                        custObject.CustEntDefId == LayoutObjectPropertyDefId)
+                        custObject.CustEntDefId == AssetObjectPropertyDefId)
                     {
                         childrenInCustomObjects.Add(custObject);
                     }

@@ -199,7 +199,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
             if (string.IsNullOrEmpty(comments))
             {
                 // An empty or null comment falls back to the default publish comment.
-                param.Comment = Resource.Comment_Publish_Layout;
+                param.Comment = string.Format(Resource.Comment_Publish_Layout, System.IO.Path.GetFileName(fileLocalPath));
             }
             else
             {

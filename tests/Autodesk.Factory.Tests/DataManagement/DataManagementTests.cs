@@ -24,11 +24,14 @@ namespace Autodesk.Factory.Tests.DataManagement
     internal class TestHost : IHostApplicationUtility
     {
         public bool CanModify;
+        public object Document;
+        public bool SubLayouts;
+        public string SubLayoutFile;
         public string ProductName => "TestHost";
         public bool CanModifyFactoryDataModel => CanModify;
         public IntPtr MainWindowHandle => IntPtr.Zero;
         public object ActiveDocumentEntity => throw new NotSupportedException();
-        public bool SupportSubLayout => false;
+        public bool SupportSubLayout => SubLayouts;
         public bool DisplayInCADSupported => false;
         public void AssetPropertyDoHelp() => throw new NotSupportedException();
         public void PalettesBrowserDoHelp() => throw new NotSupportedException();
@@ -36,7 +39,7 @@ namespace Autodesk.Factory.Tests.DataManagement
         public void MeasurePropertyDistance(ICommandCallbacks callbacks) => throw new NotSupportedException();
         public bool InvokeCommand(HostApplicationCommand command) => false;
         public bool CanVaultCommandBeExecuted() => false;
-        public object FindExistingDocumentEntity(string filePath) => null;
+        public object FindExistingDocumentEntity(string filePath) => Document;
         public object OpenDocumentEntity(string filePath) => throw new NotSupportedException();
         public bool CloseDocumentEntity(object documentEntity) => throw new NotSupportedException();
         public object OpenLayoutFile(string layoutFilePath, bool updateIfOpen) => throw new NotSupportedException();
@@ -47,7 +50,7 @@ namespace Autodesk.Factory.Tests.DataManagement
         public ITransactionWrapper StartTransaction(object nativeObject, string reason) => throw new NotSupportedException();
         public IList<FactoryLayerModel> GetAllLayers(object instanceObject) => throw new NotSupportedException();
         public object GetAssetInstanceKey(object nativeObject) => throw new NotSupportedException();
-        public string GetSubLayoutLocalFilePath(object parent, object subLayout) => throw new NotSupportedException();
+        public string GetSubLayoutLocalFilePath(object parent, object subLayout) => SubLayoutFile;
         public void RefreshPropertyPalette() => throw new NotSupportedException();
         public void Highlight(object instanceKey) => throw new NotSupportedException();
         public void RemoveHighlight(object instanceKey) => throw new NotSupportedException();

@@ -5,7 +5,6 @@ using Autodesk.DataManagement.Addin.Framework.Services;
 using Autodesk.DataManagement.Addin.Vault;
 using Autodesk.Connectivity.WebServices;
 
-using Autodesk.Factory.FileManagementSystem.Vault.Properties;
 
 using File = Autodesk.Connectivity.WebServices.File;
 

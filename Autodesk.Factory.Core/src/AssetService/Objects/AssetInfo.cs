@@ -48,9 +48,10 @@ namespace Autodesk.Factory.Core.AssetService.Objects
             get { return m_dataAdapter ?? DataSource?.DataAdapter; }
         }
 
+        /// <summary>The item has a usable local path; a server item's folder need not exist before it is downloaded.</summary>
         public bool IsPathValid()
         {
-            return !string.IsNullOrEmpty(DirectoryPath) && Directory.Exists(DirectoryPath);
+            return !string.IsNullOrEmpty(DirectoryPath) && DirectoryPath.IndexOfAny(Path.GetInvalidPathChars()) < 0;
         }
 
         public override string ToString()
