@@ -6,12 +6,12 @@ using System.Text;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using Autodesk.Connectivity.WebServices;
+using Autodesk.DataManagement.Addin.Framework.Configuration;
 using Autodesk.DataManagement.Addin.Framework.Vault;
 using Autodesk.DataManagement.Addin.Vault.SelectVaultFileService;
 using Autodesk.DataManagement.Addin.Workflow;
 using Autodesk.Factory.Core.AssetPublish.Objects;
 using Autodesk.Factory.Core.AssetService.Objects;
-using Autodesk.Factory.Core.Data;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Data.Interfaces;
 using Autodesk.Factory.Core.Main;
@@ -281,8 +281,11 @@ namespace Autodesk.Factory.Tests.Vault
                 string line = vault.File("Lines/L1.iam", "l1"), part = vault.File("Lines/P.ipt", "p");
                 CheckIn(false, Node(line), Node(part));
                 string optionsCopy = null;
+                bool helped = false;
+                VaultDialogUtils.FactoryVaultSelectDialogHelpProvider.Instance.ShowHelpAction = () => helped = true;
                 VaultServer.SelectFile = (settings, offered) =>
                 {
+                    ApplicationConfiguration.CustomHelpProvider.ShowHelp("SelectFile", settings);
                     Assert.Equal(("Open Layout", "L1.iam"), (settings.DialogCaption, offered.Single().EntityName));
                     var options = settings.ButtonBarOptions.Single();
                     options.IsEnabled(options, offered);
@@ -293,6 +296,7 @@ namespace Autodesk.Factory.Tests.Vault
                 string opened = VaultDialogUtils.GetFileFromVaultByDialog("Open Layout", "Layouts|*.iam;*.dwg", true, false,
                     (name, entity) => (optionsCopy = VaultDialogUtils.DownloadFileToTempFolder(entity)) != null, name => name.EndsWith(".iam"));
                 Assert.Equal(line, opened);
+                Assert.True(helped && VaultDialogUtils.FactoryVaultSelectDialogHelpProvider.Instance.ShowHelpAction == null && ApplicationConfiguration.CustomHelpProvider == null);
                 Assert.True(Status(line).VaultInfo.CheckedOutByLoginUser && !new FileInfo(line).IsReadOnly);
                 Assert.Equal("l1", Text(optionsCopy));
                 File.Delete(optionsCopy);
