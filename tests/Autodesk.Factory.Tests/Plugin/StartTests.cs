@@ -6,6 +6,8 @@ using Autodesk.Factory.Core.DataModel;
 using Autodesk.Factory.Core.Settings;
 using Autodesk.Factory.Core.Wpf.Dialogs;
 using Autodesk.Factory.FactoryHost;
+using Autodesk.Factory.FileManagementSystem.Common;
+using Autodesk.Factory.FileManagementSystem.Vault;
 using Autodesk.Navisworks.Api;
 using Autodesk.Navisworks.Api.Interop;
 using Autodesk.Navisworks.Api.Plugins;
@@ -27,6 +29,7 @@ namespace Autodesk.Factory.Tests.Plugin
             Assert.IsType<AssetInstanceHandler>(EntityHandlerRegistry.CurrentHostHandlerRegistry.GetHandler(typeof(FactoryAssetInstanceModel)));
             Assert.IsType<PointCloudHandler>(EntityHandlerRegistry.CurrentHostHandlerRegistry.GetHandler(typeof(PointCloudEntity)));
             Assert.Null(EntityHandlerRegistry.InMemoryHandlerRegistry.GetHandler(typeof(FactoryFloor)));
+            Assert.Contains(VaultManagementSystem.Instance, FactoryFileManagementSystem.RegisteredFileManagementSystems);
             Assert.EndsWith("upiConfig.xml", DAUtil.DAInstance().RegisteredConfigPath);
             Assert.True(LcUOption.GetBoolean("factory_options.pointcloud.realview_indicator"));
             Assert.Equal("Navisworks", FactoryAboutBox.HostName);
