@@ -43,6 +43,19 @@ namespace Autodesk.Factory.Tests.Plugin
         }
 
         [Fact]
+        public void TheLineGripSnapToolbarLoadsItsImagesAndSetsTheTypeClicked()
+        {
+            using (var toolbar = new GripSnapDlg(false, 10, 10))
+            {
+                var button = (System.Windows.Forms.Button)toolbar.Controls.Find("LineFreeDrag", true).Single();
+                Assert.NotNull(button.Image);
+                toolbar.Show();
+                button.PerformClick();
+                Assert.Equal(LcFcGripSnapManagerGripSnapType.SNAP_LINE_FREE_DRAG, toolbar.CurrentSnapType);
+            }
+        }
+
+        [Fact]
         public void HelpCommandsShowTheirTopicAndCommunityCommandsTheirAddress()
         {
             Assert.True(Run("ID_Factory_Getting_Started"));
