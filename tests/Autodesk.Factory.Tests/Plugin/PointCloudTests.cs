@@ -26,13 +26,14 @@ namespace Autodesk.Factory.Tests.Plugin
         }
 
         [Fact]
-        public void AScanWithRealViewDataGetsAnAccessPointThatOpensItInReCap()
+        public void ReCapStartsAndAScanWithRealViewDataGetsAnAccessPointThatOpensItInReCap()
         {
             Assert.False(FactoryApplication.CommandManager.OnExecuteCommand("ID_Factory_PointCloudAutodeskReCap"));
             // A script records the command lines it is started with, in place of ReCap.
             string recap = m_folder.File("ReCap.exe", "#!/bin/sh\necho \"$@\" >> \"$(dirname \"$0\")/args.txt\"\n");
             Process.Start("chmod", "+x " + recap).WaitForExit();
             m_registry.Install(JalranixAppInternalNames.ReCap, m_folder.Path);
+            Assert.True(FactoryApplication.CommandManager.OnExecuteCommand("ID_Factory_PointCloudAutodeskReCap"));
 
             string scan = m_folder.File("Scan1.rcs");
             m_folder.File("Scan1.RCC");
@@ -53,8 +54,8 @@ namespace Autodesk.Factory.Tests.Plugin
             ProjectionResult origin = doc.ActiveView.ProjectPoint(new Point3D(0, 0, 0), true, false);
             Assert.True(PluginFixture.Loaded<FactoryInputPlugin>("FactoryInputPlugin.ADSK").MouseDown(doc.ActiveView, KeyModifiers.None, 1, (int)origin.X, (int)origin.Y, 0));
             string args = m_folder.Combine("args.txt");
-            for (int i = 0; i < 100 && !File.Exists(args); i++) Thread.Sleep(50);
-            Assert.Equal(cloud + " /RealView {" + ScanGuid.Replace('-', '_').ToUpperInvariant() + "}", File.ReadAllText(args).Trim());
+            for (int i = 0; i < 100 && (!File.Exists(args) || File.ReadAllLines(args).Length < 2); i++) Thread.Sleep(50);
+            Assert.Equal(new[] { "", cloud + " /RealView {" + ScanGuid.Replace('-', '_').ToUpperInvariant() + "}" }, File.ReadAllLines(args).OrderBy(l => l.Length));
         }
     }
 }
