@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
+using Autodesk.Factory.Utils;
 
 namespace Autodesk.Factory.Core.Settings
 {
@@ -135,7 +136,7 @@ namespace Autodesk.Factory.Core.Settings
                 if (File.Exists(SettingsFilePath))
                 {
                     using (var stream = File.OpenRead(SettingsFilePath))
-                        return (ContentSettings)new XmlSerializer(typeof(ContentSettings)).Deserialize(stream);
+                        return SerializableUtil.Load<ContentSettings>(stream);
                 }
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidOperationException || e is XmlException)

@@ -9,6 +9,7 @@ using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Misc;
 using Autodesk.Factory.Core.Settings;
 using Autodesk.Factory.Web.Storage.CaaS;
+using Autodesk.Factory.Utils;
 
 namespace Autodesk.Factory.Core.AssetService.Adapters
 {
@@ -189,7 +190,7 @@ namespace Autodesk.Factory.Core.AssetService.Adapters
             }
             using (var stream = File.OpenRead(path))
             {
-                return (CaasAssetInfo)new XmlSerializer(typeof(CaasAssetInfo)).Deserialize(stream);
+                return SerializableUtil.Load<CaasAssetInfo>(stream);
             }
         }
 

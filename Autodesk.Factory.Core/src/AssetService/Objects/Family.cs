@@ -10,6 +10,7 @@ using Autodesk.Factory.Core.AssetPublish.Objects;
 using Autodesk.Factory.Core.AssetService.Adapters;
 using Autodesk.Factory.Core.Data.FactoryDataModel;
 using Autodesk.Factory.Core.Utilities;
+using Autodesk.Factory.Utils;
 
 namespace Autodesk.Factory.Core.AssetService.Objects
 {
@@ -245,7 +246,7 @@ namespace Autodesk.Factory.Core.AssetService.Objects
             }
             using (var stream = File.OpenRead(path))
             {
-                return (ChainingStyles)new XmlSerializer(typeof(ChainingStyles)).Deserialize(stream);
+                return SerializableUtil.Load<ChainingStyles>(stream);
             }
         }
 

@@ -1,16 +1,14 @@
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using Autodesk.Factory.Core.Data;
 using Autodesk.Factory.Core.Data.AssetService.Objects;
+using Autodesk.Factory.Utils;
 
 namespace Autodesk.Factory.Core.AssetService.Objects
 {
     /// <summary>Reads family.xml.</summary>
     public static class FamilySerializer
     {
-        private static readonly XmlSerializer s_serializer = new XmlSerializer(typeof(Family));
-
         /// <summary>The family described by that family.xml, placed in its folder; null when the file cannot be read.</summary>
         public static Family LoadFromFamilyXml(string familyXmlPath)
         {
@@ -18,7 +16,7 @@ namespace Autodesk.Factory.Core.AssetService.Objects
             {
                 using (var stream = File.OpenRead(familyXmlPath))
                 {
-                    var family = (Family)s_serializer.Deserialize(stream);
+                    var family = SerializableUtil.Load<Family>(stream);
                     family.DirectoryPath = Path.GetDirectoryName(familyXmlPath);
                     return family;
                 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Factory.Core.Main;
 using Autodesk.Factory.Core.Settings;
+using Autodesk.Factory.Utils;
 
 namespace Autodesk.Factory.Core.AssetService.Objects
 {
@@ -151,7 +152,7 @@ namespace Autodesk.Factory.Core.AssetService.Objects
                 {
                     using (var stream = File.OpenRead(FilePath))
                     {
-                        return (FavoriteAssets)new XmlSerializer(typeof(FavoriteAssets)).Deserialize(stream);
+                        return SerializableUtil.Load<FavoriteAssets>(stream);
                     }
                 }
             }
