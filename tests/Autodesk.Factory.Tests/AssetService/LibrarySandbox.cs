@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Factory.Core.AssetService.Objects;
@@ -15,16 +14,10 @@ namespace Autodesk.Factory.Tests.AssetService
     internal sealed class LibrarySandbox : IDisposable
     {
         private readonly TempFolder _temp = new TempFolder();
-        private readonly Dictionary<string, byte[]> _saved = new Dictionary<string, byte[]>();
-        private readonly List<string> _newFolders = new List<string>();
+        private readonly SettingsFilesBackup _backup = new SettingsFilesBackup(SettingsManager.SettingsFilePath, ContentSettings.SettingsFilePath, FavoriteAssets.FilePath);
 
         public LibrarySandbox()
         {
-            foreach (string file in new[] { SettingsManager.SettingsFilePath, ContentSettings.SettingsFilePath, FavoriteAssets.FilePath })
-                _saved[file] = File.Exists(file) ? File.ReadAllBytes(file) : null;
-            for (string folder = SettingsManager.SettingsFolder; !Directory.Exists(folder); folder = Path.GetDirectoryName(folder))
-                _newFolders.Add(folder);
-
             SettingsManager.SetSetting("AssetLibrary", "SystemAssetDirectory", Folder("System"));
             SettingsManager.SetSetting("AssetLibrary", "UserAssetDirectory", Folder("User"));
             SettingsManager.SetSetting("AssetLibrary", "ContentDirectories", Folder("Extra"));
@@ -62,17 +55,7 @@ namespace Autodesk.Factory.Tests.AssetService
         public void Dispose()
         {
             FactoryCore.AssetDataService.UnloadDataSources(DataSourceType.All);
-            foreach (var entry in _saved)
-            {
-                if (entry.Value != null)
-                    File.WriteAllBytes(entry.Key, entry.Value);
-                else if (File.Exists(entry.Key))
-                    File.Delete(entry.Key);
-            }
-            foreach (string folder in _newFolders.Where(Directory.Exists))
-                Directory.Delete(folder, true);
-            SettingsManager.Reload();
-            ContentSettings.ReloadCurrentSettings();
+            _backup.Dispose();
             FavoriteAssets.ReloadFavoriteAssets();
             _temp.Dispose();
         }
