@@ -162,6 +162,28 @@ namespace Autodesk.Factory.Tests.Vault
         }
 
         [Fact]
+        public void LayoutCompanions_WithTheFlagsTheIdleLeaves_AreCheckedOutAfterAMessage()
+        {
+            using (var vault = new VaultSandbox())
+            {
+                string hall = vault.File("Hall.dwg", "hall"), nwf = vault.File("Hall.nwf", "nwf"), data = vault.File("Hall.LayoutData", "data");
+                CheckIn(false, Node(hall), Node(nwf));
+                FactoryFileManagementSystem.PreWorkflowAction(new FileManageActionExecuteSettings { DelayExecute = false, Interactable = false });
+
+                var shown = new List<string>();
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (sender, e) => System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { shown.Add(f.Text); f.Close(); });
+                    timer.Start();
+                    Assert.True(FactoryFileManagementSystem.MakeFileEditable(hall, true));
+                }
+                Assert.Equal(Autodesk.Factory.FileManagementSystem.Vault.Resource.CheckOut_Dialog_Title, Assert.Single(shown));
+                Assert.True(Status(nwf).VaultInfo.CheckedOutByLoginUser);
+                Assert.True(Status(data).VaultInfo.CheckedOutByLoginUser);
+            }
+        }
+
+        [Fact]
         public void LayoutCheckIn_RecordsTheLayoutObject_WithFileAssetAndSubLayoutLinks()
         {
             using (var vault = new VaultSandbox())

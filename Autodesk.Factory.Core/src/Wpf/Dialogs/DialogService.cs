@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Linq;
 using System.Windows;
 using Autodesk.Factory.Core.Wpf.Dialogs.FrameworkDialogs;
 using Forms = System.Windows.Forms;
@@ -14,10 +13,7 @@ namespace Autodesk.Factory.Core.Wpf.Dialogs
             MessageBoxButton button = MessageBoxButton.OK, MessageBoxImage icon = MessageBoxImage.None,
             MessageBoxResult defaultResult = MessageBoxResult.None)
         {
-            Window owner = ActiveWindow();
-            return owner != null
-                ? MessageBox.Show(owner, messageBoxText, caption ?? string.Empty, button, icon, defaultResult)
-                : MessageBox.Show(messageBoxText, caption ?? string.Empty, button, icon, defaultResult);
+            return MessageBox.Show(messageBoxText, caption ?? string.Empty, button, icon, defaultResult, MessageBoxOptions.None);
         }
 
         /// <summary>Shows the message with the exception's message below it.</summary>
@@ -64,11 +60,6 @@ namespace Autodesk.Factory.Core.Wpf.Dialogs
                     folderBrowserDialog.SelectedPath = dialog.SelectedPath;
                 return result;
             }
-        }
-
-        private static Window ActiveWindow()
-        {
-            return Application.Current?.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive);
         }
     }
 }
