@@ -38,7 +38,7 @@ namespace Autodesk.Factory.Tests.Interop
             Assert.False(automation.TryGetFactoryAutomation(out object factory, out string error));
             Assert.Equal("Install the Factory add-in for Inventor", error);
 
-            object addInAutomation = new object();
+            var addInAutomation = new FactoryAddInAutomation(inventor);
             inventor.ApplicationAddIns.Add(InventorAddin.FactoryAddinClientId.ToLowerInvariant(), addInAutomation);
             Assert.True(automation.TryGetFactoryAutomation(out factory, out error));
             Assert.Same(addInAutomation, factory);

@@ -69,32 +69,20 @@ namespace Autodesk.Factory.Tests.Plugin
         }
 
         [Fact]
-        public void OpenInInventorHandsTheLayoutDataFileToTheFactoryAddIn()
+        public void OpenInInventorOpensTheLayoutAssemblyThroughTheFactoryAddIn()
         {
             var inventor = new Inventor.Application();
-            var addIn = new FactoryAddInAutomation();
             try
             {
-                inventor.ApplicationAddIns.Add(InventorAddin.FactoryAddinClientId.ToLowerInvariant(), addIn);
+                inventor.ApplicationAddIns.Add(InventorAddin.FactoryAddinClientId.ToLowerInvariant(), new Inventor.FactoryAddInAutomation(inventor));
                 Assert.True(FactoryApplication.CommandManager.OnExecuteCommand("ID_Factory_OpenInInventor"));
-                for (int i = 0; i < 100 && addIn.Opened == null; i++) Thread.Sleep(50);
-                Assert.Equal(m_folder.Combine("Hall.LayoutData"), addIn.Opened);
+                for (int i = 0; i < 100 && inventor.ActiveDocument == null; i++) Thread.Sleep(50);
+                Assert.Equal(m_folder.Combine("Hall.iam"), inventor.ActiveDocument.FullFileName);
             }
             finally
             {
                 inventor.Quit();
             }
-        }
-    }
-
-    /// <summary>The automation object of the program's Inventor add-in, as the command reaches it.</summary>
-    public class FactoryAddInAutomation
-    {
-        public string Opened;
-
-        public void OpenLayout(string layoutDataFile)
-        {
-            Opened = layoutDataFile;
         }
     }
 }
