@@ -18,8 +18,6 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void delete(void* p0, ulong p1);
 
-    [DllImport("user32.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true, 
-        EntryPoint="GetKeyState")]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern short GetKeyState(int p0);
