@@ -143,7 +143,9 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
                 var localDwf = Path.Combine(vaultFamily.LocalFamilyFolder, vaultFamily.DwfFileName);
                 PathUtilities.EnsureDirectoryExists(vaultFamily.LocalFamilyFolder);
-                // File.Move throws if localDwf already exists.
+                // File.Move throws if localDwf already exists, so an earlier preview is replaced.
+                if (File.Exists(localDwf))
+                    File.Delete(localDwf);
                 File.Move(vaultDwf, localDwf);
             }
             else
