@@ -82,6 +82,12 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
         private static bool CheckPermissions(long[] requiredPermissionIds)
         {
 
+            if (null == Autodesk.DataManagement.Addin.Vault.Entry.ActiveConnection
+                || null == Autodesk.DataManagement.Addin.Vault.Entry.ActiveConnection.Connection)
+            {
+                return false;
+            }
+
             var userId = Autodesk.DataManagement.Addin.Vault.Entry.ActiveConnection.Connection.UserID;
             var perms = Autodesk.DataManagement.Addin.Vault.Entry.ActiveConnection.Connection
                 .WebServiceManager.AdminService.GetPermissionsByUserId(userId);
