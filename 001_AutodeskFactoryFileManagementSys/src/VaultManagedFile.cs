@@ -77,10 +77,9 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
         {
             get
             {
-                if (!IsFileExistOnLocal)
+                if (!IsFileExistOnLocal || m_vaultFileState == null)
                 {
-                    // This depends only on the local file existing. If it exists but has no Vault
-                    // status, m_vaultFileState is null and this line throws.
+                    // This depends on the local file existing and on it having a Vault status.
                     return false;
                 }
                 return m_vaultFileState.CanParticipateCheckIn;
@@ -115,7 +114,11 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
         {
             get
             {
-                // There is no null guard here, unlike the other status properties.
+                // A file without Vault status is not treated as locally modified.
+                if (m_vaultFileState == null)
+                {
+                    return false;
+                }
                 return m_vaultFileState.IsLocalModified;
             }
         }
