@@ -846,7 +846,8 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
                 Entry.ActiveConnection.Download(new Autodesk.DataManagement.Addin.Framework.Services.File(localFilePath), null);
             }
 
-            Entry.ActiveConnection.CheckOut(new Autodesk.DataManagement.Addin.Framework.Services.File(localFilePath), null);
+            var result = Entry.ActiveConnection.CheckOut(new Autodesk.DataManagement.Addin.Framework.Services.File(localFilePath), null);
+            if (result.Exception != null) { throw result.Exception; }
         }
 
         static string CreateFileListMessage(
