@@ -149,6 +149,8 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             path = path.Trim(trimChars);
             if (string.IsNullOrEmpty(path))
                 return string.Empty;
+            if (path == "$")
+                return startFlag;
 
             path = path.Replace(Path.DirectorySeparatorChar.ToString(), VaultManagementSystem.VAULT_FOLDER_SEPARATOR);
 
