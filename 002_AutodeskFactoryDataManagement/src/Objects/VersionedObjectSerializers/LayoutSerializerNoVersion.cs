@@ -85,8 +85,8 @@ namespace Autodesk.Factory.DataManagement.Objects.VersionedObjectSerializers
         FactoryModel IVersionedObjectSerializer<FactoryModel>.DeserializeObject(string serializedObject)
         {
             // Convert from Base64 to base XML structure.
-            string data = StringCompression.Decompress(serializedObject);
-            data = Base64Decode(data);
+            string data = Base64Decode(serializedObject);
+            data = StringCompression.Decompress(data);
 
             // Calls the public base method, which parses plain XML, not this explicit
             // implementation.
