@@ -35,10 +35,10 @@ namespace Autodesk.Factory.Interop.AutoCAD
                             if (exeRegKey != null)
                             {
                                 // The default value of the key will contain the path. Use a regex to get the path alone.
-                                execPath = (string)exeRegKey.GetValue(String.Empty);
-                                // Keeps everything up to the last ".exe", dropping switches after
+                                execPath = (string)exeRegKey.GetValue(String.Empty) ?? String.Empty;
+                                // Keeps everything up to the last ".exe", dropping a leading quote and switches after
                                 // it. If there is no match the result is empty, not null.
-                                execPath = Regex.Match(execPath, @"^.+\.exe").Value;
+                                execPath = Regex.Match(execPath, @"^""?(.+\.exe)").Groups[1].Value;
                             }
                         }
                     }

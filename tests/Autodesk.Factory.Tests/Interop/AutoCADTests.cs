@@ -120,6 +120,10 @@ namespace Autodesk.Factory.Tests.Interop
             registry.Set(Registry.CurrentUser, @"Software\Autodesk\AutoCAD\R23.1", "CurVer", "ACAD-3005:409");
 
             Assert.Equal("ACAD-3005:409", automation.AutoCADCurrVer);
+            // The registered server path is stored quoted, with switches after it.
+            registry.Set(Registry.ClassesRoot, @"AutoCAD.Application\CLSID", null, "{AC4D0000-0000-0000-0000-000000000001}");
+            registry.Set(Registry.ClassesRoot, @"CLSID\{AC4D0000-0000-0000-0000-000000000001}\LocalServer32", null, "\"C:\\AutoCAD 2020\\acad.exe\" /Automation");
+            Assert.Equal(@"C:\AutoCAD 2020\acad.exe", AutoCADAutomation.DefaultExecutable);
             Assert.Equal(AutoCADVerticalsEnum.ACM, automation.GetVerticalFlagByAcadApp(acad));
             Assert.Equal(AutoCADVerticalsEnum.Unknown, automation.GetVerticalFlagByAcadApp(null));
         }
