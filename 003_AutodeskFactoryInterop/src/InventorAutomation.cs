@@ -378,7 +378,14 @@ namespace Autodesk.Factory.Interop
         /// <returns></returns>
         public bool CommandExists(string commandId)
         {
-            return GetControlDefinition(commandId) != null;
+            try
+            {
+                return GetControlDefinition(commandId) != null;
+            }
+            catch (COMException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

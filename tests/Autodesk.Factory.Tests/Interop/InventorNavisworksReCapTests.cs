@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Threading;
 using Autodesk.Factory.Interop;
 using Autodesk.Factory.Interop.ApplicationRemoting;
@@ -70,7 +69,7 @@ namespace Autodesk.Factory.Tests.Interop
         {
             inventor.CommandManager.ControlDefinitions.Add("FactoryPlaceAsset");
             Assert.True(automation.CommandExists("FactoryPlaceAsset"));
-            Assert.Throws<COMException>(() => automation.CommandExists("Unknown"));
+            Assert.False(automation.CommandExists("Unknown"));
             automation.ExecuteCommand("FactoryPlaceAsset");
             Assert.Equal("FactoryPlaceAsset", inventor.CommandManager.ActiveCommand);
 
