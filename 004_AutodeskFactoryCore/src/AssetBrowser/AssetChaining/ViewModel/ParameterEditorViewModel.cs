@@ -93,7 +93,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel
         {
             bool isResetModel = true;
 
-            foreach (PropertyParameterViewModel prop in this.Properties)
+            foreach (PropertyParameterViewModel prop in this.Properties ?? new List<PropertyParameterViewModel>())
             {
                 if (!string.IsNullOrEmpty(prop.ParameterModelName) && !string.IsNullOrWhiteSpace(prop.ParameterModelName) &&
                     !this.AvailableProperties.ContainsKey(prop.ParameterModelName))
