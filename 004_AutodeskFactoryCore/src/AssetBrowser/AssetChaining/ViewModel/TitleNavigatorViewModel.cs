@@ -76,9 +76,8 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel
                 }
                 else
                 {
-                    // Shown directly, with no notification raised for it here, whatever the active
-                    // index is.
-                    IsAssetBasicPageActive = Visibility.Visible;
+                    // Shown again in create mode; the change is announced below.
+                    IsSaveLocationPageShown = Visibility.Visible;
 
                     _basicPageIndex = 0;
                     _straightSettingPageIndex = 1;
