@@ -76,6 +76,13 @@ namespace Autodesk.Factory.Core.AssetBrowser.Utilities
             _executingFamilies.AddRange(toDownloadFamilies);
             _isForUpdate = isForupdate;
 
+            // With nothing to download no end event will arrive, so the lock is released here.
+            if (_executingFamilies.Count == 0)
+            {
+                StopAction();
+                return true;
+            }
+
             FamiliesDownloader downloader = new FamiliesDownloader(_executingFamilies, true);
             downloader.DownloadAsync();
 
