@@ -38,14 +38,13 @@ namespace Autodesk.Factory.Core.AssetChaining.Util
 
         public void CloseProgressDialog()
         {
-            if (null != _progressDialog)
+            if (null != _dialogReadyEvent)
             {
-                // Unhooks the handler that cancels closing. Without this, the Close call below
-                // would be cancelled.
-                _progressDialog.Closing -= ProgressDialog_Closing;
-
                 InvokeToProgressDialog( () => 
                 {
+                    // Unhooks the handler that cancels closing. Without this, the Close call below
+                    // would be cancelled.
+                    _progressDialog.Closing -= ProgressDialog_Closing;
                     _progressDialog.Close();
                 });
 
@@ -110,6 +109,8 @@ namespace Autodesk.Factory.Core.AssetChaining.Util
             }
             catch (System.InvalidOperationException invOpEx)
             {
+                _progressDialog = null;
+                _dialogReadyEvent.Set();
                 return;
             }
         }
@@ -150,7 +151,11 @@ namespace Autodesk.Factory.Core.AssetChaining.Util
         private void InvokeToProgressDialog(Action func)
         {
             _dialogReadyEvent.Wait();
-            _progressDialog.Dispatcher.Invoke(func);
+            var dialog = _progressDialog;
+            if (null != dialog)
+            {
+                dialog.Dispatcher.Invoke(func);
+            }
         }
     }
 }
