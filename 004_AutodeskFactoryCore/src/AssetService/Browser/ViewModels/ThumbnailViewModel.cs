@@ -128,8 +128,8 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
         {
             get
             {
-                // OnContextPropertyChanged raises Children on a category change but not this
-                // property.
+                // OnContextPropertyChanged raises this property along with Children on a category
+                // change.
                 return CurrentCategoryViewModel.ContextMenus;
             }
         }
@@ -195,6 +195,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
             {
                 case "CurrentCategoryViewModel":
                     OnPropertyChanged("Children");
+                    OnPropertyChanged("ContextMenus");
                     break;
                 case "ViewType":
                     OnPropertyChanged("Visibility");
