@@ -1196,7 +1196,7 @@ internal static partial class Module1
         {
             _com_issue_error(-2147467261);
         }
-        return IsNotNullLw(p, 0);
+        return !IsNotNullLw(p, 0);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsNullNlHandle(int @null, NativeSlot097* p)
