@@ -223,7 +223,7 @@ unsafe partial class Module1
     internal static bool IsXmlElementAttached(NativeSlot079* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
     internal static MSXML2.IXMLDOMElement* GetXmlElement(NativeSlot079* b) { MSXML2.IXMLDOMElement* @ref = *(MSXML2.IXMLDOMElement**)b; if (@ref == null) _com_issue_error(-2147467261); return @ref; }
     internal static MSXML2.IXMLDOMNamedNodeMap* GetXmlNamedNodeMap(NativeSlot080* b) { MSXML2.IXMLDOMNamedNodeMap* nodeMap = *(MSXML2.IXMLDOMNamedNodeMap**)b; if (nodeMap == null) _com_issue_error(-2147467261); return nodeMap; }
-    internal static bool IsXmlNodeListAttached(NativeSlot082* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b == 0L ? true : false; }
+    internal static bool IsXmlNodeListAttached(NativeSlot082* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
     internal static MSXML2.IXMLDOMNodeList* GetXmlNodeList(NativeSlot082* b) { MSXML2.IXMLDOMNodeList* nodeList = *(MSXML2.IXMLDOMNodeList**)b; if (nodeList == null) _com_issue_error(-2147467261); return nodeList; }
     internal static bool IsXmlNodeAttached(NativeSlot081* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
     /// <summary>
