@@ -127,7 +127,7 @@ public sealed class AssetToolTipsOptions : IDisposable
             LcUOptionSetFlag.LC_UOSET_FLAG_DEFAULT, null, compositeValidator );
         // The second-level switch depends only on the first-level switch being on.
         optionSet.DefineBoolean( show2ndToolTipsOptionSetter, true, LcUOptionSetProfile.LC_UOSET_PROFILE_USER,
-            LcUOptionSetFlag.LC_UOSET_FLAG_INTERNAL, null, isEnableShowToolTip );
+            LcUOptionSetFlag.LC_UOSET_FLAG_DEFAULT, null, isEnableShowToolTip );
         optionSet.DefineFloat( show2ndToolTipsDelayOptionSetter, 1.0, LcUOptionSetProfile.LC_UOSET_PROFILE_USER,
             LcUOptionSetFlag.LC_UOSET_FLAG_DEFAULT, null, compositeValidator2 );
 
