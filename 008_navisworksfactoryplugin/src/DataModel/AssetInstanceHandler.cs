@@ -135,6 +135,7 @@ namespace navisworks.factory.plugin.DataModel
             }
             catch (Exception)
             {
+                throw;
             }
 
             return resultModels;
@@ -164,6 +165,7 @@ namespace navisworks.factory.plugin.DataModel
             
             // Deletion works through the current selection, so each native object must be a model
             // item of this document.
+            document.CurrentSelection.Clear();
             foreach (var rootNode in entitiesToDelete)
             {
                 document.CurrentSelection.Add((ModelItem) rootNode.NativeObject);
