@@ -116,6 +116,7 @@ namespace navisworks.factory.plugin.DataModel
                 return;
             }
 
+            document.CurrentSelection.Clear();
             foreach (var entity in entitiesToDelete)
             {
                 document.CurrentSelection.Add((ModelItem) entity.NativeObject);
@@ -154,6 +155,8 @@ namespace navisworks.factory.plugin.DataModel
 
                 var rootItem = currentEntity.NativeObject as ModelItem;
                 UpdateDWGUnderlay(document, rootItem, updatedEntity, true);
+                currentEntity.Visible = updatedEntity.Visible;
+                currentEntity.Position = updatedEntity.Position;
             }
 
             // The current list is returned because updating changes the native models in place
