@@ -116,6 +116,7 @@ namespace navisworks.factory.plugin.DataModel
                 return;
             }
 
+            document.CurrentSelection.Clear();
             foreach (var entity in entitiesToDelete)
             {
                 document.CurrentSelection.Add((ModelItem) entity.NativeObject);
@@ -154,6 +155,9 @@ namespace navisworks.factory.plugin.DataModel
                 // The existing native model is updated in place, so the current entities stay
                 // valid.
                 UpdatePointCloud(document, rootItem, updatedEntity, true);
+                currentEntity.Visible = updatedEntity.Visible;
+                currentEntity.Position = updatedEntity.Position;
+                currentEntity.Scale = updatedEntity.Scale;
             }
 
             return currentEntities;

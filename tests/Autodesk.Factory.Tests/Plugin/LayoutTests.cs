@@ -66,13 +66,23 @@ namespace Autodesk.Factory.Tests.Plugin
         [Fact]
         public void TheDataModelUtilitySyncsAHostDocumentFromTheStoredModel()
         {
-            string data = m_plugin.WriteLayout(m_folder.Combine("Line.dwg"), 0);
+            string cloud = m_folder.File("site.rcp", "<NavisworksDocument><Model><Item Name=\"Scan1\" /></Model></NavisworksDocument>");
+            string data = m_plugin.WriteLayout(m_folder.Combine("Line.dwg"), 0, new PointCloudEntity { EntityId = "p1", FullPath = cloud });
             Document doc = Application.ActiveDocument;
             doc.Clear();
 
             Assert.True(DataManagementSystem.UpdateDocumentFromDataModel(data, doc, false));
             Assert.Equal("a1", Assert.Single(Host().GetAllEntities(doc)).EntityId);
             Assert.False(DataManagementSystem.UpdateDocumentFromDataModel(data, doc, false));
+
+            // A model of the user's that is selected stays when an entity is dropped.
+            string own = m_folder.File("own.dwg", "dwg");
+            doc.AppendFile(own);
+            doc.CurrentSelection.Add(ModelOf("own.dwg").RootItem);
+            m_plugin.WriteLayout(m_folder.Combine("Line.dwg"), 0);
+            Assert.True(DataManagementSystem.UpdateDocumentFromDataModel(data, doc, false));
+            Assert.DoesNotContain(doc.Models, m => m.FileName == cloud);
+            Assert.Contains(doc.Models, m => m.FileName == own);
         }
 
         [Fact]
