@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Autodesk.Factory.Core.AssetService.Objects;
@@ -165,27 +166,27 @@ namespace navisworks.factory.plugin.Utils
             System.Xml.XmlNode pivotNode = doc.SelectSingleNode("Family/Pivot");
             if (pivotNode == null) return pivotMatrixArray;
 
-            // Each of the 16 attributes must be present and numeric, or this throws. double.Parse
-            // uses the current culture, so decimal separators depend on the machine's locale.
-            pivotMatrixArray[0] = double.Parse(pivotNode.Attributes["Nx"].Value);
-            pivotMatrixArray[1] = double.Parse(pivotNode.Attributes["Ny"].Value);
-            pivotMatrixArray[2] = double.Parse(pivotNode.Attributes["Nz"].Value);
-            pivotMatrixArray[3] = double.Parse(pivotNode.Attributes["Nw"].Value);
+            // Each of the 16 attributes must be present and numeric, or this throws. Values are
+            // parsed with the invariant culture, so the decimal separator is always a period.
+            pivotMatrixArray[0] = double.Parse(pivotNode.Attributes["Nx"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[1] = double.Parse(pivotNode.Attributes["Ny"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[2] = double.Parse(pivotNode.Attributes["Nz"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[3] = double.Parse(pivotNode.Attributes["Nw"].Value, CultureInfo.InvariantCulture);
 
-            pivotMatrixArray[4] = double.Parse(pivotNode.Attributes["Ox"].Value);
-            pivotMatrixArray[5] = double.Parse(pivotNode.Attributes["Oy"].Value);
-            pivotMatrixArray[6] = double.Parse(pivotNode.Attributes["Oz"].Value);
-            pivotMatrixArray[7] = double.Parse(pivotNode.Attributes["Ow"].Value);
+            pivotMatrixArray[4] = double.Parse(pivotNode.Attributes["Ox"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[5] = double.Parse(pivotNode.Attributes["Oy"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[6] = double.Parse(pivotNode.Attributes["Oz"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[7] = double.Parse(pivotNode.Attributes["Ow"].Value, CultureInfo.InvariantCulture);
 
-            pivotMatrixArray[8] = double.Parse(pivotNode.Attributes["Ax"].Value);
-            pivotMatrixArray[9] = double.Parse(pivotNode.Attributes["Ay"].Value);
-            pivotMatrixArray[10] = double.Parse(pivotNode.Attributes["Az"].Value);
-            pivotMatrixArray[11] = double.Parse(pivotNode.Attributes["Aw"].Value);
+            pivotMatrixArray[8] = double.Parse(pivotNode.Attributes["Ax"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[9] = double.Parse(pivotNode.Attributes["Ay"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[10] = double.Parse(pivotNode.Attributes["Az"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[11] = double.Parse(pivotNode.Attributes["Aw"].Value, CultureInfo.InvariantCulture);
 
-            pivotMatrixArray[12] = double.Parse(pivotNode.Attributes["Px"].Value);
-            pivotMatrixArray[13] = double.Parse(pivotNode.Attributes["Py"].Value);
-            pivotMatrixArray[14] = double.Parse(pivotNode.Attributes["Pz"].Value);
-            pivotMatrixArray[15] = double.Parse(pivotNode.Attributes["Pw"].Value);
+            pivotMatrixArray[12] = double.Parse(pivotNode.Attributes["Px"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[13] = double.Parse(pivotNode.Attributes["Py"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[14] = double.Parse(pivotNode.Attributes["Pz"].Value, CultureInfo.InvariantCulture);
+            pivotMatrixArray[15] = double.Parse(pivotNode.Attributes["Pw"].Value, CultureInfo.InvariantCulture);
 
             return pivotMatrixArray;
         }
