@@ -89,8 +89,8 @@ namespace navisworks.factory.plugin.Utils
         /// <returns></returns>
         public static int GetUserDefinedPropertyIndex(ModelItem item, string propertyCategoryName)
         {
-            // Counts from 1 every user-defined category seen before or after the match whose name
-            // differs, so the result assumes the match comes last among them.
+            // Counts from 1 every user-defined category seen before the match, so the result is
+            // the match's position among them.
             int index = 1; // start at 1, as we want to write to the first an open index
 
             bool found = false;
@@ -108,6 +108,7 @@ namespace navisworks.factory.plugin.Utils
                     else
                     {
                         found = true;
+                        break;
                     }
                 }
             }
