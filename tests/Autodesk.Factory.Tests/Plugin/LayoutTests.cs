@@ -54,7 +54,7 @@ namespace Autodesk.Factory.Tests.Plugin
             Assert.Equal("a1", Assert.Single(Host().GetAllEntities(doc)).EntityId);
             Assert.True(ModelOf("site.rcp").RootItem.IsHidden);
             Assert.Contains(ModelOf("plan.dwg").RootItem.PropertyCategories, c => c.DisplayName == "Factory DWG Underlay");
-            // The load-collapse option is overridden while opening and put back after (slip 4).
+            // The load-collapse option is overridden while opening and put back after.
             Assert.Equal(4, LcUOption.GetName("model.performance.load.collapse").GetPtr().Value);
 
             m_plugin.WriteLayout(m_folder.Combine("Hall.dwg"), 200);
