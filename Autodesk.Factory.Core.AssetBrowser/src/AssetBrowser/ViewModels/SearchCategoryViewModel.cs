@@ -41,8 +41,8 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
         {
             get
             {
-                var isLightTheme = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
-                if (isLightTheme)
+                var isDark = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
+                if (isDark)
                 {
                     return BitmapUtil.LoadBitmap(BrowserResources.SearchFolder_Dark);
                 }
@@ -57,8 +57,8 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
         {
             get
             {
-                var isLightTheme = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
-                if (isLightTheme)
+                var isDark = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
+                if (isDark)
                 {
                     return BitmapUtil.LoadBitmap(BrowserResources.Search_Dark);
                 }
@@ -194,8 +194,8 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
         {
             get
             {
-                var isLightTheme = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
-                if (isLightTheme)
+                var isDark = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
+                if (isDark)
                 {
                     return BitmapUtil.LoadBitmap(BrowserResources.FavoriteFolder_Dark);
                 }
@@ -210,8 +210,8 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
         {
             get
             {
-                var isLightTheme = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
-                if (isLightTheme)
+                var isDark = Wpf.Themes.PaletteThemes.CurrentTheme.IsDark;
+                if (isDark)
                 {
                     return BitmapUtil.LoadBitmap(BrowserResources.FavoriteFolderSmall_Dark);
                 }

@@ -132,15 +132,15 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
         {
             // A node whose data is not a Family clears the selection and passes null to the DWF
             // preview, so HasSelectedAsset becomes false.
-            Family familyVM = e.DataObject as Family;
+            Family family = e.DataObject as Family;
 
             using (new Misc.WaitCursor())
             {
                 if (null != SetDwfPreview)
                 {
-                     if (familyVM != null)
+                     if (family != null)
                      {
-                         SetDwfPreview(familyVM.DwfFilePath);
+                         SetDwfPreview(family.DwfFilePath);
                      }
                      else
                      {
@@ -149,9 +149,9 @@ namespace Autodesk.Factory.Core.AssetBrowser.ViewModels
                  }
             }
 
-            PreviewViewModel.UpdateProperties(familyVM);
+            PreviewViewModel.UpdateProperties(family);
 
-            this.SelectedAsset = familyVM;
+            this.SelectedAsset = family;
             // Both notifications are raised by hand because SelectedAsset is an auto-property and
             // HasSelectedAsset is derived from it.
             OnPropertyChanged("SelectedAsset");

@@ -16,7 +16,7 @@ namespace Autodesk.Factory.Core.AssetChaining.Control
          /// </summary>
          public static readonly DependencyProperty PageHelpURLProperty =
             DependencyProperty.Register("PageHelpURL", typeof(string), typeof(HelpTipControl),
-            new UIPropertyMetadata(string.Empty, OnActivePageIndexChanged));
+            new UIPropertyMetadata(string.Empty, OnPageHelpURLChanged));
 
         public HelpTipControl()
         {
@@ -29,7 +29,7 @@ namespace Autodesk.Factory.Core.AssetChaining.Control
             set { SetValue(PageHelpURLProperty, value); }
         }
 
-        private static void OnActivePageIndexChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnPageHelpURLChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var control = d as HelpTipControl;
             if (null == control)

@@ -62,20 +62,20 @@ namespace Autodesk.Factory.Core.AssetChaining.Util
 
         private void StartProgressDialogThread()
         {
-            var loadDefaultViewThread = new System.Threading.Thread(ShowProgressDialog)
+            var progressThread = new System.Threading.Thread(ShowProgressDialog)
             {
                 Name = _title + "Progress Thread"
             };
 
             // WPF windows need an STA thread. Making it a background thread means it never keeps
             // the process alive.
-            loadDefaultViewThread.SetApartmentState(ApartmentState.STA);
-            loadDefaultViewThread.IsBackground = true;
+            progressThread.SetApartmentState(ApartmentState.STA);
+            progressThread.IsBackground = true;
 
             // Copies the caller's UI culture so localized text in the view matches the rest of the
             // UI.
-            loadDefaultViewThread.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
-            loadDefaultViewThread.Start();
+            progressThread.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
+            progressThread.Start();
         }
 
         private void ShowProgressDialog()

@@ -289,12 +289,12 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.ViewModel
             var mappedParameters = new List<PropertyParameterViewModel>();
 
             // We need to read defined mapping parameters from family.xml
-            foreach (var segmentParameter in chainSegment.FamilyParameters)
+            foreach (var familyParameter in chainSegment.FamilyParameters)
             {
-                string segmentParameterExpression = Autodesk.Factory.Utils.AssetChaining.Utilities.RemovePrefix(segmentParameter.Expression, "Segment.");
+                string familyParameterExpression = Autodesk.Factory.Utils.AssetChaining.Utilities.RemovePrefix(familyParameter.Expression, "Segment.");
                 foreach (var parameter in chainSegment.SegmentParameters)
                 {
-                    if (segmentParameterExpression == parameter.Name)
+                    if (familyParameterExpression == parameter.Name)
                     {
                         PropertyParameterViewModel model = new PropertyParameterViewModel(chainSegment, parameter, this.model.AssetChainFamily.Unit);
                         mappedParameters.Add(model);

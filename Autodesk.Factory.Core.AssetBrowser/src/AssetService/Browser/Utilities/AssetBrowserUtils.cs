@@ -25,17 +25,17 @@ namespace Autodesk.Factory.Core.AssetService.Browser.Utilities
             ContentSettings.CurrentSettings.IsCloudContentEnabled = true;
             // Cloud sources are always requested; local sources and favorites are added unless
             // isCloudAssetOnly.
-            var loadCloudContent = DataSourceType.CloudShared | DataSourceType.CloudContent | DataSourceType.CloudUser;
+            var sourcesToLoad = DataSourceType.CloudShared | DataSourceType.CloudContent | DataSourceType.CloudUser;
             if (!isCloudAssetOnly)
             {
-                loadCloudContent |= DataSourceType.BuiltIn | DataSourceType.User | DataSourceType.Content | DataSourceType.Favorites;
+                sourcesToLoad |= DataSourceType.BuiltIn | DataSourceType.User | DataSourceType.Content | DataSourceType.Favorites;
             }
 
             // HasFlag is true only when every requested bit is already loaded, so one missing
             // source causes the whole set to be requested.
-            if (!assetDataService.AssetDataSources.LoadedDataSourceType.HasFlag(loadCloudContent))
+            if (!assetDataService.AssetDataSources.LoadedDataSourceType.HasFlag(sourcesToLoad))
             {
-                assetDataService.LoadDataSources(loadCloudContent, true, false);
+                assetDataService.LoadDataSources(sourcesToLoad, true, false);
             }
 
             // With built-in sources loaded the default content leaves out CloudShared; without

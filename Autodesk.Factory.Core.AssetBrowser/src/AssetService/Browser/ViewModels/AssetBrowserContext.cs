@@ -595,7 +595,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
             if (categoryVM != null &&
                 !categoryVM.Children.Any(p=>p.DataObject == selectedFamily))
             {
-                categoryVM.InsertChildBySortOption((FamilyViewModel)familyVM);
+                categoryVM.InsertChildBySortOption(familyVM);
             }
 
             // UpdateNodeContextMenu for the specificFamilyVM
@@ -647,11 +647,11 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                 var category = new Category { Name = folder.DisplayName, DisplayName = folder.DisplayName };
                 // The new folder node gets default CategoryOptions, not the browser's sort and
                 // copy options.
-                var viewModelDot = new FavoriteFolderViewModel(categoryVM, category, folder, new CategoryOptions())
+                var folderVM = new FavoriteFolderViewModel(categoryVM, category, folder, new CategoryOptions())
                 {
                     AssetBrowserContext = this
                 };
-                categoryVM.InsertChildBySortOption(viewModelDot);
+                categoryVM.InsertChildBySortOption(folderVM);
             }
         }
 

@@ -412,17 +412,17 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                     return new FamilyCollection();
                 }
 
-                var mFamilyList = new List<Family>();
+                var familyList = new List<Family>();
 
                 foreach (var i in this.AllContainingChildren)
                 {
-                    var mFamilyItem = i as FamilyViewModel;
-                    if (mFamilyItem != null && mFamilyItem.Family != null)
-                            mFamilyList.Add(mFamilyItem.Family);
+                    var familyItem = i as FamilyViewModel;
+                    if (familyItem != null && familyItem.Family != null)
+                            familyList.Add(familyItem.Family);
 
                 }
  
-                return new FamilyCollection(mFamilyList);
+                return new FamilyCollection(familyList);
             }
         }
 
