@@ -26,9 +26,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.Converts
             if (null == local)
                 return raw;
 
-            var ret = local.ContainsKey(raw) ? local[raw] : raw;
-
-            return ret;
+            return local.ContainsKey(raw) ? local[raw] : raw;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)

@@ -96,7 +96,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
             {
                 items.Add(
                     BrowserResources.IDS_ASSETBROWSER_CONTEXTMENU_EXPLORE,
-                    ExploreCommand as RelayCommand,
+                    ExploreCommand,
                     string.Empty,
                     false);
             }

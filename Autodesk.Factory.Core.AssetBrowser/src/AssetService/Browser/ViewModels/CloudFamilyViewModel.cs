@@ -175,9 +175,9 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                         case 8:
                             return IconResource.FamilyReady;
                         default:
-                            // Steps 1 to 7 map to enum values 6 to 12, so these IconResource
+                            // Steps 1 to 7 map to FamilyDownloading_1 onwards, so these IconResource
                             // members must stay consecutive and in this order.
-                            return (IconResource)(6 + percent - 1);
+                            return IconResource.FamilyDownloading_1 + percent - 1;
                     }
 
                 default:

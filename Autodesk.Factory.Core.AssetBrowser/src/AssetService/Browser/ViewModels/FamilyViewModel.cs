@@ -205,7 +205,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                 PropertyGroup summaryPropertiesGroup = Family.InstanceProperties.SummaryPropertiesGroup(false);
                 if (summaryPropertiesGroup != null)
                 {
-                    Property commentsProperty = summaryPropertiesGroup.GetProperty(SummaryProperty.Comments.ToString());
+                    Property commentsProperty = summaryPropertiesGroup.GetProperty(SummaryProperty.Comments);
                     if (commentsProperty != null)
                     {
                         authorComment = commentsProperty.ExpressionResult;

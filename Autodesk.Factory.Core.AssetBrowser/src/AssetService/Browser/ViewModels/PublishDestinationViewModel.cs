@@ -675,7 +675,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
 
                     if (this.CurrentTreeViewModel.RootNodes.Any())
                     {
-                        // BUG 540408: When tree view no longer has the focus, there is no visual feedback to
+                        // When tree view no longer has the focus, there is no visual feedback to
                         // determine which node is selected. So select the top node when the tre data is refreshed.
                         this.CurrentTreeViewModel.AddSelectedNode(this.CurrentTreeViewModel.RootNodes[0], true);
                     }
@@ -747,7 +747,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                 BrowserNodeViewModel selectedNodeViewModel = this.CurrentTreeViewModel.AllContainingChildren.FirstOrDefault(p => p.IsSelected);
                 if(selectedNodeViewModel is FamilyViewModel)
                 {
-                    return ((FamilyViewModel)selectedNodeViewModel).Parent;
+                    return selectedNodeViewModel.Parent;
                 }
                 else
                 {
@@ -859,8 +859,7 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
 
             set
             {
-                string categotyPath = value;
-                CategoryViewModel catViewModel = this.GetCategoryNodeByPath(categotyPath);
+                CategoryViewModel catViewModel = this.GetCategoryNodeByPath(value);
                 // Select root category(first root node) when PublishContext.PublishInput.DestinationCategoryPath is null
                 if (catViewModel == null && this.CurrentTreeViewModel.RootNodes.Count > 0)
                 {
