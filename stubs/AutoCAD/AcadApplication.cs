@@ -1,4 +1,4 @@
-// Stand-in for AutoCAD's ActiveX application object (Autodesk.AutoCAD.Interop.AcadApplication); compiled into 003, whose embedded interfaces and event delegates it uses.
+// Stand-in for AutoCAD's ActiveX application object (Autodesk.AutoCAD.Interop.AcadApplication); compiled into Autodesk.Factory.Interop, whose embedded interfaces and event delegates it uses.
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -7,7 +7,7 @@ namespace Autodesk.AutoCAD.Interop
 {
     /// <summary>
     /// An AutoCAD running inside this process. While it runs it is registered in the application
-    /// domain's data under its ProgId, which is where 003 looks for running applications on a
+    /// domain's data under its ProgId, which is where Autodesk.Factory.Interop looks for running applications on a
     /// runtime without a running-object table.
     /// </summary>
     public class AcadApplication

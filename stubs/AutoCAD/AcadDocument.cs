@@ -1,4 +1,4 @@
-// Stand-in for an AutoCAD ActiveX drawing (Autodesk.AutoCAD.Interop.AcadDocument); compiled into 003, whose embedded IAcadDocument and event delegates it uses.
+// Stand-in for an AutoCAD ActiveX drawing (Autodesk.AutoCAD.Interop.AcadDocument); compiled into Autodesk.Factory.Interop, whose embedded IAcadDocument and event delegates it uses.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for AutoCAD's ActiveX document collection (Autodesk.AutoCAD.Interop.AcadDocuments); compiled into 003, whose embedded IAcadDocuments it implements.
+// Stand-in for AutoCAD's ActiveX document collection (Autodesk.AutoCAD.Interop.AcadDocuments); compiled into Autodesk.Factory.Interop, whose embedded IAcadDocuments it implements.
 using System;
 using System.Collections;
 using System.Collections.Generic;

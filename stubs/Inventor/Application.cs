@@ -6,7 +6,7 @@ namespace Inventor
 {
     /// <summary>
     /// An Inventor running inside this process. While it runs it is registered in the application
-    /// domain's data under its ProgId, where 003 looks for running applications on a runtime without
+    /// domain's data under its ProgId, where Autodesk.Factory.Interop looks for running applications on a runtime without
     /// a running-object table.
     /// </summary>
     public class Application

@@ -18,8 +18,8 @@ using Xunit;
 namespace Autodesk.Factory.Tests.DataManagement
 {
     /// <summary>
-    /// The host the data layer asks for its name and write permission. The only host of the program
-    /// (the Navisworks plug-in's) is not in the build yet, and saving and making files ready need one.
+    /// The host the data layer asks for its name and write permission: saving and making files ready
+    /// need one, and these tests use this one instead of the Navisworks plug-in's.
     /// </summary>
     internal class TestHost : IHostApplicationUtility
     {
