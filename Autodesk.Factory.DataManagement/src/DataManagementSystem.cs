@@ -119,18 +119,18 @@ namespace Autodesk.Factory.DataManagement
          if (existingFactoryModel != null)
          {
             FactoryLayoutModel existingModel = existingFactoryModel.GetLayoutModel();
-            FactoryLayoutModel modelModel = modelToSave.GetLayoutModel();
+            FactoryLayoutModel layoutModelToSave = modelToSave.GetLayoutModel();
 
             // There are few used cases, only need to handle asset & layout deleting here
             // Don't want to merge domain if domain name existed in another layout
             // It will cause the data lost
-            if (existingModel != null && modelModel != null)
+            if (existingModel != null && layoutModelToSave != null)
             {
                // Handle asset instance deleting, domain deleting
                foreach (FactoryAssetInstanceModel inst in existingModel.AssetInstanceList)
                {
                   // If an asset has been deleted in the layout
-                  if (modelModel.AssetInstanceList.Find(assetInst => assetInst.EntityId == inst.EntityId) == null)
+                  if (layoutModelToSave.AssetInstanceList.Find(assetInst => assetInst.EntityId == inst.EntityId) == null)
                   {
                      // Only ids are collected here. They are removed from the non-layout domains
                      // further down.
@@ -173,8 +173,7 @@ namespace Autodesk.Factory.DataManagement
 
          BeforeDataModelSavedToStorage?.Invoke(modelToSave);
          // The returned model comes from the back-end and need not be modelToSave.
-         var result = GetDataManagementSystem(fullPathToLayoutDocument).SaveFactoryModelForLayout(fullPathToLayoutDocument, modelToSave, unitType);
-         return result;
+         return GetDataManagementSystem(fullPathToLayoutDocument).SaveFactoryModelForLayout(fullPathToLayoutDocument, modelToSave, unitType);
       }
 
       /// <summary>

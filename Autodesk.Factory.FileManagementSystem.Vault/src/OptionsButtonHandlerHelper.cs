@@ -42,11 +42,11 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             if (selectEntities == null || selectEntities.Count() <= 0) return;
 
 
-            string splitPath = selectEntities.First().EntityName;
+            string entityName = selectEntities.First().EntityName;
 
             if (_IsEnableHandler != null)
             {
-                buttonOption.EnabledState = _IsEnableHandler(splitPath);
+                buttonOption.EnabledState = _IsEnableHandler(entityName);
             }
             else
             {

@@ -217,8 +217,8 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             var originalValue = Autodesk.DataManagement.Addin.Vault.Entry.Options.SupportRevision;
             try
             {
-                //XBM-3508 we usually only need to download the latest version instead of choosing a revision number version
-                //XBM-3527 If the ADSK revision and the version number do not correspond, we need to display the selector dialog box to allow the user to select the corresponding version number file
+                //We usually only need to download the latest version instead of choosing a revision number version
+                //If the ADSK revision and the version number do not correspond, we need to display the selector dialog box to allow the user to select the corresponding version number file
                 Autodesk.DataManagement.Addin.Vault.Entry.Options.SupportRevision = supportRevision;
                 return InnerGetFileFromVaultByDialog(caption, filters, isCheckOutSupport, clickHandler, isEnanbleHandler);
             }
@@ -556,7 +556,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
         {
             if (choiceEnable)
             {
-                //FTP-38567:The remember-my-answer button will be hide by another code and will be opened by this code.
+                //The remember-my-answer button will be hide by another code and will be opened by this code.
                 //Prompt definition to check in resource changes.
                 var definition = PromptService.GetPromptDefinitions().FirstOrDefault(o => o.PromptId == id);
                 if (definition == null)

@@ -146,13 +146,13 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             }
 
             var linkedFilePaths = FactoryFileManagementSystem.GetLinkedFilePaths(targetLocalFilePath, false, false);
-            foreach (string vaultFilePath in linkedFilePaths)
+            foreach (string linkedFilePath in linkedFilePaths)
             {
-                if (string.IsNullOrEmpty(vaultFilePath) || !System.IO.File.Exists(vaultFilePath))
+                if (string.IsNullOrEmpty(linkedFilePath) || !System.IO.File.Exists(linkedFilePath))
                 {
                     continue;
                 }
-                var relatedVaultFile = VaultManagementSystem.CreateVaultManageFile(vaultFilePath);
+                var relatedVaultFile = VaultManagementSystem.CreateVaultManageFile(linkedFilePath);
                 // Files that are vaulted and have nothing to check in are skipped. Only the rest
                 // trigger the warning.
                 if (relatedVaultFile.IsFileVaulted && !relatedVaultFile.IsCheckInable) continue;

@@ -89,8 +89,6 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
 
         private static bool CheckIfDatamModelRemain(List<string> filePaths)
         {
-            bool result = false;
-
             if (filePaths.Count == 1)
             {
                 // The extension match is case-sensitive. For example, "a.layoutdata" would not
@@ -98,7 +96,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
                 return filePaths.First().EndsWith(".LayoutData");
             }
 
-            return result;
+            return false;
         }
 
         internal static void ShowCheckOutLinkedFileMessage()

@@ -327,16 +327,15 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
                                                 true, false, false, true); //returnHidden = true; 
 
             if (fileAssocsArray == null) { return childFilePaths; }
-            foreach (FileAssocArray tempArray in fileAssocsArray)
+            foreach (FileAssocArray fileAssocArray in fileAssocsArray)
             {
-                if (tempArray == null || tempArray.FileAssocs == null || tempArray.FileAssocs.Count() == 0) { continue; }
+                if (fileAssocArray == null || fileAssocArray.FileAssocs == null || fileAssocArray.FileAssocs.Count() == 0) { continue; }
                 //get child files
-                foreach (FileAssoc tempFileAssoc in tempArray.FileAssocs)
+                foreach (FileAssoc fileAssoc in fileAssocArray.FileAssocs)
                 {
                     // Each child's vault location is mapped to its local working-folder path so
                     // that it can be processed like the input paths.
-                    string tempFilePath = GetLocalFilePath(tempFileAssoc.CldFile);
-                    childFilePaths.Add(tempFilePath);
+                    childFilePaths.Add(GetLocalFilePath(fileAssoc.CldFile));
                 }
             }
             return childFilePaths;
@@ -345,12 +344,12 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
         private bool NeedDownloadFile(string downloadPath)
         {
             if (string.IsNullOrEmpty(downloadPath)) { return false; }
-            var result = CreateVaultManageFile(downloadPath);           
-            if (!result.IsFileVaulted) { return false; }
-            if (!result.IsFileExistOnLocal) { return true; }
+            var vaultFile = CreateVaultManageFile(downloadPath);           
+            if (!vaultFile.IsFileVaulted) { return false; }
+            if (!vaultFile.IsFileExistOnLocal) { return true; }
             // A checked-out copy with local changes is never overwritten, to keep the user's
             // unsaved work.
-            if (result.CheckedOutAndModifiedOnLocal) /*1. I have a local checked out copy*/ { return false; }
+            if (vaultFile.CheckedOutAndModifiedOnLocal) /*1. I have a local checked out copy*/ { return false; }
             return true;
         }
 
@@ -506,8 +505,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             {
                 var folder = Entry.ActiveConnection.Connection.WebServiceManager.DocumentService.GetFolderById(vaultFile.FolderId);
                 var fileVersion = new Autodesk.DataManagement.Addin.Vault.RemoteFileVersion(vaultFile, folder);
-                var localPath = Entry.ActiveConnection.ComputeLocalPath(fileVersion);
-                return localPath;
+                return Entry.ActiveConnection.ComputeLocalPath(fileVersion);
             }
         }
 
@@ -590,10 +588,9 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             try
             {
                 // Only the first folder returned is used. Any error is treated as not found.
-                var tempFolders = DocService.GetFoldersByPaths(new[] { folderVaultPath });
-                if (tempFolders == null || tempFolders.Count() <= 0) { return null; }
-                var tempFolder = tempFolders[0];
-                return tempFolder;
+                var folders = DocService.GetFoldersByPaths(new[] { folderVaultPath });
+                if (folders == null || folders.Count() <= 0) { return null; }
+                return folders[0];
             }
             catch
             {

@@ -48,9 +48,9 @@ namespace Autodesk.Factory.DataManagement.Objects
 
             // Add throws on a duplicate key, and keys ignore case, so two serializers with the
             // same type and version cannot both be registered.
-            string existingKey = GetRegistryKey(ser.DataObjectType.Name, schemaVersion);
+            string registryKey = GetRegistryKey(ser.DataObjectType.Name, schemaVersion);
 
-            serializerRegistry.Add(existingKey, ser);
+            serializerRegistry.Add(registryKey, ser);
         }
 
         /// <summary>

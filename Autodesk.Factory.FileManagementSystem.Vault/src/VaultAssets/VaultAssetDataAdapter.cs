@@ -51,11 +51,11 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
             // Stored before building so that categories created during the build pick up this data
             // source in their constructors.
             this.AssetDataSource = dataSource;
-            var tmp = this.DataAdapterExecutor.BuildHierarchy(dataSource);
+            var rootCategory = this.DataAdapterExecutor.BuildHierarchy(dataSource);
             Core.Main.FactoryCore.Messenger.NotifyColleagues("DatamanageSystemStatusChanged");
             AssetDataSources.NotifyInvalidAssetPath();
 
-            return tmp;
+            return rootCategory;
         }
 
         /// <summary>

@@ -78,8 +78,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
         {
             if (family == null || family.VaultFile == null || family.VaultFile.Id <= 0)
                 return new byte[0];
-            var thumbnail = VaultAssetPropertyProvider.GetThumbnailPropertyValueByFileId(family.VaultFile.Id);
-            return thumbnail;
+            return VaultAssetPropertyProvider.GetThumbnailPropertyValueByFileId(family.VaultFile.Id);
         }
 
         /// <summary>
@@ -128,8 +127,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
             var rawData = VaultAssetPropertyProvider.GetFamilyRawData(familyFile);
             rawData.VaultPath = VaultManagementSystem.GetExpectVaultPath(familyFile);
-            var family = new VaultFamily(rawData, null);
-            return family;
+            return new VaultFamily(rawData, null);
         }
 
 
@@ -184,9 +182,9 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
         static void AddCategoryIntoStructure(Connectivity.WebServices.Folder[] rootFolders, List<VaultCategory> rootCategories)
         {
-            // Results are indexed by root position, so fAs[i] must line up with rootFolders[i]
+            // Results are indexed by root position, so subFolderArrays[i] must line up with rootFolders[i]
             // even when a root is skipped.
-            var fAs = VaultManagementSystem.GetAllSubFoldersRecusive(rootFolders);
+            var subFolderArrays = VaultManagementSystem.GetAllSubFoldersRecusive(rootFolders);
             var cnt = rootFolders.Count();
             for (int i = 0; i < cnt; ++i)
             {
@@ -200,7 +198,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
 
                 rootCategories.Add(familyCategoty);
 
-                var foldersArray = fAs[i];
+                var foldersArray = subFolderArrays[i];
                 if (foldersArray != null && foldersArray.Folders != null && foldersArray.Folders.Count() > 0)
                 {
                     List<Connectivity.WebServices.Folder> folders = foldersArray.Folders.ToList();
@@ -550,7 +548,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                 File.Delete(tinyFilePath);
             else
             {
-                using (FileStream FSTest = File.Create(tinyFilePath)) { }
+                using (File.Create(tinyFilePath)) { }
                 File.SetAttributes(tinyFilePath, FileAttributes.Hidden);
             }
             CreateVaultAssetFile(familyLocalFolderPath);

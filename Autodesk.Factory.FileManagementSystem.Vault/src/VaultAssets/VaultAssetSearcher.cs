@@ -308,8 +308,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
             notEmptyCond.SrchOper = 5;
             notEmptyCond.SrchRule = SearchRuleType.Must;
 
-            SrchCond[] t = new SrchCond[] { fafExtSearchCond, notEmptyCond };
-            return t;
+            return new SrchCond[] { fafExtSearchCond, notEmptyCond };
         }
 
         private static SrchCond CreateAssetLibSearchCondition()

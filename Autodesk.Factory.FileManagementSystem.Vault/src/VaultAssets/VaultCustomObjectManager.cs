@@ -88,9 +88,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                 return null;
             }
 
-            var assetObject = CustomObjectSrv.AddCustomEntity(AssetObjectPropertyDefId, assetName);
-
-            return assetObject;
+            return CustomObjectSrv.AddCustomEntity(AssetObjectPropertyDefId, assetName);
         }
 
         /// <summary>
@@ -128,9 +126,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
                 return null;
             }
 
-            var layoutObject = CustomObjectSrv.AddCustomEntity(LayoutObjectPropertyDefId, layoutName);
-
-            return layoutObject;
+            return CustomObjectSrv.AddCustomEntity(LayoutObjectPropertyDefId, layoutName);
         }
 
 
@@ -309,21 +305,21 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets
             {
                 return null;
             }
-            string toString = Encoding.Unicode.GetString(instanceDataBytes); 
+            string dataWithVersion = Encoding.Unicode.GetString(instanceDataBytes); 
 
-            if(string.IsNullOrEmpty(toString))
+            if(string.IsNullOrEmpty(dataWithVersion))
             {
                 return null;
             }
 
             // Data without the version prefix is treated as unreadable and returns null rather
             // than throwing.
-            if(!toString.StartsWith(VERSION_1))
+            if(!dataWithVersion.StartsWith(VERSION_1))
             {
                 return null;
             }
 
-            string dataStr = toString.Substring(VERSION_1.Length);
+            string dataStr = dataWithVersion.Substring(VERSION_1.Length);
 
             return SerializableUtil.DeserializeFromString<FactoryAssetInstanceModel>(dataStr);
         }

@@ -20,7 +20,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets.Utility
         /// </summary>
         internal static File CheckInVaultFile(string fileLocalPath, CheckInParam checkInParam, bool ignoreHostFolderMapping = false)
         {
-            IFolderMapping tempWorkingFolderMapping = Entry.SystemOptions.WorkingFolderMapping;
+            IFolderMapping originalWorkingFolderMapping = Entry.SystemOptions.WorkingFolderMapping;
             try
             {
                 if (ignoreHostFolderMapping)
@@ -45,7 +45,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault.VaultAssets.Utility
             }
             finally
             {
-                Entry.SystemOptions.WorkingFolderMapping = tempWorkingFolderMapping;
+                Entry.SystemOptions.WorkingFolderMapping = originalWorkingFolderMapping;
             }
         }
 
