@@ -107,7 +107,7 @@ public sealed class AssetToolTipsOptions : IDisposable
         LcUOptValueEnabler isEnableShowToolTip = new LcUOptValueEnabler( showToolTipsOptionReader, new VariantData( true ), false );
         LcUOptValueEnabler isEnableShow2ndToolTip = new LcUOptValueEnabler( show2ndToolTipsOptionReader, new VariantData( true ), false );
         // The tooltip delays are limited to 0 to 30 seconds.
-        LcUOptionValidator optionValidator = new LcUOptFloatRangeValidator( 0.0d, (double)30 );
+        LcUOptionValidator optionValidator = new LcUOptFloatRangeValidator( 0.0d, 30.0d );
         // The first-level delay needs tooltips turned on and a value within that range.
         LcUOptCompositeValidator compositeValidator =
             new LcUOptCompositeValidator( isEnableShowToolTip, optionValidator );

@@ -164,7 +164,6 @@ namespace navisworks.factory.plugin
         #region "Document update event handler"
         private void Application_Idle(object sender, EventArgs e)
         {
-            // HFP-17992 crash
             try
             {
                 // Any exception here propagates to the host, but the finally still unhooks, so the

@@ -303,16 +303,15 @@ namespace navisworks.factory.plugin
                 string localeLangId = String.Empty;
                 LcUResource.LocaleInfo(out localeName, out localeLangId);
 
-                string installDir = String.Empty;
                 // The install dir holds non-localized content while the locale selects the
                 // localized help.
-                installDir = LcUResource.GetInstallDir();
+                string installDir = LcUResource.GetInstallDir();
 
                 //The installDir points to the loadable content (non-localized content) while the locale points to the localized content
                 FactoryHelpManager.RegisterLocaleDefinition(LocaleDefinitionManager.GetLocaleDefinitionFromLanguageKey(localeName));
                 FactoryHelpManager.RegisterDirectories(installDir);
             }
-            // HFP-18837 - Navisworks sporadically throws exceptions
+            // Navisworks sporadically throws exceptions
             // if we're not yet initialized
             catch (Exception) { }
         }

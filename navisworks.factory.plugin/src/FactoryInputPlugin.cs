@@ -283,8 +283,7 @@ namespace navisworks.factory.plugin
                 return;
             }
 
-            FactoryAssetInstancePropertyModel instanceProperty = FactoryAssetInstancePropertyModel.Create();
-            instanceProperty = SerializableUtil.DeserializeFromString<FactoryAssetInstancePropertyModel>(instancePropertySerialized);
+            FactoryAssetInstancePropertyModel instanceProperty = SerializableUtil.DeserializeFromString<FactoryAssetInstancePropertyModel>(instancePropertySerialized);
             if (instanceProperty == null)
             {
                 return;

@@ -74,17 +74,17 @@ public abstract class ToolbarDialogBase : Form
         Pen blackPen = new Pen( System.Drawing.Color.Black );
 
         Rectangle rect = e.ClipRectangle;
-        Point start = new Point( e.ClipRectangle.Left, e.ClipRectangle.Top );
+        Point topLeft = new Point( e.ClipRectangle.Left, e.ClipRectangle.Top );
         // Right and Bottom are exclusive, so subtracting 1 keeps the border lines inside the
         // painted area.
-        Point end = new Point( e.ClipRectangle.Right - 1, e.ClipRectangle.Top );
-        Point end1 = new Point( e.ClipRectangle.Left, e.ClipRectangle.Bottom - 1 );
-        Point end2 = new Point( e.ClipRectangle.Right - 1, e.ClipRectangle.Bottom - 1 );
+        Point topRight = new Point( e.ClipRectangle.Right - 1, e.ClipRectangle.Top );
+        Point bottomLeft = new Point( e.ClipRectangle.Left, e.ClipRectangle.Bottom - 1 );
+        Point bottomRight = new Point( e.ClipRectangle.Right - 1, e.ClipRectangle.Bottom - 1 );
 
-        e.Graphics.DrawLine( blackPen, start, end );
-        e.Graphics.DrawLine( blackPen, end, end2 );
-        e.Graphics.DrawLine( blackPen, end2, end1 );
-        e.Graphics.DrawLine( blackPen, end1, start );
+        e.Graphics.DrawLine( blackPen, topLeft, topRight );
+        e.Graphics.DrawLine( blackPen, topRight, bottomRight );
+        e.Graphics.DrawLine( blackPen, bottomRight, bottomLeft );
+        e.Graphics.DrawLine( blackPen, bottomLeft, topLeft );
     }
 
     #endregion

@@ -303,7 +303,7 @@ namespace Autodesk.Factory.Interop.Apprentice
         /// Only existing .iam or .ipt files can match. A running Inventor session takes priority,
         /// and Apprentice is asked only when Inventor is unavailable.
         /// </summary>
-        private static bool CheckInvFileType(FileInfo localFileInfo, string FACTORY_TYPE)
+        private static bool CheckInvFileType(FileInfo localFileInfo, string interestName)
         {
             if (!localFileInfo.Exists)
                 return false;
@@ -312,7 +312,7 @@ namespace Autodesk.Factory.Interop.Apprentice
             bool? isFactoryFile = null;
 
             //try to get the answer by Inventor
-            isFactoryFile = CheckInvFileTypeByInventor(localFileInfo, FACTORY_TYPE);
+            isFactoryFile = CheckInvFileTypeByInventor(localFileInfo, interestName);
             // Once Inventor gives an answer, including false after an error, Apprentice is not
             // consulted.
             if (isFactoryFile.HasValue)
@@ -322,7 +322,7 @@ namespace Autodesk.Factory.Interop.Apprentice
             //else try to get the answer by Apprentice
             else
             {
-                isFactoryFile = CheckInvFileTypeByApprentice(localFileInfo, FACTORY_TYPE);
+                isFactoryFile = CheckInvFileTypeByApprentice(localFileInfo, interestName);
                 return isFactoryFile.HasValue && isFactoryFile.Value;
             }
 
@@ -332,7 +332,7 @@ namespace Autodesk.Factory.Interop.Apprentice
         /// Returns null only when no Inventor application is available. Every other failure returns
         /// false, so an error does not fall through to Apprentice.
         /// </summary>
-        private static bool? CheckInvFileTypeByInventor(FileInfo localFileInfo, string FACTORY_TYPE)
+        private static bool? CheckInvFileTypeByInventor(FileInfo localFileInfo, string interestName)
         {
 
             InventorAutomation invConnector = new InventorAutomation();
@@ -365,7 +365,7 @@ namespace Autodesk.Factory.Interop.Apprentice
                 if (null == docInterests || docInterests.Count <= 0)
                     return false;
 
-                return docInterests.HasInterest(FACTORY_TYPE);
+                return docInterests.HasInterest(interestName);
             }
             catch
             {
@@ -386,7 +386,7 @@ namespace Autodesk.Factory.Interop.Apprentice
         /// Returns false on any open or read error; the null return is only hit if the constructor
         /// gives null.
         /// </summary>
-        private static bool? CheckInvFileTypeByApprentice(FileInfo localFileInfo, string FACTORY_TYPE)
+        private static bool? CheckInvFileTypeByApprentice(FileInfo localFileInfo, string interestName)
         {
 
             Inventor.ApprenticeServerComponent appServer = new Inventor.ApprenticeServerComponentClass();
@@ -404,7 +404,7 @@ namespace Autodesk.Factory.Interop.Apprentice
                 if (null == docInterests || docInterests.Count <= 0)
                     return false;
 
-                return docInterests.HasInterest(FACTORY_TYPE);
+                return docInterests.HasInterest(interestName);
             }
             catch
             {

@@ -30,7 +30,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 			{
 				profileName = profile.Name;
 				//if the profile is pureAutoCAD profile switch it to default
-				//ADT3006 profile. For bugs 337395 and 337017 and 346342
+				//ADT3006 profile.
 				if (Profile.EProfileType.ePureACAD == profile.ProfileType)
 				{
 					System.Diagnostics.Trace.TraceInformation(

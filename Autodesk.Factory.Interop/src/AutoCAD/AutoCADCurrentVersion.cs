@@ -222,8 +222,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 
 		private static bool IsACADInstalled(string productName)
 		{
-			ProductInstallation acinstall = new ProductInstallation(productName);
-			return acinstall.IsInstalled;
+			return new ProductInstallation(productName).IsInstalled;
 
 		}
     }

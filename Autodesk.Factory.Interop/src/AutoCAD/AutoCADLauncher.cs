@@ -61,9 +61,9 @@ namespace Autodesk.Factory.Interop.AutoCAD
 				
 				// Both machine and user PATH are joined so the child sees the full search path,
 				// not just the inherited one.
-				string path1 = System.Environment.GetEnvironmentVariable("PATH", EnvironmentVariableTarget.Machine);
-				string path2 = System.Environment.GetEnvironmentVariable("PATH", EnvironmentVariableTarget.User);
-				psi.EnvironmentVariables["PATH"] = path1 + ";" + path2;
+				string machinePath = System.Environment.GetEnvironmentVariable("PATH", EnvironmentVariableTarget.Machine);
+				string userPath = System.Environment.GetEnvironmentVariable("PATH", EnvironmentVariableTarget.User);
+				psi.EnvironmentVariables["PATH"] = machinePath + ";" + userPath;
 				// Start the process
 				Process.Start(psi).WaitForInputIdle(Globals.WaitForInputIdleTime);
 				return true;
@@ -120,8 +120,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 		internal static string CreateScrFile(string commandId)
 		{
 			// The commandId text itself becomes the script content run via /b.
-			string autoCADScriptFile = TempFileUtils.CreateTextFile(commandId, "Fact_LaunchPad", ".scr");
-			return autoCADScriptFile;
+			return TempFileUtils.CreateTextFile(commandId, "Fact_LaunchPad", ".scr");
 		}
 
 		// overriden by specialized classes to obtain supporting add-ins

@@ -7,8 +7,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 	{
 		internal static bool IsACADInstalled(string productName)
 		{
-			ProductInstallation acinstall = new ProductInstallation(productName);
-			return acinstall.IsInstalled;
+			return new ProductInstallation(productName).IsInstalled;
 
 		}
 

@@ -6,7 +6,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 {	
 	public static class CommandLine
 	{
-		#region DynamicACAD.1005.3275852 30 March 2009
+		#region Command text
 		/// <summary>
 		/// Newline terminates the posted command like pressing Enter.
 		/// </summary>
@@ -16,7 +16,7 @@ namespace Autodesk.Factory.Interop.AutoCAD
 		/// starts.
 		/// </summary>
 		private const string CancelCommand = "\x0003\x0003";
-		#endregion	//DynamicACAD.1005.3275852 30 March 2009
+		#endregion
 
 		/// <summary>
 		///  Execute a command line command

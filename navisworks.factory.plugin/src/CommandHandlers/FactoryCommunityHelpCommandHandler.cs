@@ -92,28 +92,28 @@ namespace navisworks.factory.plugin.CommandHandlers
         /// is handed to iexplore.exe under the x86 program folder. Any other pointer size does
         /// nothing.
         /// </summary>
-        private void PlayFactoryWebContents(string tutorial_video_url)
+        private void PlayFactoryWebContents(string url)
         {
-            if (!string.IsNullOrEmpty(tutorial_video_url))
+            if (!string.IsNullOrEmpty(url))
             {
                 try
                 {
                     // IntPtr.Size is 4 in a 32-bit process and 8 in a 64-bit one.
                     if (IntPtr.Size == 4)
                     {
-                        System.Diagnostics.Process.Start(tutorial_video_url);
+                        System.Diagnostics.Process.Start(url);
                     }
                     else if (IntPtr.Size == 8)
                     {
                         // In a 64-bit process this returns the 64-bit folder, e.g. "C:\Program
                         // Files", and appending " (x86)" gives "C:\Program Files (x86)".
-                        string programFilesX86Folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-                        StringBuilder strBuilder = new StringBuilder(programFilesX86Folder);
+                        string programFilesFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+                        StringBuilder strBuilder = new StringBuilder(programFilesFolder);
                         strBuilder.Append(" (x86)");
                         if (System.IO.Directory.Exists(strBuilder.ToString()))
                         {
                             System.Diagnostics.Process process = new System.Diagnostics.Process();
-                            process.StartInfo.Arguments = tutorial_video_url;
+                            process.StartInfo.Arguments = url;
                             strBuilder.Append("\\Internet Explorer");
                             strBuilder.Append("\\iexplore.exe");
                             process.StartInfo.FileName = strBuilder.ToString();
@@ -125,7 +125,7 @@ namespace navisworks.factory.plugin.CommandHandlers
                         {
                             string messageContent = LcUResource.FindString("NAVISWORKS_FACTORY_CANNOT_PLAY_TURORIAL");
                             string messageCaption = LcUResource.FindString("factoy_tutorial_website_caption");
-                            NWDialogResult result = NWMessageBox.Show(String.Format(messageContent, tutorial_video_url),
+                            NWDialogResult result = NWMessageBox.Show(String.Format(messageContent, url),
                                                                 messageCaption,
                                                                 DialogButtons.YesNo);
                             // Yes opens the URL through the shell. No or closing the box does
@@ -133,7 +133,7 @@ namespace navisworks.factory.plugin.CommandHandlers
                             switch (result)
                             {
                                 case NWDialogResult.Yes:
-                                    System.Diagnostics.Process.Start(tutorial_video_url); // this allows the link to auto navigate when actual web browser is being opened.
+                                    System.Diagnostics.Process.Start(url); // this allows the link to auto navigate when actual web browser is being opened.
                                     break;
 
                                 case NWDialogResult.No:
@@ -146,7 +146,7 @@ namespace navisworks.factory.plugin.CommandHandlers
                 catch (System.ComponentModel.Win32Exception)
                 {
                     NWMessageBox.Show(
-                        String.Format(LcUResource.FindString("NAVISWORKS_FACTORY_CANNOT_OPEN_HTML"), tutorial_video_url),
+                        String.Format(LcUResource.FindString("NAVISWORKS_FACTORY_CANNOT_OPEN_HTML"), url),
                         LcUResource.FindString("factoy_tutorial_website_caption"));
                 }
             }
@@ -155,7 +155,7 @@ namespace navisworks.factory.plugin.CommandHandlers
                 // A null or empty URL resource gets the same cannot-open message, shown with an
                 // empty link.
                 NWMessageBox.Show(
-                    String.Format(LcUResource.FindString("NAVISWORKS_FACTORY_CANNOT_OPEN_HTML"), tutorial_video_url),
+                    String.Format(LcUResource.FindString("NAVISWORKS_FACTORY_CANNOT_OPEN_HTML"), url),
                     LcUResource.FindString("factoy_tutorial_website_caption"));
             }
         }

@@ -52,9 +52,9 @@ namespace navisworks.factory.plugin.CommandHandlers
             {
                 InventorAutomation inventorAutomation = new InventorAutomation();
 
-                dynamic inventorApplication = null;
+                dynamic factoryAutomation = null;
                 string error = string.Empty;
-                if (!inventorAutomation.TryGetFactoryAutomation(out inventorApplication, out error))
+                if (!inventorAutomation.TryGetFactoryAutomation(out factoryAutomation, out error))
                 {
                     MessageBox.Show(error, null, MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK, MessageBoxOptions.None);
                     return;
@@ -62,11 +62,11 @@ namespace navisworks.factory.plugin.CommandHandlers
 
                 // A successful lookup may still give no application; then nothing is opened and no
                 // message is shown.
-                if (inventorApplication != null)
+                if (factoryAutomation != null)
                 {
                     HwndFunctions.BringHwndtoForeground(inventorAutomation.MainWindowHWND);
 
-                    inventorApplication.OpenLayout(dataFilePath);
+                    factoryAutomation.OpenLayout(dataFilePath);
                 }
             });
 

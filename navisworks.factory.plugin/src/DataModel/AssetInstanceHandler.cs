@@ -83,7 +83,7 @@ namespace navisworks.factory.plugin.DataModel
 
             try
             {
-                var instances = FdsAssetUtil.GetInstances(nativeDocument as Document, entitiesToAdd);
+                var instances = FdsAssetUtil.GetInstances(document, entitiesToAdd);
                 if (instances == null || instances.Count == 0)
                 {
                     return resultModels;
@@ -199,8 +199,7 @@ namespace navisworks.factory.plugin.DataModel
          
             if (!string.IsNullOrEmpty(modelData))
             {
-                var fetchedCADInstance = new FactoryAssetInstanceModel();
-                fetchedCADInstance = SerializableUtil.DeserializeFromString<FactoryAssetInstanceModel>(modelData);
+                var fetchedCADInstance = SerializableUtil.DeserializeFromString<FactoryAssetInstanceModel>(modelData);
                 fetchedCADInstance.NativeObject = nativeCADInstanceEntity;
 
                 return fetchedCADInstance;

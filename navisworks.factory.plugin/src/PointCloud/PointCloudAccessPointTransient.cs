@@ -215,20 +215,19 @@ namespace navisworks.factory.plugin.pointcloud
         }
 
         /// <summary>
-        /// A per-instance field despite the s_ prefix, so the null check in the constructor always
-        /// builds a new geometry.
+        /// A per-instance field, so the null check in the constructor always builds a new geometry.
         /// </summary>
-        private PointCloudAccessPointGraphicsGeometryNw s_geometry;
+        private PointCloudAccessPointGraphicsGeometryNw m_geometry;
 
         public PointCloudAccessPoint AccessPoint { get; private set; }
 
         public PointCloudAccessPointTransient( PointCloudAccessPoint accessPoint)
         {
             this.AccessPoint = accessPoint;
-            if( null == s_geometry)
+            if( null == m_geometry)
             {
-                s_geometry = new PointCloudAccessPointGraphicsGeometryNw();
-                s_geometry.BuildGeometry();
+                m_geometry = new PointCloudAccessPointGraphicsGeometryNw();
+                m_geometry.BuildGeometry();
             }
         }
 
@@ -245,7 +244,7 @@ namespace navisworks.factory.plugin.pointcloud
 
             var indicatorPoint = new Point2D(x - scanOrigin2d.X, y - scanOrigin2d.Y);
             var picker = new PointCloudAccessPointGraphicsGeometryPicker();
-            return s_geometry.Pick(picker, indicatorPoint);
+            return m_geometry.Pick(picker, indicatorPoint);
         }
 
         public void OverlayRender( Point2D center, View view, Graphics graphics, bool bHovered)
@@ -259,12 +258,12 @@ namespace navisworks.factory.plugin.pointcloud
             
             if ( PointCloudOptions.Instance.ShowRealViewIndicator)
             {
-                s_geometry.Render(render, bHovered);
+                m_geometry.Render(render, bHovered);
             }
 
             if ( PointCloudOptions.Instance.ShowRealViewIndicatorLabel)
             { 
-                s_geometry.RenderLabel(render, AccessPoint.ScanName, bHovered);
+                m_geometry.RenderLabel(render, AccessPoint.ScanName, bHovered);
             }
         }
 
@@ -274,22 +273,22 @@ namespace navisworks.factory.plugin.pointcloud
         /// </summary>
         protected bool IsIndicatorOutOfScreen( View view, Point2D center)
         {
-            if ( center.X + s_geometry.MaxPoint.X <= 0)
+            if ( center.X + m_geometry.MaxPoint.X <= 0)
             {
                 return false;
             }
 
-            if( center.Y + s_geometry.MaxPoint.Y <= 0)
+            if( center.Y + m_geometry.MaxPoint.Y <= 0)
             {
                 return false;
             }
 
-            if ( center.X + s_geometry.MinPoint.X >= view.Width)
+            if ( center.X + m_geometry.MinPoint.X >= view.Width)
             {
                 return false;
             }
 
-            if( center.Y + s_geometry.MinPoint.Y >= view.Height)
+            if( center.Y + m_geometry.MinPoint.Y >= view.Height)
             {
                 return false;
             }

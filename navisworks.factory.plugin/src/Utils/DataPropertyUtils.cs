@@ -394,10 +394,9 @@ namespace navisworks.factory.plugin.Utils
 
         public static void SetFactoryAssetInstanceModel(ModelItem rootItem, FactoryAssetInstanceModel assetInst, bool bIsUpdate)
         {
-            // Despite the variable name, the serializer settings are the XML ones shown here.
-            string dataModelJsonString = SerializableUtil.SerializeToString(assetInst, SerializableUtil.XmlSettings.Compact);
+            string dataModelXml = SerializableUtil.SerializeToString(assetInst, SerializableUtil.XmlSettings.Compact);
 
-            SetFactoryDataModel(rootItem, dataModelJsonString,
+            SetFactoryDataModel(rootItem, dataModelXml,
                 FactoryPropertyConstants.FactoryPropertyCategory_AssetInstance_DisplayName,
                 FactoryPropertyConstants.FactoryProperty_AssetInstance_DisplayName,
                 bIsUpdate);

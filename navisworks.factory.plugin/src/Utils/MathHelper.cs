@@ -46,9 +46,7 @@ namespace navisworks.factory.plugin.Utils
             Autodesk.Navisworks.Api.Vector3D translation = new Autodesk.Navisworks.Api.Vector3D( tmpTransform3D.Translation.X*scaleFactor, 
                     tmpTransform3D.Translation.Y*scaleFactor, tmpTransform3D.Translation.Z*scaleFactor );
 
-            Autodesk.Navisworks.Api.Transform3D resultTransform3D = new Autodesk.Navisworks.Api.Transform3D(linear, translation);
-
-            return resultTransform3D;
+            return new Autodesk.Navisworks.Api.Transform3D(linear, translation);
         }
 
         /// <summary>
@@ -81,9 +79,7 @@ namespace navisworks.factory.plugin.Utils
                 location[12], location[13], location[14]);
 
             // Conbine rotation and translation to create a Transform3d
-            Autodesk.Navisworks.Api.Transform3D nwTransform = new Autodesk.Navisworks.Api.Transform3D(nwMatrix, nwVector);
-
-            return nwTransform;
+            return new Autodesk.Navisworks.Api.Transform3D(nwMatrix, nwVector);
         }
 
         /// <summary>
@@ -148,7 +144,7 @@ namespace navisworks.factory.plugin.Utils
         {
             double[] pivotMatrixArray = new double[] { 1.0, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0, 1.0 };
 
-            string localPath = Path.Combine(((AssetInfo)(assetFamily)).DirectoryPath, "family.xml");
+            string localPath = Path.Combine(assetFamily.DirectoryPath, "family.xml");
 
             if (!File.Exists(localPath))
             {

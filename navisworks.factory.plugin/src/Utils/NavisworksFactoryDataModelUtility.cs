@@ -161,10 +161,10 @@ namespace navisworks.factory.plugin.Utils
             {
                 FdsLayoutModelUtil.AppendFile(doc, nonFactoryDWG);
             }
-            string nonFactoryDWGDat = FDMSyncUtils.GenerateNonFactoryIamName(filePath);
-            if (File.Exists(nonFactoryDWGDat))
+            string nonFactoryIam = FDMSyncUtils.GenerateNonFactoryIamName(filePath);
+            if (File.Exists(nonFactoryIam))
             {
-                FdsLayoutModelUtil.AppendFile(doc, nonFactoryDWGDat);
+                FdsLayoutModelUtil.AppendFile(doc, nonFactoryIam);
             }
         }
 
