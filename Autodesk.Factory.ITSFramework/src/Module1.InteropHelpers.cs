@@ -486,7 +486,7 @@ internal partial class Module1
         {
             if ((buffer != null))
             {
-                data = Module1.kkl(buffer, s);
+                data = Module1.ConstructBstrData(buffer, s);
                 flag = true;
             }
             else
@@ -497,7 +497,7 @@ internal partial class Module1
         }
         finally
         {
-            // flag stays false only if kkl threw. In that case the raw block is freed with its
+            // flag stays false only if ConstructBstrData threw. In that case the raw block is freed with its
             // 24-byte size, so it is not leaked.
             if (flag == false)
             {
@@ -525,7 +525,7 @@ internal partial class Module1
             // code.
             return null;
         }
-        return Module1.kkm(hInstance, hRSRC__, id);
+        return Module1.GetStringResourceImage(hInstance, hRSRC__, id);
     }
 
     internal unsafe static std.ps* CopyIterator(std.ou* p, std.ps* r)
@@ -571,7 +571,7 @@ internal partial class Module1
         ulong num = (ulong)(*((long*)p));
         if (0UL != (ulong)num)
         {
-            Module1.juo(num);
+            Module1.ReleaseBstrData(num);
             *((long*)p) = 0L;
         }
     }
@@ -685,9 +685,9 @@ internal partial class Module1
 
     /// <summary>
     /// Returns 0 for identical pointers, including two nulls. When only one side is null, that side
-    /// is ordered first if the other side is reported non-zero by kkj: the result is -1 when p is
+    /// is ordered first if the other side is reported non-zero by GetBstrLength: the result is -1 when p is
     /// null, and 1 when str is null. Otherwise the result is 0. Two non-null strings are compared
-    /// by kqo.
+    /// by CompareBstrData.
     /// </summary>
     internal unsafe static int CompareBstr(_bstr_t* p, _bstr_t* str)
     {
@@ -700,7 +700,7 @@ internal partial class Module1
         if (((long)num2 == 0L ? 1 : 0) != 0)
         {
             int num3 = 0;
-            if ((Module1.kkj(str) != 0u))
+            if ((Module1.GetBstrLength(str) != 0u))
             {
                 // ~0 is -1, meaning p sorts before a non-empty str.
                 num3 = ~num3;
@@ -710,7 +710,7 @@ internal partial class Module1
         if (((long)num == 0L ? 1 : 0) != 0)
         {
             int result;
-            if ((Module1.kkj(p) != 0u))
+            if ((Module1.GetBstrLength(p) != 0u))
             {
                 result = 1;
             }
@@ -720,7 +720,7 @@ internal partial class Module1
             }
             return result;
         }
-        return Module1.kqo(num2, num);
+        return Module1.CompareBstrData(num2, num);
     }
 
     /// <summary>
@@ -732,7 +732,7 @@ internal partial class Module1
         ulong num = (ulong)(*((long*)p));
         if (0UL != (ulong)num)
         {
-            Module1.juo(num);
+            Module1.ReleaseBstrData(num);
             *((long*)p) = 0L;
         }
         _bstr_t.Data_t* data_t = (_bstr_t.Data_t*)Module1.@new(24uL);
@@ -742,7 +742,7 @@ internal partial class Module1
         {
             if ((data_t != null))
             {
-                data = Module1.kkl(data_t, s, false);
+                data = Module1.ConstructBstrData(data_t, s, false);
                 flag = true;
             }
             else
@@ -894,14 +894,14 @@ internal partial class Module1
         ulong num = (ulong)(*((long*)_Ptr));
         if (0UL != (ulong)num)
         {
-            Module1.juo(num);
+            Module1.ReleaseBstrData(num);
             *((long*)_Ptr) = 0L;
         }
     }
 
     /// <summary>
     /// Checks before adding, so the sum can never wrap. For example, MaxValue - 5 &gt;= 3 passes,
-    /// while tLeft = MaxValue - 2 with tRight = 3 fails. On failure, jjc receives the HRESULT for
+    /// while tLeft = MaxValue - 2 with tRight = 3 fails. On failure, ThrowHResult receives the HRESULT for
     /// arithmetic overflow, and 0 is returned if that call comes back.
     /// </summary>
     internal static ulong AddWithOverflowCheck(ulong tLeft, ulong tRight)
@@ -913,7 +913,7 @@ internal partial class Module1
         }
         else
         {
-            Module1.jjc(-2147024362);
+            Module1.ThrowHResult(-2147024362);
         }
         return result;
     }
@@ -1015,7 +1015,7 @@ internal partial class Module1
         {
             if ((buffer != null))
             {
-                data = Module1.kkl(buffer, p, s);
+                data = Module1.ConstructBstrData(buffer, p, s);
                 flag = true;
             }
             else
@@ -1042,7 +1042,7 @@ internal partial class Module1
         ulong num = (ulong)(*((long*)p));
         if (0UL != (ulong)num)
         {
-            Module1.juo(num);
+            Module1.ReleaseBstrData(num);
             *((long*)p) = 0L;
         }
         *((long*)p) = (long)data;

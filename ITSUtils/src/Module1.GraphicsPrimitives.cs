@@ -348,9 +348,9 @@ internal partial class Module1
         {
             return -2147418113;
         }
-        shb(point, dX);
-        sha(*(long*)self, dY);
-        return sgz(*(long*)self, dZ);
+        SetPointX(point, dX);
+        SetPointY(*(long*)self, dY);
+        return SetPointZ(*(long*)self, dZ);
     }
 
     /// <summary>
@@ -421,9 +421,9 @@ internal partial class Module1
         {
             return -2147418113;
         }
-        shb(origin, dX);
-        sha(*(long*)self, dY);
-        return sgz(*(long*)self, dZ);
+        SetPointX(origin, dX);
+        SetPointY(*(long*)self, dY);
+        return SetPointZ(*(long*)self, dZ);
     }
 
     internal static unsafe int SetPolygon3dCoordinates(ITS.CG.CGiPolygon3dData* self, double dX, double dY, double dZ)

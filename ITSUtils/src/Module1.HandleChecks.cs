@@ -79,14 +79,14 @@ unsafe partial class Module1
         // wins. If two types share a name in the table, the earlier one in this chain is returned.
         // A name that matches none gives `ttUndefined`. The last test is written inverted, but it
         // has the same effect.
-        return _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeter : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeter : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalInch), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalInch
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalInch), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalInch : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeterSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeterSingleIdDim
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeterSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeterSingleIdDim : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalInchSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalInchSingleIdDim
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalInchSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalInchSingleIdDim : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttNpsmInternal), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttNpsmInternal
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttNpsmExternal), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttNpsmExternal : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttNpsmInternalAssembly), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttNpsmInternalAssembly
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInternalMillimeter
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicExternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicExternalMillimeter : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInch), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInch : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeNpInternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeNpInternalMillimeter : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeNpExternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeNpExternalMillimeter : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeQuickSeal), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeQuickSeal
-            : _wcsicmp(qwe(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeDinMillimeter), szType) != 0 ? ITS.INV.ThreadsTypeEnum.ttUndefined : ITS.INV.ThreadsTypeEnum.ttStraightPipeDinMillimeter;
+        return _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeter : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeter : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalInch), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalInch
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalInch), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalInch : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeterSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalMillimeterSingleIdDim
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeterSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalMillimeterSingleIdDim : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardInternalInchSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardInternalInchSingleIdDim
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStandardExternalInchSingleIdDim), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStandardExternalInchSingleIdDim : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttNpsmInternal), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttNpsmInternal
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttNpsmExternal), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttNpsmExternal : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttNpsmInternalAssembly), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttNpsmInternalAssembly
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInternalMillimeter
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicExternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicExternalMillimeter : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInch), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeVictaulicInch : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeNpInternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeNpInternalMillimeter : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeNpExternalMillimeter), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeNpExternalMillimeter : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeQuickSeal), szType) == 0 ? ITS.INV.ThreadsTypeEnum.ttStraightPipeQuickSeal
+            : _wcsicmp(GetThreadTypeName(b, ITS.INV.ThreadsTypeEnum.ttStraightPipeDinMillimeter), szType) != 0 ? ITS.INV.ThreadsTypeEnum.ttUndefined : ITS.INV.ThreadsTypeEnum.ttStraightPipeDinMillimeter;
     }
     internal static void DisposeSafeArrayWrapper(ATL.NativeBlock107* b) => DestroySafeArray(b);
     /// <summary>
@@ -213,25 +213,25 @@ unsafe partial class Module1
     /// the resources table is absent, `esApplicationDefined` is returned and `strValue` still holds
     /// the raw text. The lookup receives the original `szValue`, percent signs included.
     /// </summary>
-    internal static FW.ErrorStatus ResolveResourceReference(ITS.CUtXMLTable* b, char* szValue, ATL.ResolvedString* strValue) { rvs(strValue, szValue); int @ref = rxn((ATL.NativeBlock117*)strValue); if (@ref < 3) return FW.ErrorStatus.esSuccess; if (rzy((ATL.NativeBlock117*)strValue, 0) == '%' && rzy((ATL.NativeBlock117*)strValue, @ref - 1) == '%') { ITS.CUtXMLTable.CUtResourcesTable* local = rkq(b); return local == null ? FW.ErrorStatus.esApplicationDefined : rlh(local, szValue, strValue); } return FW.ErrorStatus.esSuccess; }
-    internal static bool IsXmlDocumentAttached(NativeSlot078* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
+    internal static FW.ErrorStatus ResolveResourceReference(ITS.CUtXMLTable* b, char* szValue, ATL.ResolvedString* strValue) { rvs(strValue, szValue); int @ref = GetLength((ATL.NativeBlock117*)strValue); if (@ref < 3) return FW.ErrorStatus.esSuccess; if (rzy((ATL.NativeBlock117*)strValue, 0) == '%' && rzy((ATL.NativeBlock117*)strValue, @ref - 1) == '%') { ITS.CUtXMLTable.CUtResourcesTable* local = rkq(b); return local == null ? FW.ErrorStatus.esApplicationDefined : rlh(local, szValue, strValue); } return FW.ErrorStatus.esSuccess; }
+    internal static bool IsXmlDocumentAttached(XmlDocumentPtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
     /// <summary>
     /// This is the inverse of `IsXmlDocumentAttached`: true when the slot holds 0.
     /// </summary>
-    internal static bool IsXmlDocumentDetached(NativeSlot078* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b == 0L ? true : false; }
-    internal static MSXML2.IXMLDOMDocument* GetXmlDocument(NativeSlot078* b) { MSXML2.IXMLDOMDocument* document = *(MSXML2.IXMLDOMDocument**)b; if (document == null) _com_issue_error(-2147467261); return document; }
-    internal static bool IsXmlElementAttached(NativeSlot079* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
-    internal static MSXML2.IXMLDOMElement* GetXmlElement(NativeSlot079* b) { MSXML2.IXMLDOMElement* @ref = *(MSXML2.IXMLDOMElement**)b; if (@ref == null) _com_issue_error(-2147467261); return @ref; }
-    internal static MSXML2.IXMLDOMNamedNodeMap* GetXmlNamedNodeMap(NativeSlot080* b) { MSXML2.IXMLDOMNamedNodeMap* nodeMap = *(MSXML2.IXMLDOMNamedNodeMap**)b; if (nodeMap == null) _com_issue_error(-2147467261); return nodeMap; }
-    internal static bool IsXmlNodeListAttached(NativeSlot082* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
-    internal static MSXML2.IXMLDOMNodeList* GetXmlNodeList(NativeSlot082* b) { MSXML2.IXMLDOMNodeList* nodeList = *(MSXML2.IXMLDOMNodeList**)b; if (nodeList == null) _com_issue_error(-2147467261); return nodeList; }
-    internal static bool IsXmlNodeAttached(NativeSlot081* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
+    internal static bool IsXmlDocumentDetached(XmlDocumentPtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b == 0L ? true : false; }
+    internal static MSXML2.IXMLDOMDocument* GetXmlDocument(XmlDocumentPtr* b) { MSXML2.IXMLDOMDocument* document = *(MSXML2.IXMLDOMDocument**)b; if (document == null) _com_issue_error(-2147467261); return document; }
+    internal static bool IsXmlElementAttached(XmlElementPtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
+    internal static MSXML2.IXMLDOMElement* GetXmlElement(XmlElementPtr* b) { MSXML2.IXMLDOMElement* @ref = *(MSXML2.IXMLDOMElement**)b; if (@ref == null) _com_issue_error(-2147467261); return @ref; }
+    internal static MSXML2.IXMLDOMNamedNodeMap* GetXmlNamedNodeMap(XmlNamedNodeMapPtr* b) { MSXML2.IXMLDOMNamedNodeMap* nodeMap = *(MSXML2.IXMLDOMNamedNodeMap**)b; if (nodeMap == null) _com_issue_error(-2147467261); return nodeMap; }
+    internal static bool IsXmlNodeListAttached(XmlNodeListPtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
+    internal static MSXML2.IXMLDOMNodeList* GetXmlNodeList(XmlNodeListPtr* b) { MSXML2.IXMLDOMNodeList* nodeList = *(MSXML2.IXMLDOMNodeList**)b; if (nodeList == null) _com_issue_error(-2147467261); return nodeList; }
+    internal static bool IsXmlNodeAttached(XmlNodePtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b != 0L ? true : false; }
     /// <summary>
     /// This is the inverse of `IsXmlNodeAttached`: true when the slot holds 0.
     /// </summary>
-    internal static bool IsXmlNodeDetached(NativeSlot081* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b == 0L ? true : false; }
-    internal static MSXML2.IXMLDOMNode* GetXmlNode(NativeSlot081* b) { MSXML2.IXMLDOMNode* node = *(MSXML2.IXMLDOMNode**)b; if (node == null) _com_issue_error(-2147467261); return node; }
-    internal static NativeSlot081* ResolveXmlNode(NativeSlot081* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return rpa(b, null); }
+    internal static bool IsXmlNodeDetached(XmlNodePtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return *(long*)b == 0L ? true : false; }
+    internal static MSXML2.IXMLDOMNode* GetXmlNode(XmlNodePtr* b) { MSXML2.IXMLDOMNode* node = *(MSXML2.IXMLDOMNode**)b; if (node == null) _com_issue_error(-2147467261); return node; }
+    internal static XmlNodePtr* ResolveXmlNode(XmlNodePtr* b, int @null) { if (@null != 0) _com_issue_error(-2147467261); return rpa(b, null); }
     /// <summary>
     /// Runs `RawDllMain` with reason 1 (process attach) and returns the same object.
     /// </summary>

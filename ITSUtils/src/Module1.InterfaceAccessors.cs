@@ -368,7 +368,7 @@ internal static partial class Module1
     {
         // Clears all attributes (FILE_ATTRIBUTE_NORMAL) first, so a read-only file can still be
         // deleted. This happens on the undo path too.
-        char* path = rvr((NativeBlock117*)filename);
+        char* path = GetString((NativeBlock117*)filename);
         SetFileAttributesW(path, 128u);
         // If allowUndo is set but kzh reports failure, the code falls through to DeleteFileW and
         // the file is deleted permanently.
@@ -389,7 +389,7 @@ internal static partial class Module1
         }
         else
         {
-            int removed = RemoveDirectoryW(rvr((NativeBlock117*)directoryName));
+            int removed = RemoveDirectoryW(GetString((NativeBlock117*)directoryName));
             byte succeeded;
             if (removed != 0)
             {
@@ -405,19 +405,19 @@ internal static partial class Module1
     }
     /// <summary>
     /// Checks existence before access, so a missing path reports kFileNotFound rather than
-    /// kAccessDenied. Success is returned only when both kzo and kzv pass.
+    /// kAccessDenied. Success is returned only when both FilePathExists and HasFilePathAccess pass.
     /// </summary>
     internal static unsafe _FilePathOperationStatusEnum CheckFilePathAccess(CFilePath* self, uint dwDesiredAccess)
     {
         _FilePathOperationStatusEnum result = _FilePathOperationStatusEnum.kSuccess;
-        if ((kzo(self) == false))
+        if ((FilePathExists(self) == false))
         {
             result = _FilePathOperationStatusEnum.kFileNotFound;
         }
         else
         {
             _FilePathOperationStatusEnum status;
-            if (kzv(self, dwDesiredAccess) == true)
+            if (HasFilePathAccess(self, dwDesiredAccess) == true)
             {
                 status = result;
             }
@@ -456,7 +456,7 @@ internal static partial class Module1
             // Nothing is preselected when rzx returns true for the stored folder.
             if (!rzx(initialFolder))
             {
-                char* folderText = rvr(initialFolder);
+                char* folderText = GetString(initialFolder);
                 // Sends BFFM_SETSELECTIONW. A wParam of 1 marks lParam as a path string rather
                 // than an item ID list. The string buffer must stay alive until SendMessageW
                 // returns.
@@ -474,21 +474,21 @@ internal static partial class Module1
         lbq(self);
     }
     /// <summary>
-    /// PathMakePrettyW edits the string in place through the rzf buffer, which is sized to the
-    /// current rxn length. rze(-1) must follow before the string is used again.
+    /// PathMakePrettyW edits the string in place through the GetBuffer buffer, which is sized to the
+    /// current GetLength length. ReleaseBuffer(-1) must follow before the string is used again.
     /// </summary>
     internal static unsafe int MakePrettyPath(NativeBlock116* self)
     {
-        int result = PathMakePrettyW(rzf((NativeBlock117*)self, rxn((NativeBlock117*)self)));
-        rze((NativeBlock117*)self, -1);
+        int result = PathMakePrettyW(GetBuffer((NativeBlock117*)self, GetLength((NativeBlock117*)self)));
+        ReleaseBuffer((NativeBlock117*)self, -1);
         return result;
     }
     internal static unsafe void AddBackslashToPath(NativeBlock116* self)
     {
         // PathAddBackslashW may append one character and expects a buffer of at least MAX_PATH
         // (260) characters. The buffer is therefore requested at 260, not at the current length.
-        PathAddBackslashW(rzf((NativeBlock117*)self, 260));
-        rze((NativeBlock117*)self, -1);
+        PathAddBackslashW(GetBuffer((NativeBlock117*)self, 260));
+        ReleaseBuffer((NativeBlock117*)self, -1);
     }
     internal static unsafe FileLocations* GetFileLocations(NativeSlot063* self)
     {
@@ -1135,7 +1135,7 @@ internal static partial class Module1
         if ((unchecked((uint)saa((NativeBlock117*)initialName, 0)) == 100u))
         {
             int i;
-            for (i = 1; i < rxn((NativeBlock117*)initialName); i++)
+            for (i = 1; i < GetLength((NativeBlock117*)initialName); i++)
             {
                 if ((iswdigit((int)saa((NativeBlock117*)initialName, i)) == 0))
                 {
@@ -1144,7 +1144,7 @@ internal static partial class Module1
             }
             // i > 1 requires at least one digit after the 'd'. i == length requires that the loop
             // never hit a non-digit.
-            if (i > 1 && i == rxn((NativeBlock117*)initialName))
+            if (i > 1 && i == GetLength((NativeBlock117*)initialName))
             {
                 return (byte)0 != 0;
             }

@@ -265,11 +265,11 @@ unsafe struct NativeSlot073 { }
 unsafe struct NativeSlot075 { }
 unsafe struct NativeSlot076 { }
 unsafe struct NativeSlot077 { }
-unsafe struct NativeSlot078 { }
-unsafe struct NativeSlot079 { }
-unsafe struct NativeSlot080 { }
-unsafe struct NativeSlot081 { }
-unsafe struct NativeSlot082 { }
+unsafe struct XmlDocumentPtr { }
+unsafe struct XmlElementPtr { }
+unsafe struct XmlNamedNodeMapPtr { }
+unsafe struct XmlNodePtr { }
+unsafe struct XmlNodeListPtr { }
 unsafe struct NativeSlot085 { }
 unsafe struct NativeSlot097 { }
 unsafe struct NativeSlot098 { }
