@@ -474,8 +474,8 @@ internal static partial class Module1
         lbq(self);
     }
     /// <summary>
-    /// PathMakePrettyW edits the string in place through the GetBuffer buffer, which is sized to the
-    /// current GetLength length. ReleaseBuffer(-1) must follow before the string is used again.
+    /// PathMakePrettyW edits the string in place through the buffer GetBuffer returns, sized to the
+    /// string's current length. ReleaseBuffer(-1) must follow before the string is used again.
     /// </summary>
     internal static unsafe int MakePrettyPath(NativeBlock116* self)
     {
