@@ -149,7 +149,7 @@ namespace Autodesk.Factory.FileManagementSystem.Vault
             path = path.Trim(trimChars);
             if (string.IsNullOrEmpty(path))
                 return string.Empty;
-            if (path == "$")
+            if (path == VaultManagementSystem.VAULT_FOLDER_ROOT)
                 return startFlag;
 
             path = path.Replace(Path.DirectorySeparatorChar.ToString(), VaultManagementSystem.VAULT_FOLDER_SEPARATOR);
