@@ -17,7 +17,7 @@ namespace Autodesk.Factory.Core.AssetBrowser.AssetChaining.Converts
                 return DependencyProperty.UnsetValue;
             Type type = Type.GetType(strParam);
 
-            return value is Type && ((Type)value).Equals(type);
+            return value is Type valueType && valueType.Equals(type);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
