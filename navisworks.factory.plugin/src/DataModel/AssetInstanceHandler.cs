@@ -81,61 +81,54 @@ namespace navisworks.factory.plugin.DataModel
 
             var resultModels = new List<FactoryAssetInstanceModel>();
 
-            try
+            var instances = FdsAssetUtil.GetInstances(document, entitiesToAdd);
+            if (instances == null || instances.Count == 0)
             {
-                var instances = FdsAssetUtil.GetInstances(document, entitiesToAdd);
-                if (instances == null || instances.Count == 0)
-                {
-                    return resultModels;
-                }
-
-                var models = document.Models;
-                // AppendFile adds the new model at the end of the list, so the next index equals
-                // the current count; this counter must stay in step with every append.
-                var modelId = models.Count;
-
-                foreach (var model in entitiesToAdd)
-                {
-                    // Entities without a resolved library instance are skipped, so the result may
-                    // be shorter than the input.
-                    if (model == null || !instances.ContainsKey(model.EntityId))
-                    {
-                        continue;
-                    }
-
-                    IRepresentationInstance assetInstance = instances[model.EntityId];
-                    if (assetInstance == null)
-                    {
-                        continue;
-                    }
-
-                    var path = assetInstance.RootContentPiece.AbsolutePath;
-                    // A missing file is skipped before appending, so the model counter is not
-                    // advanced for it.
-                    if (string.IsNullOrEmpty(path) || !File.Exists(path))
-                    {
-                        continue;
-                    }
-
-                    document.AppendFile(path);
-                    var modelInstance = models[modelId++];
-
-                    // Only the NWS format counts as coming from the library; other formats get the
-                    // pivot correction.
-                    var nwsFile = assetInstance.Definition.Format ==
-                                  FactoryApiWellKnownFormats.NWSFormat;
-                    UpdateAssetInstance(model, modelInstance.RootItem, nwsFile);
-                    // The model is stored on the root item so GetAllEntitiesMethod can find it
-                    // again after reload.
-                    DataPropertyUtils.SetFactoryAssetInstanceModel(modelInstance.RootItem, model, false);
-
-                    resultModels.Add(
-                        new FactoryAssetInstanceModel(model) {NativeObject = modelInstance.RootItem});
-                }
+                return resultModels;
             }
-            catch (Exception)
+
+            var models = document.Models;
+            // AppendFile adds the new model at the end of the list, so the next index equals
+            // the current count; this counter must stay in step with every append.
+            var modelId = models.Count;
+
+            foreach (var model in entitiesToAdd)
             {
-                throw;
+                // Entities without a resolved library instance are skipped, so the result may
+                // be shorter than the input.
+                if (model == null || !instances.ContainsKey(model.EntityId))
+                {
+                    continue;
+                }
+
+                IRepresentationInstance assetInstance = instances[model.EntityId];
+                if (assetInstance == null)
+                {
+                    continue;
+                }
+
+                var path = assetInstance.RootContentPiece.AbsolutePath;
+                // A missing file is skipped before appending, so the model counter is not
+                // advanced for it.
+                if (string.IsNullOrEmpty(path) || !File.Exists(path))
+                {
+                    continue;
+                }
+
+                document.AppendFile(path);
+                var modelInstance = models[modelId++];
+
+                // Only the NWS format counts as coming from the library; other formats get the
+                // pivot correction.
+                var nwsFile = assetInstance.Definition.Format ==
+                              FactoryApiWellKnownFormats.NWSFormat;
+                UpdateAssetInstance(model, modelInstance.RootItem, nwsFile);
+                // The model is stored on the root item so GetAllEntitiesMethod can find it
+                // again after reload.
+                DataPropertyUtils.SetFactoryAssetInstanceModel(modelInstance.RootItem, model, false);
+
+                resultModels.Add(
+                    new FactoryAssetInstanceModel(model) {NativeObject = modelInstance.RootItem});
             }
 
             return resultModels;
