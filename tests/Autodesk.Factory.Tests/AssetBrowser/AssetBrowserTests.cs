@@ -96,6 +96,10 @@ namespace Autodesk.Factory.Tests.AssetBrowser
                 settings.RestoreDefaultSettingCommand.Execute(null);
                 Assert.NotEqual(library, settings.LocalLibraryFolder);
                 Assert.False(settings.DisableProxyDetection);
+
+                // A cleared folder box is reported as a missing folder.
+                settings.LocalLibraryFolder = "";
+                Assert.Equal(BrowserResources.IDS_FOLDER_NOT_EXIST, settings["LocalLibraryFolder"]);
             }
         }
 

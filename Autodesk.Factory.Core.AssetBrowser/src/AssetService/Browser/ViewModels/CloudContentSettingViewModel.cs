@@ -118,8 +118,8 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
         // property:local library folder.
         public string LocalLibraryFolder
         {
-            // Reading this getter tries to create the folder when it is missing. Only IOException
-            // and UnauthorizedAccessException are swallowed, so the path is still returned when
+            // Reading this getter tries to create the folder when it is missing. A failure, an
+            // empty or a malformed path included, is swallowed, so the path is still returned when
             // creation fails, and validation then reports it.
             get
             {
@@ -133,6 +133,10 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
                     catch (IOException)
                     { }
                     catch (UnauthorizedAccessException)
+                    { }
+                    catch (ArgumentException)
+                    { }
+                    catch (NotSupportedException)
                     { }
                 }
                 return localLibraryFolder;
