@@ -724,17 +724,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Unlike AppendBstr, this releases the current string before building the new one. If s points
-    /// into p's own data, it would be read after release.
+    /// Like AppendBstr, this builds the new string before it releases the current one, so s may
+    /// point into p's own data.
     /// </summary>
     internal unsafe static void AssignBstr(_bstr_t* p, char* s)
     {
-        ulong num = (ulong)(*((long*)p));
-        if (0UL != (ulong)num)
-        {
-            Module1.ReleaseBstrData(num);
-            *((long*)p) = 0L;
-        }
         _bstr_t.Data_t* data_t = (_bstr_t.Data_t*)Module1.@new(24uL);
         bool flag = false;
         _bstr_t.Data_t* data;
@@ -758,8 +752,14 @@ internal partial class Module1
                 Module1.delete((void*)data_t, 24uL);
             }
         }
+        ulong num = (ulong)(*((long*)p));
+        if (0UL != (ulong)num)
+        {
+            Module1.ReleaseBstrData(num);
+            *((long*)p) = 0L;
+        }
         *((long*)p) = (long)data;
-        // p is already set to null at this point, so after an out-of-memory error the wrapper
+        // p holds the new data even when it is null, so after an out-of-memory error the wrapper
         // holds no string at all, not the old one.
         if ((data == null))
         {
