@@ -758,7 +758,8 @@ namespace Autodesk.Factory.Core.AssetService.Browser.ViewModels
 
         private string GetValidAncestorPath(string path)
         {
-            if (IsValidFilePath(path))
+            // Past the root no ancestor is left: the empty path is kept, as the setter keeps it.
+            if (string.IsNullOrEmpty(path) || IsValidFilePath(path))
                 return path;
 
             return GetValidAncestorPath(Path.GetDirectoryName(path));
