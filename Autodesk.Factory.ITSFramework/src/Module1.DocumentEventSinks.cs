@@ -1289,7 +1289,7 @@ internal partial class Module1
 
     /// <summary>
     /// Gives p a new GCHandle to the same object as r, so the two holders can be freed
-    /// independently. Whatever p held before is overwritten.
+    /// independently. The handle p held before is freed.
     /// </summary>
     [SpecialName]
     internal static unsafe GcHandleHolder* AssignGcHandle(GcHandleHolder* p, GcHandleHolder* r)
@@ -1298,6 +1298,10 @@ internal partial class Module1
         var lhs = (GCHandle)result;
         var targetHandle = GCHandle.Alloc(lhs.Target);
         var intPtr = (IntPtr)targetHandle;
+        if (*(long*)p != 0L)
+        {
+            FreeGcHandle(p);
+        }
         *(ulong*)p = (ulong)intPtr.ToPointer();
         return p;
     }
