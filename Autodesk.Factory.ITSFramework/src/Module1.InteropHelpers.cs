@@ -756,7 +756,6 @@ internal partial class Module1
         if (0UL != (ulong)num)
         {
             Module1.ReleaseBstrData(num);
-            *((long*)p) = 0L;
         }
         *((long*)p) = (long)data;
         // p holds the new data even when it is null, so after an out-of-memory error the wrapper
